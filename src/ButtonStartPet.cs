@@ -1,0 +1,34 @@
+using UnityEngine;
+using System.Collections;
+
+public class ButtonStartPet : MonoBehaviour {
+
+    AsyncOperation async;
+
+	void Start () {
+	    gameObject.GetComponent<UISceneWidget>().OnMouseClick = ButtonEnter;
+	}
+
+    void ButtonEnter(UISceneWidget eventObj)
+    {
+        Account.instance.setCurrentPlayer(MonoSingleton<ActorManager>.Instance.playerId);
+        MonoSingleton<UIManager>.Instance.setCurrentActorId(MonoSingleton<ActorManager>.Instance.playerId);
+        StartCoroutine(EnterMissionGame());
+    }
+
+    IEnumerator EnterMissionGame()
+    {
+        //Loading 界面
+        async = Application.LoadLevelAdditiveAsync("TempLoading");
+
+        async = Application.LoadLevelAsync("UIMissonChoose");
+
+        async.allowSceneActivation = false;
+        while (async.isDone)
+        {
+            yield return async;
+        }
+        async.allowSceneActivation = true;
+    }
+
+}

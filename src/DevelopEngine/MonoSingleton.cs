@@ -1,0 +1,50 @@
+using UnityEngine;
+
+namespace DevelopEngine
+{
+    public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
+    {
+        private static T instance;
+        public static T Instance
+        {
+            get
+            {
+                if (MonoSingleton<T>.instance == null)
+                {
+                    MonoSingleton<T>.instance = FindObjectOfType(typeof(T)) as T;
+                    if (MonoSingleton<T>.instance == null)
+                    {
+                        MonoSingleton<T>.instance = new GameObject("_" + typeof(T).Name).AddComponent<T>();
+                        DontDestroyOnLoad(MonoSingleton<T>.instance);
+                    }
+                    if (MonoSingleton<T>.instance == null)
+                    {
+                        Console.LogError("Failed to create instance of " + typeof(T).FullName + ".");
+                    }
+                }
+                return MonoSingleton<T>.instance;
+            }
+        }
+
+        private void OnApplicationQuit()
+        {
+            if (MonoSingleton<T>.instance != null)
+            {
+                MonoSingleton<T>.instance = null;
+            }
+        }
+
+        public static T CreateInstance()
+        {
+            if (MonoSingleton<T>.Instance != null)
+            {
+                MonoSingleton<T>.Instance.OnCreate();
+            }
+            return MonoSingleton<T>.Instance;
+        }
+        protected virtual void OnCreate()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class FrameRate : MonoBehaviour
+{
+    private Text framRate;
+
+    public float updateInterval = 0.1f;
+
+    private float lastInterval;
+
+    private int frames = 0;
+
+    private float fps;
+
+    public bool ShowFPS = false;
+
+    GUIStyle bb;
+    // Use this for initialization
+    void Start()
+    {
+        bb = new GUIStyle();
+        bb.fontSize =40;
+        
+
+        DontDestroyOnLoad(gameObject);
+        lastInterval = Time.realtimeSinceStartup;
+        frames = 0;
+    }
+
+    void OnGUI()
+    {
+        if (ShowFPS)
+        {
+            if (fps > 30)
+            {
+                bb.normal.textColor = Color.green;                
+            }
+            else if (fps > 15)
+            {
+                bb.normal.textColor = Color.yellow;
+            }
+            else
+            {
+                bb.normal.textColor = Color.red;
+            }
+            GUILayout.Label("FPS:" + fps.ToString("f0"), bb);
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (ShowFPS)
+        {
+            ++frames;
+
+            float timeNow = Time.realtimeSinceStartup;
+
+            if (timeNow > lastInterval + updateInterval)
+            {
+                fps = frames / (timeNow - lastInterval);
+
+                frames = 0;
+
+                lastInterval = timeNow;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MCameraCtrl : MonoBehaviour
+{
+	void Start()
+	{
+		gameObject.camera.enabled = false;
+	}
+}

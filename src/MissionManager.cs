@@ -1,0 +1,54 @@
+using UnityEngine;
+using LitJson;
+using UnityEngine.SceneManagement;
+
+public struct LotteryInfo
+{
+    string id;
+    int ran;
+    public LotteryInfo(string id,int ran)
+    {
+        this.id = id;
+        this.ran = ran;
+    }
+
+    public string Id
+    {
+        get { return id; }
+        set { id = value; }
+    }
+
+    public int Ran
+    {
+        get { return ran; }
+        set { ran = value; }
+    }
+}
+
+public struct EndlessMission
+{
+    int id;
+    int lv;
+    int platform;
+    public EndlessMission(int id,int lv,int platform)
+    {
+        this.id = id;
+        this.lv = lv;
+        this.platform = platform;
+    }
+    public int ID
+    {
+        set { id = value; }
+        get { return id; }
+    }
+    public int Lv
+    {
+        set { lv = value; }
+        get { return lv; }
+    }
+    public int Platform
+    {
+        set { platform = value; }
+        get { return platform; }
+    }
+}

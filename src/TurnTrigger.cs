@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class TurnTrigger : PlayerTriggerable {
+
+    [SerializeField]
+    bool _turnRight;
+
+    public TurnTrigger () { }
+
+    protected override void OnPlayerEnterTrigger (Player player) {
+        player.MoveModel.Turn(_turnRight);
+    }
+}

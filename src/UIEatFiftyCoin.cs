@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UIEatFiftyCoin : UIScene {
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

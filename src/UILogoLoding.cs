@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class UILogoLoding : UIScene
+{
+
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Water : PlayerTriggerable
+{
+    protected override void OnPlayerEnterTrigger(Player player)
+    {
+        player.StateMachine.changeState<PlayerSwimState>();
+    }
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class WaterExitTrigger : PlayerTriggerable
+{
+    protected override void OnPlayerEnterTrigger(Player player)
+    {
+    }
+}
