@@ -410,7 +410,7 @@ public class InfiniteLevel : Fennerel.SceneElement
     /// </summary>
     /// <param name="platform">The platform component to be removed.</param>
     /// <param name="previous">Whether the removal is performed to previous-left or previous-right.</param>
-    internal void TryRemovePlatformComponent(Platform platform, bool previous)
+    internal void TryRemovePlatformComponent(Platform platform, bool previous = false)
     {
         if (platform.transform.parent != null)
         {
@@ -432,7 +432,7 @@ public class InfiniteLevel : Fennerel.SceneElement
     /// Try to remove a scene component. Please check out the comment of TryRemovePlatformComponent(); they are the same.
     /// </summary>
     /// <param name="scene">A scene component to be removed.</param>
-    internal void TryRemoveSceneComponent(LevelComponent scene, bool previous)
+    internal void TryRemoveSceneComponent(LevelComponent scene, bool previous = false)
     {
         if (scene.transform.parent != null)
         {

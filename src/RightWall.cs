@@ -60,7 +60,7 @@ public class RightWall : MonoBehaviour
 
             if (isCanOnRightWall)
             {
-                if(player.MoveModel.TargetLane != PlayerMoveModel.LanePosition.Middle)
+                if(player.MoveModel.TargetLane != ObjectLocation.Center)
                 {
                     player.Views.GetView<PlayerRun>().SetRightWallTrigger(true);
                     player.Views.GetView<PlayerRun>().setTargetPosition(tartgetPosition.position);
@@ -85,7 +85,7 @@ public class RightWall : MonoBehaviour
             }
 
             if (PlayerPrefs.GetInt("SideGuide", 0) < 3 && !Account.instance.getIsFristPlay()
-                && ui_guide != null && MissionManager.instance.inGame.Player.MoveModel.TargetLane == PlayerMoveModel.LanePosition.Middle
+                && ui_guide != null && MissionManager.instance.inGame.Player.MoveModel.TargetLane == ObjectLocation.Center
                     && Mathf.Abs(posDotDir) <= 15)
             {
                 MissionManager.m_pause = true;

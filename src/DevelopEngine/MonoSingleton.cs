@@ -5,6 +5,7 @@ namespace DevelopEngine
     public class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
     {
         private static T instance;
+        public static bool IsQuiting;
         public static T Instance
         {
             get
@@ -19,15 +20,26 @@ namespace DevelopEngine
                     }
                     if (MonoSingleton<T>.instance == null)
                     {
-                        Console.LogError("Failed to create instance of " + typeof(T).FullName + ".");
+                        Debug.LogError("Failed to create instance of " + typeof(T).FullName + ".");
                     }
                 }
                 return MonoSingleton<T>.instance;
             }
         }
 
+        protected virtual void Awake()
+        {
+            OnAwake();
+        }
+
+        protected virtual void OnAwake()
+        {
+
+        }
+
         private void OnApplicationQuit()
         {
+            MonoSingleton<T>.IsQuiting = true;
             if (MonoSingleton<T>.instance != null)
             {
                 MonoSingleton<T>.instance = null;

@@ -1,0 +1,69 @@
+// The start: does the engine's part and no more. It loads the boot scene, runs the frame loop, builds each scene
+// that the code loads, and reads a person's commands from standard input, one per line.
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Program
+{
+    static readonly string[] Logos = { "obj_my", "obj_ip", "obj_fennerel" };
+    static string shownLogo;
+    static bool stop;
+
+    public static int Main()
+    {
+        Scenes.Install();
+        SceneManager.sceneLoaded += name => Console.WriteLine("[scene] " + name + " loaded");
+        SceneManager.sceneUnavailable += name =>
+        {
+            Console.WriteLine("[scene] the code loads " + name + ", which this start cannot build yet");
+            stop = true;
+        };
+        SceneManager.LoadScene(Scenes.Boot);
+        // The boot plays by itself until the code loads the next scene.
+        Frame();
+        while (!stop && SceneManager.activeSceneName == Scenes.Boot && Time.time < 10f)
+            Frame();
+        string line;
+        while (!stop && !Application.quitRequested && (line = Console.ReadLine()) != null)
+            Command(line.Trim());
+        return 0;
+    }
+
+    static void Frame()
+    {
+        EngineLoop.Frame();
+        string shown = null;
+        foreach (string logo in Logos)
+        {
+            GameObject go = GameObject.Find(logo);
+            if (go != null)
+                shown = shown == null ? logo : "";
+        }
+        if (!string.IsNullOrEmpty(shown) && shown != shownLogo)
+        {
+            shownLogo = shown;
+            Console.WriteLine("[logo] " + shown + " at " + Time.time.ToString("0.00") + " s");
+        }
+    }
+
+    static void Command(string line)
+    {
+        string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+            return;
+        switch (words[0])
+        {
+            case "frames":
+                for (int n = int.Parse(words[1]); n > 0 && !stop; n--)
+                    Frame();
+                break;
+            case "quit":
+                stop = true;
+                break;
+            default:
+                Console.WriteLine("unknown command: " + line);
+                break;
+        }
+    }
+}

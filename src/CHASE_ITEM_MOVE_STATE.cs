@@ -1,0 +1,7 @@
+/// <summary>
+/// Movement state of a chaser (ChaseAI).
+/// </summary>
+public enum CHASE_ITEM_MOVE_STATE
+{
+	RUN,
+}

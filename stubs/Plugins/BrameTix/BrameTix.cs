@@ -1,0 +1,4 @@
+// Stand-in for BrameTix: the game names this namespace only in a using line and uses nothing from it.
+namespace BrameTix
+{
+}

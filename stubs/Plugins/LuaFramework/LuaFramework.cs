@@ -1,0 +1,4 @@
+// Stand-in for the Lua framework's LuaFramework namespace: the game names it only in a using line and uses nothing from it.
+namespace LuaFramework
+{
+}

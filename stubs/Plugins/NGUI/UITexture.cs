@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UITexture: a widget showing a whole texture (not drawn here).
+public class UITexture : UIBasicSprite
+{
+}
