@@ -52,11 +52,32 @@ public static class Program
         string[] words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
             return;
+        string arg = words.Length > 1 ? words[1] : "";
         switch (words[0])
         {
             case "frames":
-                for (int n = int.Parse(words[1]); n > 0 && !stop; n--)
+                for (int n = int.Parse(arg); n > 0 && !stop; n--)
                     Frame();
+                break;
+            case "click":
+                if (!Person.Click(arg))
+                    Console.WriteLine("no active widget " + arg);
+                break;
+            case "key":
+                Person.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                break;
+            case "swipe":
+                Person.Swipe(arg == "left" ? new Vector2(-1, 0) : arg == "right" ? new Vector2(1, 0) : arg == "up" ? new Vector2(0, 1) : new Vector2(0, -1));
+                break;
+            case "tap":
+                Person.Tap();
+                break;
+            case "touch":
+                if (!Person.Touch(arg))
+                    Console.WriteLine("no active object " + arg + " or no player");
+                break;
+            case "ui":
+                Console.Write(Person.Ui());
                 break;
             case "quit":
                 stop = true;
