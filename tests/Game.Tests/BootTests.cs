@@ -1,20 +1,14 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class BootTests
 {
-    // Loads the boot scene as the start does.
     static void Boot(int width, int height)
     {
-        EngineLoop.Reset();
-        EngineLoop.ThrowOnError = true;
-        Screen.SetSize(width, height);
-        Scenes.Install();
-        SceneManager.LoadScene(Scenes.Boot);
-        EngineLoop.Frame();
+        Play.Fresh(width, height);
+        Play.Load(Scenes.Boot);
     }
 
     static string ShownLogo()
