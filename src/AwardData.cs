@@ -1,7 +1,7 @@
 /// <summary>
 /// One prize of the lottery table: item id, probability out of 10000 and the count range.
 /// </summary>
-public class AwardData
+public struct AwardData
 {
 	public int id;
 	public int proba;

@@ -186,7 +186,7 @@ public class Pay : MonoBehaviour
         UIChooseMain temp = FindObjectOfType<UIChooseMain>();
         if(temp!=null)
             temp.startButtonClick = false;
-        if(BookEventManager.Instance!=null)
+        if(FindObjectOfType<BookEventManager>()!=null)
            BookEventManager.Instance.buyButtonClick = false;
 
         if (Application.loadedLevelName == "UIChoose"&&int.Parse(_str)==11)
@@ -221,7 +221,7 @@ public class Pay : MonoBehaviour
         UIChooseMain temp = FindObjectOfType<UIChooseMain>();
         if (temp != null)
             temp.startButtonClick = false;
-        if (BookEventManager.Instance != null)
+        if (FindObjectOfType<BookEventManager>() != null)
             BookEventManager.Instance.buyButtonClick = false;
 
         if (Application.loadedLevelName == "UIChoose" && int.Parse(_str) == 11)

@@ -61,7 +61,7 @@ public static class Person
         return true;
     }
 
-    // The visible screens, with the text of their labels and the names of their sprites.
+    // The visible screens, with the text of their labels, the names of their sprites and how full their bars are.
     public static string Ui()
     {
         StringBuilder text = new StringBuilder();
@@ -75,6 +75,8 @@ public static class Person
                 else if (widget is UISprite)
                     text.AppendLine("  " + widget.name + " [" + ((UISprite)widget).spriteName + "]");
             }
+            foreach (UIProgressBar bar in scene.GetComponentsInChildren<UIProgressBar>())
+                text.AppendLine("  " + bar.name + " (" + (int)System.Math.Round(bar.value * 100f) + "%)");
         }
         return text.ToString();
     }

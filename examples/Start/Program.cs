@@ -24,9 +24,21 @@ public static class Program
         Frame();
         while (!stop && SceneManager.activeSceneName == Scenes.Boot && Time.time < 10f)
             Frame();
+        // and the first frame of the scene it loads.
+        if (!stop)
+            Frame();
         string line;
         while (!stop && !Application.quitRequested && (line = Console.ReadLine()) != null)
-            Command(line.Trim());
+        {
+            try
+            {
+                Command(line.Trim());
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is OverflowException)
+            {
+                Console.WriteLine("bad argument: " + line);
+            }
+        }
         return 0;
     }
 

@@ -8,6 +8,10 @@ namespace UnityEngine
     {
         readonly string _name;
 
+        // The callback the phone sends for "pay": PayFailed, as when nothing is paid. Only a test sets it to
+        // PaySuccess (the start and the game never do).
+        public static string PayAnswer = "PayFailed";
+
         internal AndroidJavaObject(string name)
         {
             _name = name;
@@ -20,7 +24,7 @@ namespace UnityEngine
             {
                 GameObject pay = GameObject.Find("Pay");
                 if (pay != null)
-                    pay.SendMessage("PayFailed", args.Length > 0 ? args[0] : null);
+                    pay.SendMessage(PayAnswer, args.Length > 0 ? args[0] : null);
                 else
                     Debug.LogError("UnitySendMessage: object Pay not found");
             }

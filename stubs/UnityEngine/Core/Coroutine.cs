@@ -39,7 +39,17 @@ namespace UnityEngine
         internal bool activating;
 
         public bool allowSceneActivation { get; set; } = true;
-        public float progress { get { return progressField; } }
+        // The engine loads on a background thread, so a script that keeps reading progress within one frame sees
+        // it climb: each read finds the first stage 0.01 further on, up to 0.9.
+        public float progress
+        {
+            get
+            {
+                if (!done && progressField < 0.9f)
+                    progressField = Math.Min(0.9f, progressField + 0.01f);
+                return progressField;
+            }
+        }
         public bool isDone { get { return done; } }
     }
 

@@ -36,7 +36,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.fixedDeltaTime = dt;
             Time.now += Time.deltaTime;
             Time.real += dt;
             Input.NextFrame();
@@ -49,10 +48,20 @@ namespace UnityEngine
                     Send(mb, "Start", null, false);
                 }
             }
-            if (Time.timeScale > 0f)
+            // Fixed steps (Time.fixedDeltaTime, 0.02 s unless the game sets it) up to the frame's scaled time.
+            while (Time.timeScale > 0f && Time.fixedDeltaTime > 0f && Time.fixedNow + Time.fixedDeltaTime <= Time.now + 1e-7)
             {
-                CallAll("FixedUpdate");
-                Physics.Step();
+                Time.fixedNow += Time.fixedDeltaTime;
+                Time.inFixedStep = true;
+                try
+                {
+                    CallAll("FixedUpdate");
+                    Physics.Step();
+                }
+                finally
+                {
+                    Time.inFixedStep = false;
+                }
                 Coroutine.ResumeWaiting(typeof(WaitForFixedUpdate));
             }
             CallAll("Update");
@@ -144,6 +153,8 @@ namespace UnityEngine
             Coroutine.all.Clear();
             MonoBehaviour.invokes.Clear();
             Time.now = 0;
+            Time.fixedNow = 0;
+            Time.inFixedStep = false;
             Time.real = 0;
             Time.deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;

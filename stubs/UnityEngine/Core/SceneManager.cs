@@ -41,13 +41,23 @@ namespace UnityEngine.SceneManagement
 
         // At the end of each frame: progress climbs by 0.3 up to 0.9; at 0.9 a load that may activate is carried out
         // a frame after activation was allowed, so that the frame which allows it still shows the old scene.
+        // As in Unity, a load held back (allowSceneActivation false) also holds back the loads asked for after it.
         internal static void Step()
         {
+            bool held = false;
             foreach (AsyncOperation op in pending.ToArray())
             {
                 if (op.progressField < 0.9f)
                 {
                     op.progressField = Math.Min(0.9f, op.progressField + 0.3f);
+                    held |= !op.allowSceneActivation;
+                }
+                else if (held)
+                {
+                }
+                else if (!op.allowSceneActivation)
+                {
+                    held = true;
                 }
                 else if (op.allowSceneActivation && !op.activating)
                 {

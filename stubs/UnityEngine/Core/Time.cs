@@ -5,10 +5,14 @@ namespace UnityEngine
     {
         internal static double now;   // scaled time, kept in double so that waits add up exactly
         internal static double real;
+        // The fixed-step clock: FixedUpdate runs in steps of fixedDeltaTime until it catches up with the frame's time,
+        // and inside a step time and deltaTime are the step's, as in Unity.
+        internal static double fixedNow;
+        internal static bool inFixedStep;
 
         public static float time
         {
-            get { return (float)now; }
+            get { return (float)(inFixedStep ? fixedNow : now); }
         }
 
         // Time the frame loop has run, unscaled (not the wall clock).
@@ -17,7 +21,13 @@ namespace UnityEngine
             get { return (float)real; }
         }
 
-        public static float deltaTime { get; internal set; }
+        static float _deltaTime;
+
+        public static float deltaTime
+        {
+            get { return inFixedStep ? fixedDeltaTime : _deltaTime; }
+            internal set { _deltaTime = value; }
+        }
         public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
