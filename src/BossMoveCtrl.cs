@@ -428,6 +428,7 @@ public class BossMoveCtrl : MonoBehaviour
 
         //QTE,QTE和滑动条只要有一个成功就判定玩家挣脱成功
         MonoSingleton<UI_bosBat_QTE>.Instance.CreateQTE();
+        MonoSingleton<UI_bosBat_Slider>.Instance.StartMove();
         float timer = 0f;
         while (true)
         {

@@ -149,9 +149,9 @@ public class LoadAssetsBundle : MonoBehaviour
 	public bool LoadAssetsOver
 	{
 		get{
-			// True when the two index fields add up to the same total that Start gives
-			// assetsCount. LoadingAssets hides itself once this holds.
-			return (decompressionAssetsIndex+levelComponentAssetsIndex==(playerAssetsList.Count+levelComponentList.Count-2));
+			// True once the loads counted reach the total that Start gives assetsCount.
+			// LoadingAssets hides itself once this holds.
+			return (loadCount>=(playerAssetsList.Count+levelComponentList.Count-2));
 			}
 	}
 	

@@ -89,10 +89,10 @@ public class MissionLevel : InfiniteLevel {
 					}
                 }
                 // Past the last chunk, a boss mission sets index to 0, which the increment below
-                // turns into 1, so the route loops from chunk 1. An infinity mission switches to
-                // mission 99 and bumps infinitIndex, but only when creatTransitionPlatformState is
-                // unset and CreatTransitionPlatform() returns false; otherwise spawning stops. Any
-                // other mission type stops.
+                // turns into 1, so the route loops from chunk 1. An infinity mission first asks
+                // CreatTransitionPlatform() for a transition chunk; once that chunk is placed (or when
+                // none is added) it switches to mission 99 and bumps infinitIndex. Any other mission
+                // type stops.
                 if (index <= currentMission.levelChunk.Count - 1)
                 {
                     Vector3 dir = lastPlatform.GetOuterDirection();
@@ -119,8 +119,9 @@ public class MissionLevel : InfiniteLevel {
                     }
                     else if (currentMission.getMasterTraditionType() == MissionControlType.MISSION_CONTROL_INFINITY)
                     {
-                        if (!MissionManager.instance.creatTransitionPlatformState && !MissionManager.instance.CreatTransitionPlatform())
+                        if (MissionManager.instance.creatTransitionPlatformState || !MissionManager.instance.CreatTransitionPlatform())
                         {
+                            MissionManager.instance.creatTransitionPlatformState = false;
                             index = 0;
                             MissionManager.instance.setCurrentMission(99, false);
                             MissionManager.instance.infinitIndex++;

@@ -444,7 +444,7 @@ public class UIAttribute : UIScene
             skillDef.Add(up_info.skill4);
         }
         tips.callback = LevelUpCollider;
-        tips.PopUpTips(skillDef);
+        tips.PopUpTips(skillDef, null, true);
         Show();
 		switch(ActorInfoManager.instance.getActorInfo(MonoSingleton<ActorManager>.Instance.currentId).getLevel())
 		{

@@ -85,7 +85,7 @@ public class UIEndless : UIScene
 		}
 
 		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").callback = LevelUpCollider;
-		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").PopUpTips(skillDef);
+		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").PopUpTips(skillDef, null, true);
 	}
 
 	protected void Upgrade(int _id, int _lv = -1, bool _cost = true)
@@ -93,7 +93,7 @@ public class UIEndless : UIScene
 		ActorInfo a = ActorInfoManager.instance.getActorInfo(_id);
 		if(a != null)
 		{
-			int r = a.upgrade(_lv, false);
+			int r = a.upgrade(_lv, _cost);
 			switch(r)
 			{
 			case -1:

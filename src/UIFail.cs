@@ -298,7 +298,7 @@ public class UIFail : UIScene
 		}
 
 		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").callback = LevelUpCollider;
-		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").PopUpTips(skillDef);
+		MonoSingleton<UIManager>.Instance.GetUI<UI_tips>("UI_Tips").PopUpTips(skillDef, null, true);
 
 		CheckLevelUpCost();
 		switch (ActorInfoManager.instance.getActorInfo(MonoSingleton<ActorManager>.Instance.currentId).getLevel())

@@ -61,7 +61,7 @@ public static class Person
         return true;
     }
 
-    // The visible screens, with the text of their labels, the names of their sprites and how full their bars are.
+    // The visible screens, with the text of their labels, the names of their sprites and how full their bars are; the audio playing.
     public static string Ui()
     {
         StringBuilder text = new StringBuilder();
@@ -77,6 +77,12 @@ public static class Person
             }
             foreach (UIProgressBar bar in scene.GetComponentsInChildren<UIProgressBar>())
                 text.AppendLine("  " + bar.name + " (" + (int)System.Math.Round(bar.value * 100f) + "%)");
+        }
+        // What the audio sources are playing (nothing is heard: the stand-in keeps the clip).
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+        {
+            if (source.isPlaying)
+                text.AppendLine("audio " + source.name + ": " + source.clip.name + (source.loop ? " (loop)" : ""));
         }
         return text.ToString();
     }

@@ -1,7 +1,8 @@
 // The run's world (scene MissionGame, loaded additively by LoadingIt): the SceneElementManager with InGame, the
-// player, its camera and the MissionLevel, the EffectManager's pools, and the engine assets the run loads by name:
-// the LevelComponentGroups asset with its blank level pieces (one per id the chunk tables name), the game config,
-// the character models. Art is blank.
+// player, its camera and the MissionLevel, the mission intros, the EffectManager's pools; and the engine assets the
+// run loads by name: the LevelComponentGroups asset, the environments, the game config, the character models, and
+// the blank level pieces (one per id the chunk tables name) that the main menu's preload files into the groups.
+// Art is blank.
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Fennerel;
@@ -10,12 +11,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // The pickups and effects that EffectManager pools and the spawn points place by name.
+    // The pickups each platform piece carries, in the order they lie along it.
     static readonly string[] Pickups = { "Coin", "CoinMagnet", "DoubleCoin", "ShieldPowerup", "BigJump", "Mushroom", "Weapon", "FlyIteam" };
 
     static void BuildMissionGame()
     {
         RegisterRunAssets();
+        BossAssets();
         GameObject root = Make("SceneElementManager");
         SceneElementManager manager = root.AddComponent<SceneElementManager>();
 
@@ -156,6 +158,7 @@ public static partial class Scenes
         go.transform.localPosition = at;
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.isTrigger = true;
+        box.size = new Vector3(3f, 2f, 3f);
         go.AddComponent(typeof(Player).Assembly.GetType(id));
         return go;
     }
@@ -173,7 +176,9 @@ public static partial class Scenes
 
     // ---- Engine assets of the run, loaded by name ----
 
-    // The LevelComponentGroups asset, the game config and the character models, registered once per engine reset.
+    // The LevelComponentGroups asset (its three groups, which the preload of LoadAssetsBundle fills with the level
+    // pieces the bundles bring: see LevelPieces), the environments, the game config and the character models;
+    // registered once per engine reset, before anything loads them.
     public static void RegisterRunAssets()
     {
         if (Resources.Load<LevelComponentGroups>("LevelComponentGroups") is LevelComponentGroups known && known.PlatformGroup != null)
@@ -182,13 +187,6 @@ public static partial class Scenes
         groups.PlatformGroup = Group("Platforms");
         groups.SceneGroup = Group("Scenes");
         groups.FunctionalUnitGroup = Group("FunctionalUnits");
-        foreach (LevelComponent piece in LevelPieces())
-        {
-            if (piece.Type == ObjectType.Platform)
-                groups.PlatformGroup.Group.Add(piece);
-            else
-                groups.SceneGroup.Group.Add(piece);
-        }
         Resources.Register("LevelComponentGroups", groups);
 
         // One environment, the clay ground, with the boss its missions name by index.
@@ -207,8 +205,22 @@ public static partial class Scenes
         environments.Transitions = new List<Fennerel.InfiniteRunner.EnvironmentTransition>();
         Resources.Register("EnvironmentGroup", environments);
 
-        // The models the run shows for each actor of the actor_info table: a character with the hand point its weapon
-        // hangs on, a pet, a horse with its rider's seat; each with its (unplayed) animations and a blank skinned mesh.
+        foreach (GameObject model in ActorModels())
+            Resources.Register("UIPlayerModel/" + model.name, model);
+
+        ScriptableGameConfig config = ScriptableObject.CreateInstance<ScriptableGameConfig>();
+        config.PlatformLaneWidth = 4f;
+        config.DifficultySegments = new List<int> { 1000, 2000, 4000 };
+        config.Player = new PlayerConfig { SpeedShifts = new List<float> { 25f, 30f, 35f, 40f, 45f, 50f } };
+        Resources.Register("ScriptableGameConfig", config);
+    }
+
+    // The models the run shows for each actor of the actor_info table, named 2<id> as the code loads them: a
+    // character with the hand point its weapon hangs on, a pet, a horse with its rider's seat; each with its
+    // (unplayed) animations and a blank skinned mesh.
+    public static List<GameObject> ActorModels()
+    {
+        List<GameObject> models = new List<GameObject>();
         TextAsset actors = Resources.Load<TextAsset>("actor_info");
         foreach (string line in actors == null ? new string[0] : actors.text.Split('\n'))
         {
@@ -228,14 +240,9 @@ public static partial class Scenes
                 model.AddComponent<Horse>().point = point;
             else
                 model.AddComponent<Role>().point = point;
-            Resources.Register("UIPlayerModel/2" + id, model);
+            models.Add(model);
         }
-
-        ScriptableGameConfig config = ScriptableObject.CreateInstance<ScriptableGameConfig>();
-        config.PlatformLaneWidth = 4f;
-        config.DifficultySegments = new List<int> { 1000, 2000, 4000 };
-        config.Player = new PlayerConfig { SpeedShifts = new List<float> { 25f, 30f, 35f, 40f, 45f, 50f } };
-        Resources.Register("ScriptableGameConfig", config);
+        return models;
     }
 
     static LevelComponentGroup Group(string name)
@@ -247,7 +254,7 @@ public static partial class Scenes
 
     // A blank level piece for each platform and scene id that the chunk tables (missionbuild, endless) name: a
     // platform is 100 long, with its InnerPoint at the start, its OuterPoint at the end, a ground box three lanes
-    // wide and a power-up spawn point; a scene is an empty piece.
+    // wide, its coins, pickups, an obstacle, and (beside the track) hazards and triggers; a scene is an empty piece.
     public static List<LevelComponent> LevelPieces()
     {
         List<LevelComponent> pieces = new List<LevelComponent>();
@@ -308,6 +315,10 @@ public static partial class Scenes
         obstacle.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 1f);
         Pickup("Spike", piece.transform, new Vector3(10f, 1f, 50f));
         Pickup("DeadTrigger", piece.transform, new Vector3(10f, 1f, 60f));
+        // And the triggers that switch the player's way of moving: speed-up road, landscape, water, the sky.
+        string[] triggers = { "SpeedUpRoad", "LandscapeModeEnterTrigger", "LandscapeModeExitTrigger", "Water", "WaterExitTrigger", "ReadyToWelkin", "UpToWelkin" };
+        for (int i = 0; i < triggers.Length; i++)
+            Pickup(triggers[i], piece.transform, new Vector3(-10f, 1f, 10f + 10f * i));
         return lc;
     }
 }

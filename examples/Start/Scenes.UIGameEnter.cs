@@ -11,8 +11,8 @@ public static partial class Scenes
         Pay pay = Make("Pay").AddComponent<Pay>();
         pay.sdk = true;
         MissionManager missionManager = Make("MissionManager").AddComponent<MissionManager>();
-        missionManager.theFinishMarks = EngineLoop.CreatePrefab("FinishMarks");
-        Make("LoadAssetsBundle").AddComponent<LoadAssetsBundle>();
+        missionManager.theFinishMarks = FinishMarks();
+        LevelPieceBundles(Make("LoadAssetsBundle").AddComponent<LoadAssetsBundle>());
         Make("GiftBagControl").AddComponent<GiftBagControl>();
         Make("GameInfo").AddComponent<GameInfo>();
 

@@ -8,9 +8,6 @@ public static partial class Scenes
     static void BuildUIInGame()
     {
         Transform ui = Widgets.Root("UI Root (InGame)");
-        // NGUI draws the screens through their own camera; here they stay clear of the run's world boxes.
-        ui.parent.position = new Vector3(0f, -10000f, 0f);
-
         // Screens whose own Start needs nothing of the run come first, so it runs before GameInfo hides them.
         UIBreakGlass glass = Widgets.Screen<UIBreakGlass>("UI_BreakGlass", ui);
         for (int i = 1; i <= 3; i++)
@@ -24,6 +21,7 @@ public static partial class Scenes
         Widgets.MakeSureScreen(ui);
         Widgets.TipsScreen(ui);
         MissionEndScreens(ui);
+        EndlessScreens(ui);
         TimeOutScreen(ui);
         GuideScreen(ui);
 
@@ -32,6 +30,7 @@ public static partial class Scenes
         // The skip button over the mission's intro.
         Widgets.Button("UI_FinishAnim", Widgets.Screen<UI_FinishAnim>("UI_FinishAnim", ui).transform);
         InGameScreen(ui);
+        BossScreens(ui);
         UICoinFly fly = Widgets.Screen<UICoinFly>("UI_CoinFly", ui);
         for (int i = 0; i < 10; i++)
             Widgets.Sprite("Coin0" + i, fly.transform).gameObject.AddComponent<Animation>();
@@ -40,6 +39,9 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
             Widgets.Sprite("BossHit0" + i, fly.transform).gameObject.AddComponent<Animation>();
         Widgets.Node("Chip00", fly.transform).AddComponent<Animation>();
+        // NGUI draws the screens through their own camera; here they stay clear of the run's world boxes (last:
+        // children keep their world place when parented).
+        ui.parent.position = new Vector3(0f, -10000f, 0f);
     }
 
     // The HUD: hearts, distance and goal labels, the item buttons with their counts, the pause button.
@@ -95,7 +97,7 @@ public static partial class Scenes
         Transform guide = Widgets.Screen<UI_Guide>("UI_Guide", ui).transform;
         Transform arrow = Widgets.Node("Guide", guide).transform;
         Widgets.Tween<TweenPosition>(Widgets.Sprite("Hand", arrow).gameObject);
-        Widgets.Node("Guide02", guide);
+        Widgets.Tween<TweenPosition>(Widgets.Sprite("Hand", Widgets.Node("Guide02", guide).transform).gameObject); // UpAndDown pairs its tweens with Guide's
         Widgets.Button("Guide_button", guide);
         for (int i = 1; i <= 6; i++)
             Widgets.Button("Button_Skill0" + i, guide);

@@ -37,5 +37,6 @@ public static partial class Scenes
         LoadingIt load = Make("LoadingIt").AddComponent<LoadingIt>();
         load.Root = ui.parent.gameObject;
         load.pro = bar;
+        ui.parent.position = new Vector3(0f, -10000f, 0f); // clear of the run's world boxes, which load under it (last: children keep their world place)
     }
 }

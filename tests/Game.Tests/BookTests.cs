@@ -303,4 +303,44 @@ public class BookTests
         Click("UI_Store/ButtonClose", 1);
         Assert.True(Enabled("ButtonLevelUp"));
     }
+
+    // From the book into a mission, to death: the revive screen and then the failure screen level the character up
+    // too, and say so at the top level.
+    [Fact]
+    public void TheRunsEndScreensLevelUpTheCharacterAndSayWhenItIsAtTheTop()
+    {
+        Book("Button_Mission");
+        PlayerPrefs.SetInt("oneMission", 1);
+        A.addGoldCoin(30000);
+        Assert.Contains("UIMissonChoose", Loads(() => Person.Click("Button_Start")));
+        Person.Click("Button_Misson000");
+        Assert.Contains("UILoading", Loads(() => Person.Click("UI_Settlement_Button/Button_Start"), 90));
+        for (int i = 0; i < 300 && GameObject.Find("Button_Enter") == null; i++)
+            EngineLoop.Frame();
+        Person.Click("Button_Enter");
+        EngineLoop.Frames(20);
+        Person.Click("UI_FinishAnim/UI_FinishAnim");
+        Player player = MissionManager.instance.inGame.Player;
+        for (int i = 0; i < 10 && !player.IsDead; i++)
+        {
+            player.TryKill();
+            EngineLoop.Frames(70);
+        }
+        Assert.True(UIManager.Instance.IsVisible("UI_Attribute"));
+
+        ActorInfo info = ActorInfoManager.instance.getActorInfo(101);
+        int level = info.getLevel();
+        Click("UI_Attribute/Button_LevelUp", 150);
+        Assert.Equal(level + 1, info.getLevel());
+        Person.Click("UI_Attribute/Button_Close");
+        Assert.True(UIManager.Instance.IsVisible("UI_Fail"));
+        while (!info.isMaxLevel())
+        {
+            level = info.getLevel();
+            Click("UI_Fail/Button_LevelUp", 150);
+            Assert.Equal(level + 1, info.getLevel());
+        }
+        Click("UI_Fail/Button_LevelUp", 2);
+        Assert.Equal("当前角色已满级！", Text("UI_Tips/Label_tip01"));
+    }
 }

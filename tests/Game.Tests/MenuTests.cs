@@ -75,9 +75,10 @@ public class MenuTests
     public void MissionOnAFirstPlayGoesToTheNoviceGuide()
     {
         Menu();
+        EngineLoop.Frames(60); // the menu's preload of the level pieces that the novice run is built of
         List<string> loads = Loads(() => Person.Click("Button_Mission"));
         Assert.Equal(GAME_MODE_TYPE.GAME_MODE_MISSION, UIManager.Instance.m_Game_Type);
-        Assert.Equal(new[] { "TempLoading", "NoviceGuide" }, loads);
+        Assert.Equal(new[] { "TempLoading", "NoviceGuide", "UIInGame" }, loads); // NoviceGuide's LoadUI adds the run's screens
         Assert.Equal(PlayerCDHJ.GOERGELEI, UIManager.Instance.getCurrentActorId());
     }
 

@@ -163,6 +163,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             Input.Reset();
             Resources.Reset();
+            WWW.Reset();
             PlayerPrefs.Reset();
             SceneManager.Reset();
             Application.quitRequested = false;

@@ -151,24 +151,53 @@ namespace UnityEngine
         }
     }
 
-    // Nothing is downloaded: a request is done at once and brings no asset bundle.
+    // Nothing is downloaded: a request brings the bundle whose main asset the host handed over for that file name
+    // (Serve), else none. A download is done on the next frame; a cached bundle is there at once.
     public class WWW
     {
-        public bool isDone { get { return true; } }
-        public AssetBundle assetBundle { get { return null; } }
+        static Dictionary<string, Object> served = new Dictionary<string, Object>();
+        AssetBundle bundle;
+        int doneFrame;
+
+        public bool isDone { get { return Time.frameCount >= doneFrame; } }
+        public AssetBundle assetBundle { get { return bundle; } }
+
+        // Host: a bundle named name (its file name without extension) has this main asset.
+        public static void Serve(string name, Object mainAsset)
+        {
+            served[name] = mainAsset;
+        }
+
+        internal static void Reset()
+        {
+            served.Clear();
+            Caching.cached.Clear();
+        }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             Debug.Log("WWW.LoadFromCacheOrDownload " + url + " (no downloads here)");
-            return new WWW();
+            WWW www = new WWW();
+            if (!Caching.IsVersionCached(url, version))
+                www.doneFrame = Time.frameCount + 1;
+            Object main;
+            if (served.TryGetValue(Path.GetFileNameWithoutExtension(url), out main))
+            {
+                www.bundle = new AssetBundle { mainAsset = main };
+                Caching.cached.Add(url + "#" + version);
+            }
+            return www;
         }
     }
 
+    // A bundle counts as cached at a version once it has been loaded at that version.
     public static class Caching
     {
+        internal static HashSet<string> cached = new HashSet<string>();
+
         public static bool IsVersionCached(string url, int version)
         {
-            return false;
+            return cached.Contains(url + "#" + version);
         }
     }
 }

@@ -1,0 +1,220 @@
+// The run (scenes MissionGame + UIInGame): player control, the track, pickups, hazards, the HUD and pause, skills.
+using UnityEngine;
+using Xunit;
+
+public class RunTests
+{
+    // The main menu's persistent objects, then a character (with a pet, a horse) and a mission set as UIChoose sets them, then the loading
+    // scene, which loads MissionGame and UIInGame additively (LoadingIt), then Enter, and the intro skipped.
+    static Player Run(int mission = 1, int pet = 0, int horse = 0)
+    {
+        Play.Fresh();
+        Play.Load("UIGameEnter");
+        EngineLoop.Frames(2);
+        DevelopEngine.MonoSingleton<UIManager>.Instance.m_Game_Type = GAME_MODE_TYPE.GAME_MODE_MISSION;
+        Account.instance.setIsFristPlay(0); // a returning player: the novice run is behind them
+        Account.instance.setCurrentPlayer(101);
+        Account.instance.setCurrentPet(pet);
+        Account.instance.setCurrentHorse(horse);
+        MissionManager.instance.setCurrentMission(mission);
+        Play.Load("UILoading");
+        for (int i = 0; i < 300 && (MissionManager.instance.inGame == null || GameObject.Find("Button_Enter") == null); i++)
+            EngineLoop.Frame();
+        Person.Click("Button_Enter");
+        EngineLoop.Frames(20);
+        Person.Click("UI_FinishAnim/UI_FinishAnim");
+        return MissionManager.instance.inGame.Player;
+    }
+
+    [Fact]
+    public void ThePlayerRunsAndSwipesChangeLaneJumpAndSlide()
+    {
+        Player player = Run();
+        float z = player.transform.position.z;
+        EngineLoop.Frames(30);
+        Assert.True(player.transform.position.z > z + 10f);
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+
+        Person.Swipe(new Vector2(0, -1));
+        Assert.True(player.MoveModel.IsSliding);
+        EngineLoop.Frames(40);
+        Assert.False(player.MoveModel.IsSliding);
+
+        Person.Swipe(new Vector2(0, 1));
+        EngineLoop.Frames(3);
+        Assert.True(player.transform.position.y > 0.5f);
+        EngineLoop.Frames(40);
+        Assert.True(player.transform.position.y < 0.2f);
+
+        Person.Swipe(new Vector2(1, 0));
+        EngineLoop.Frames(20);
+        Assert.Equal(ObjectLocation.Right, player.MoveModel.TargetLane);
+        Assert.True(player.transform.position.x > 3f);
+    }
+
+    [Fact]
+    public void PiecesArePlacedAheadOfThePlayerAndRemovedBehindIt()
+    {
+        Player player = Run(8); // a 510 m run: the finish stays ahead
+        MissionLevel level = MissionManager.instance.infiniteLevel;
+        Platform first = level.Model.CurrentBottomPlatform;
+        Assert.True(level.Model.CurrentTopPlatform.transform.position.z > player.transform.position.z + 100f);
+
+        EngineLoop.RunFor(13f);
+        Assert.True(player.transform.position.z > 300f);
+        Assert.False(first.gameObject.activeInHierarchy && first.transform.position.z < 1f);
+        Assert.NotSame(first, level.Model.CurrentBottomPlatform);
+        Assert.True(level.Model.CurrentTopPlatform.transform.position.z > player.transform.position.z + 100f);
+    }
+
+    [Fact]
+    public void PickupsCountAndStartTheirPowerUpForItsTime()
+    {
+        Player player = Run(8);
+        Person.Touch("Coin");
+        EngineLoop.Frame();
+        Assert.Equal(MissionManager.doubleMode ? 2 : 1, player.LevelModel.coinCount());
+
+        Person.Touch("CoinMagnet");
+        Assert.True(player.LevelModel.IsAbsorbing);
+        Person.Touch("DoubleCoin");
+        Assert.True(player.LevelModel.IsDoubleCoin);
+        Person.Touch("ShieldPowerup");
+        Assert.True(player.LevelModel.IsWithSpecialProtection);
+        Person.Touch("BigJump");
+        EngineLoop.Frames(10);
+        Assert.True(player.Views.GetView<PlayerWithItem>().enabled);
+        Assert.True(player.transform.position.y > 3f);
+
+        // The magnet lasts (attribute 3 + 1) x item 1's duration.
+        float time = (Account.instance.getCurrentPlayer().getAttr(3) + 1) * ItemDefManager.instance.getDef(1).m_duration_time;
+        EngineLoop.RunFor(time - 1f);
+        Assert.True(player.LevelModel.IsAbsorbing);
+        EngineLoop.RunFor(2f);
+        Assert.False(player.LevelModel.IsAbsorbing);
+    }
+
+    [Fact]
+    public void RunningIntoAnObstacleCostsAHeartAndADeadTriggerEndsTheRun()
+    {
+        Player player = Run();
+        float hp = Account.instance.getCurrentPlayer().getHP();
+        Person.Swipe(new Vector2(-1, 0));
+        EngineLoop.RunFor(1.2f);
+        Assert.False(GameObject.Find("Obstacle") != null && GameObject.Find("Obstacle").transform.position.z < 30f);
+        Assert.Equal(hp - 1, Account.instance.getCurrentPlayer().getHP());
+
+        Person.Swipe(new Vector2(1, 0));
+        EngineLoop.RunFor(2.2f); // past the invincible time after a hit
+        Person.Touch("Spike");
+        Assert.Equal(hp - 2, Account.instance.getCurrentPlayer().getHP());
+
+        Person.Touch("DeadTrigger");
+        Assert.True(player.IsDead);
+        Assert.True(MissionManager.m_pause);
+    }
+
+    static bool Shown(string screen)
+    {
+        return DevelopEngine.MonoSingleton<UIManager>.Instance.IsVisible(screen);
+    }
+
+    static string Text(string label)
+    {
+        return GameObject.Find(label).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void TheHudCountsTheItemButtonsUseOwnedItemsAndPauseContinues()
+    {
+        Player player = Run();
+        Assert.True(Shown("UI_InGame"));
+        EngineLoop.RunFor(2f);
+        Assert.Equal(player.LevelModel.IntDistance.ToString(), Text("Label_Distance"));
+        Assert.True(player.LevelModel.IntDistance > 40);
+
+        int magnets = Account.instance.getOwnerItemCount(1);
+        Person.Click("Button_Skill01");
+        Assert.True(player.LevelModel.IsAbsorbing);
+        Assert.Equal(magnets - 1, Account.instance.getOwnerItemCount(1));
+        Assert.Equal((magnets - 1).ToString(), Text("Label_Magnet_Count"));
+
+        Person.Click("Button_TimeOut");
+        Assert.True(MissionManager.m_pause);
+        Assert.True(Shown("UI_TimeOut"));
+        float z = player.transform.position.z;
+        EngineLoop.RunFor(1f);
+        Assert.Equal(z, player.transform.position.z);
+
+        Person.Click("Button_Continue");
+        Assert.False(Shown("UI_TimeOut"));
+        EngineLoop.RunFor(3.1f);
+        Assert.False(MissionManager.m_pause);
+        EngineLoop.Frames(5);
+        Assert.True(player.transform.position.z > z + 2f);
+    }
+
+    [Fact]
+    public void WithNoItemLeftTheItemPackGoesThroughPayUnpaidAndBackLeavesForTheBook()
+    {
+        Player player = Run();
+        Account.instance.addOwnerItem(3, -Account.instance.getOwnerItemCount(3));
+        Person.Click("Button_Skill02");
+        if (Shown("UI_MakeSure"))
+        {
+            Assert.Contains("3元", Text("UI_MakeSure/Label_text"));
+            Person.Click("UI_MakeSure/Button_Left");
+        }
+        EngineLoop.Frames(3);
+        Assert.Equal(0, Account.instance.getOwnerItemCount(3));
+        Assert.False(player.LevelModel.IsDoubleCoin);
+
+        MissionManager.m_pause = false;
+        EngineLoop.Frame();
+        Person.Click("Button_TimeOut");
+        Person.Click("Button_Back");
+        for (int i = 0; i < 100 && Application.loadedLevelName != "UIChoose"; i++)
+            EngineLoop.Frame();
+        Assert.Equal("UIChoose", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void ThePetsSkillStartsInTheRunAndTheHorseFliesFromItsButton()
+    {
+        Player player = Run(8, 203, 302);
+        EngineLoop.Frames(3);
+        // Pet 203's skill 2303 shields the player and says so.
+        Assert.True(player.LevelModel.IsWithSpecialProtection);
+        Assert.Equal("宠物技能触发", Text("Label_Pet_Prompt"));
+
+        // Horse 302's skill 3102 offers the fly button; flying lifts the player and rides the horse.
+        Assert.NotNull(GameObject.Find("SkillFly"));
+        Person.Click("SkillFly");
+        EngineLoop.Frames(10);
+        Assert.True(player.m_skill_control.getFlyWithHorse());
+        Assert.True(player.m_skill_control.getHorseSee());
+        Assert.True(player.transform.position.y > 5f);
+    }
+
+    [Fact]
+    public void TriggersSwitchThePlayersWayOfMoving()
+    {
+        Player player = Run(8);
+        float speed = player.MoveModel.CurrentForwardSpeed;
+        Person.Touch("SpeedUpRoad");
+        Assert.Equal(speed + 10f, player.MoveModel.CurrentForwardSpeed);
+
+        Person.Touch("LandscapeModeEnterTrigger");
+        Assert.True(player.StateMachine.IsInState<PlayerLandscapeState>());
+        Assert.False(player.Views.GetView<PlayerRun>().ChangeLaneEnabled);
+        Person.Touch("LandscapeModeExitTrigger");
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+
+        Person.Touch("Water");
+        Assert.True(player.StateMachine.IsInState<PlayerSwimState>());
+        Person.Touch("WaterExitTrigger");
+        Person.Touch("UpToWelkin");
+        Assert.True(player.StateMachine.IsInState<PlayerFlyState>());
+        Assert.True(player.IsFlying);
+    }
+}
