@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-public class AccountTests : IDisposable
+public class AccountTests
 {
     // A start of the program into the main menu, whose scene holds the Account.
     static void Start()
@@ -17,20 +17,8 @@ public class AccountTests : IDisposable
     // The program ends and starts again: the engine and the game's table singletons begin anew, PlayerPrefs stay.
     static void Restart()
     {
-        EngineLoop.Reset();
-        ForgetTables();
-        Scenes.Install();
+        Play.Restart();
         Start();
-    }
-
-    // The tables' singletons outlive an engine reset; the actor levels that a test changed go with them.
-    public void Dispose() => ForgetTables();
-
-    static void ForgetTables()
-    {
-        foreach (string t in new[] { "ActorDefManager", "ActorInfoManager", "ActorExpDefManager", "ItemDefManager",
-                     "SkillDefManager", "NovelDefManager", "GiftBagDefManager" })
-            typeof(Account).Assembly.GetType(t).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
 
     [Fact]

@@ -12,9 +12,6 @@ public class BookTests
     static void Book(string button = "Button_Infinite", bool overlay = false)
     {
         Play.Fresh();
-        foreach (string t in new[] { "ActorDefManager", "ActorInfoManager", "ActorExpDefManager" })
-            typeof(Account).Assembly.GetType(t).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
         if (!overlay)
@@ -45,25 +42,6 @@ public class BookTests
         EngineLoop.Frames(frames);
     }
 
-    // The scenes the code asks for during the frames after act.
-    static List<string> Loads(Action act, int frames = 10)
-    {
-        List<string> loads = new List<string>();
-        Action<string> seen = loads.Add;
-        SceneManager.sceneLoaded += seen;
-        SceneManager.sceneUnavailable += seen;
-        try
-        {
-            act();
-            EngineLoop.Frames(frames);
-        }
-        finally
-        {
-            SceneManager.sceneLoaded -= seen;
-            SceneManager.sceneUnavailable -= seen;
-        }
-        return loads;
-    }
 
     static bool Enabled(string name)
     {
@@ -116,8 +94,8 @@ public class BookTests
         Assert.False(Shown("PageA/Button_Pet"));
 
         // Back to the menu and into the book again: the overlay stays away.
-        Assert.Contains("UIGameEnter", Loads(() => Person.Click("UI_Main/ButtonClose")));
-        Assert.Contains("UIChoose", Loads(() => Person.Click("Button_Infinite")));
+        Assert.Contains("UIGameEnter", Play.Loads(() => Person.Click("UI_Main/ButtonClose")));
+        Assert.Contains("UIChoose", Play.Loads(() => Person.Click("Button_Infinite")));
         Assert.False(Shown("Button_Ground"));
         Assert.Equal("Player101", Text("PageA/Sprite_Name"));
     }
@@ -127,7 +105,7 @@ public class BookTests
     {
         Book();
         Click("Button_Right");
-        List<string> loads = Loads(() => Person.Click("Button_Start"));
+        List<string> loads = Play.Loads(() => Person.Click("Button_Start"));
         Assert.Equal(111, A.getCurrentPlayerId());
         Assert.Equal(111, UIManager.Instance.getCurrentActorId());
         Assert.Equal(99, MissionManager.instance.getCurrentMissionId());
@@ -138,12 +116,12 @@ public class BookTests
     public void StartInMissionModeGoesToTheMissionMapAndCardModeTakesATicket()
     {
         Book("Button_Mission");
-        Assert.Contains("UIMissonChoose", Loads(() => Person.Click("Button_Start")));
+        Assert.Contains("UIMissonChoose", Play.Loads(() => Person.Click("Button_Start")));
 
         Book();
         UIManager.Instance.m_Game_Type = GAME_MODE_TYPE.GAME_MODE_CARDMODE;
         A.AddCardTime(2);
-        Assert.Contains("UILoading", Loads(() => Person.Click("Button_Start")));
+        Assert.Contains("UILoading", Play.Loads(() => Person.Click("Button_Start")));
         Assert.Equal(1, A.GetCardTime());
     }
 
@@ -154,12 +132,12 @@ public class BookTests
         Click("Button_Right");
         Click("Button_Right");
         Click("Chongwu");
-        Assert.Contains("UILoading", Loads(() => Person.Click("Button_Start")));
+        Assert.Contains("UILoading", Play.Loads(() => Person.Click("Button_Start")));
         Assert.Contains(A.getCurrentPlayerId(), new[] { 101, 111 });
 
         Book("Button_Mission");
         Click("Chongwu");
-        Assert.Contains("UIMissonChoose", Loads(() => Person.Click("Button_StartPet")));
+        Assert.Contains("UIMissonChoose", Play.Loads(() => Person.Click("Button_StartPet")));
         Assert.Equal(101, A.getCurrentPlayerId());
     }
 
@@ -172,7 +150,7 @@ public class BookTests
         Person.Click("Button_Start");
         Assert.Equal("是否花费10元购买此角色？", Text("UI_MakeSure/Label_text"));
         Assert.False(Enabled("ButtonLevelUp"));
-        List<string> loads = Loads(() => Person.Click("UI_MakeSure/Button_Left"));
+        List<string> loads = Play.Loads(() => Person.Click("UI_MakeSure/Button_Left"));
         Assert.Empty(loads);
         Assert.DoesNotContain(113, A.getOwnerPlayers());
         Assert.False(Shown("UI_MakeSure"));
@@ -312,9 +290,9 @@ public class BookTests
         Book("Button_Mission");
         PlayerPrefs.SetInt("oneMission", 1);
         A.addGoldCoin(30000);
-        Assert.Contains("UIMissonChoose", Loads(() => Person.Click("Button_Start")));
+        Assert.Contains("UIMissonChoose", Play.Loads(() => Person.Click("Button_Start")));
         Person.Click("Button_Misson000");
-        Assert.Contains("UILoading", Loads(() => Person.Click("UI_Settlement_Button/Button_Start"), 90));
+        Assert.Contains("UILoading", Play.Loads(() => Person.Click("UI_Settlement_Button/Button_Start"), 90));
         for (int i = 0; i < 300 && GameObject.Find("Button_Enter") == null; i++)
             EngineLoop.Frame();
         Person.Click("Button_Enter");

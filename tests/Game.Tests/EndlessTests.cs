@@ -14,7 +14,6 @@ public class EndlessTests
     static void Menu()
     {
         Play.Fresh();
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
         PlayerPrefs.SetInt("oneUInovice", 1);
@@ -55,25 +54,6 @@ public class EndlessTests
         return GameObject.Find(label).GetComponent<UILabel>().text;
     }
 
-    // The scenes the code loads while act runs and the frames after it.
-    static List<string> Loads(Action act, int frames = 10)
-    {
-        List<string> loads = new List<string>();
-        Action<string> seen = loads.Add;
-        SceneManager.sceneLoaded += seen;
-        SceneManager.sceneUnavailable += seen;
-        try
-        {
-            act();
-            EngineLoop.Frames(frames);
-        }
-        finally
-        {
-            SceneManager.sceneLoaded -= seen;
-            SceneManager.sceneUnavailable -= seen;
-        }
-        return loads;
-    }
 
     [Fact]
     public void AnEndlessRunEndsOnTheEndlessScoreAndAgainRunsMission99Anew()
@@ -91,7 +71,7 @@ public class EndlessTests
         Assert.Equal(player.LevelModel.coinCount().ToString(), Text("UI_Endless/Label_coin"));
         Assert.True(player.LevelModel.coinCount() > 0);
 
-        Assert.Contains("UILoading", Loads(() => Person.Click("UI_Endless/Button_again")));
+        Assert.Contains("UILoading", Play.Loads(() => Person.Click("UI_Endless/Button_again")));
         Assert.Equal(99, MissionManager.instance.getCurrentMissionId());
         Assert.Equal(MissionControlType.MISSION_CONTROL_INFINITY, MissionManager.instance.getCurrentMissionInfo().getMasterTraditionType());
     }
@@ -125,7 +105,7 @@ public class EndlessTests
         Person.Click("UI_Endless/Button_levelup");
         Assert.True(UI.IsVisible("UI_CheckBuy"));
         Assert.Equal(level, actor.getLevel());
-        Assert.Contains("UIChoose", Loads(() => Person.Click("UI_Endless/Button_close"), 30));
+        Assert.Contains("UIChoose", Play.Loads(() => Person.Click("UI_Endless/Button_close"), 30));
     }
 }
 
@@ -157,7 +137,6 @@ public class CardModeTests
     static void EndlessTestsMenu()
     {
         Play.Fresh();
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
         PlayerPrefs.SetInt("oneUInovice", 1);

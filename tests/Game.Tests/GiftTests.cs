@@ -15,8 +15,6 @@ public class GiftTests
     static void Menu()
     {
         Play.Fresh();
-        typeof(Account).Assembly.GetType("GiftBagDefManager").GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         // The menu's preload (the models the VIP screen shows among them) runs to its end.
         for (int i = 0; i < 100 && !LoadAssetsBundle.instance.isLoadAssetsOver(); i++)

@@ -12,7 +12,6 @@ public class GuideTests
     static void NoviceRun()
     {
         Play.Fresh();
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(60);
         Person.Click("Button_Mission");

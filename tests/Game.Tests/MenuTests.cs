@@ -10,7 +10,6 @@ public class MenuTests
     static void Menu()
     {
         Play.Fresh();
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
     }
@@ -25,25 +24,6 @@ public class MenuTests
         return GameObject.Find(name) != null;
     }
 
-    // The scenes the code loads (built or not by the start) while act runs and the frames after it.
-    static List<string> Loads(Action act, int frames = 10)
-    {
-        List<string> loads = new List<string>();
-        Action<string> seen = loads.Add;
-        SceneManager.sceneLoaded += seen;
-        SceneManager.sceneUnavailable += seen;
-        try
-        {
-            act();
-            EngineLoop.Frames(frames);
-        }
-        finally
-        {
-            SceneManager.sceneLoaded -= seen;
-            SceneManager.sceneUnavailable -= seen;
-        }
-        return loads;
-    }
 
     [Fact]
     public void BootComesToTheMainMenuWithItsKeptObjects()
@@ -66,7 +46,7 @@ public class MenuTests
     public void EndlessSetsTheModeAndLoadsTheCharacterBookBehindTempLoading()
     {
         Menu();
-        List<string> loads = Loads(() => Person.Click("Button_Infinite"));
+        List<string> loads = Play.Loads(() => Person.Click("Button_Infinite"));
         Assert.Equal(GAME_MODE_TYPE.GAME_MODE_INFINITE, UIManager.Instance.m_Game_Type);
         Assert.Equal(new[] { "TempLoading", "UIChoose" }, loads);
     }
@@ -76,7 +56,7 @@ public class MenuTests
     {
         Menu();
         EngineLoop.Frames(60); // the menu's preload of the level pieces that the novice run is built of
-        List<string> loads = Loads(() => Person.Click("Button_Mission"));
+        List<string> loads = Play.Loads(() => Person.Click("Button_Mission"));
         Assert.Equal(GAME_MODE_TYPE.GAME_MODE_MISSION, UIManager.Instance.m_Game_Type);
         Assert.Equal(new[] { "TempLoading", "NoviceGuide", "UIInGame" }, loads); // NoviceGuide's LoadUI adds the run's screens
         Assert.Equal(PlayerCDHJ.GOERGELEI, UIManager.Instance.getCurrentActorId());
@@ -87,7 +67,7 @@ public class MenuTests
     {
         Menu();
         Account.instance.setIsFristPlay(0);
-        List<string> loads = Loads(() => Person.Click("Button_Mission"));
+        List<string> loads = Play.Loads(() => Person.Click("Button_Mission"));
         Assert.Equal(new[] { "TempLoading", "UIChoose" }, loads);
     }
 
@@ -181,7 +161,7 @@ public class MenuTests
     {
         Menu();
         Account.instance.setIsFristPlay(0);
-        Loads(() => Person.Click("Button_Mission"));
+        Play.Loads(() => Person.Click("Button_Mission"));
         Assert.Equal("UIChoose", Application.loadedLevelName);
         Person.Key(KeyCode.Escape);
         UI_MakeSure dialog = GameObject.FindObjectOfType<UIChooseMain>().transform.Find("UI_MakeSure").GetComponent<UI_MakeSure>();

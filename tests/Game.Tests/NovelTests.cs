@@ -14,10 +14,8 @@ public class NovelTests
     static void Menu(bool firstTime = false)
     {
         Play.Fresh();
-        ((IDictionary)typeof(NovelDefManager).GetField("m_def", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         if (!firstTime)
             PlayerPrefs.SetInt("kanxiaoshuo", 1);
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
     }

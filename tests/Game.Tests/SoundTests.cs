@@ -7,7 +7,6 @@ public class SoundTests
     static void Menu()
     {
         Play.Fresh();
-        MissionManager.m_pause = false;
         Play.Load("UIGameEnter");
         EngineLoop.Frames(60); // the menu's preload
     }
