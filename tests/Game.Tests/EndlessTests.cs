@@ -92,6 +92,22 @@ public class EndlessTests
     }
 
     [Fact]
+    public void LevelUpOnTheEndlessScoreRaisesTheLevelForItsCost()
+    {
+        Menu();
+        Person.Click("Button_Infinite");
+        Run();
+        Die();
+        ActorInfo actor = Account.instance.getCurrentPlayer();
+        int level = actor.getLevel();
+        int coins = Account.instance.getGoldCoin();
+        Person.Click("UI_Endless/Button_levelup");
+        Assert.Equal(level + 1, actor.getLevel());
+        Assert.Equal(coins - ActorExpDefManager.instance.getUpgradeInfo(actor.Id(), level + 1).m_coin_cost, Account.instance.getGoldCoin());
+        Assert.False(UI.IsVisible("UI_CheckBuy"));
+    }
+
+    [Fact]
     public void EndlessCloseGoesBackToTheBookAndLevelUpAsksForMoreWhenShort()
     {
         Menu();
