@@ -23,11 +23,6 @@ public static partial class Scenes
         Widgets.Button("Button_Prize", card);
 
         Widgets.TurntableScreen(ui);
-        // The wheel's twelve fields as the scene sets them: yuan won (x) at the wheel's angle (y).
-        UI_Turntable wheel = ui.Find("UI_Turntable").GetComponent<UI_Turntable>();
-        float[] yuan = { 0f, 1f, 2f, 5f, 0f, 1f, 3f, 10f, 0f, 2f, 1f, 5f };
-        for (int i = 0; i < 12; i++)
-            wheel.cardInfo[i] = new Vector2(yuan[i], 30f * i);
         Widgets.Label("Label", Widgets.Screen<UIScene>("UI_CheckBuy", ui).transform, "");
     }
 

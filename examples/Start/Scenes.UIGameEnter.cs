@@ -368,7 +368,12 @@ public static partial class Scenes
 
         public static void TurntableScreen(Transform ui)
         {
-            Transform t = Screen<UI_Turntable>("UI_Turntable", ui).transform;
+            UI_Turntable wheel = Screen<UI_Turntable>("UI_Turntable", ui);
+            Transform t = wheel.transform;
+            // The wheel's twelve fields as the scene sets them: yuan won (x) at the wheel's angle (y).
+            float[] yuan = { 0f, 1f, 2f, 5f, 0f, 1f, 3f, 10f, 0f, 2f, 1f, 5f };
+            for (int i = 0; i < 12; i++)
+                wheel.cardInfo[i] = new Vector2(yuan[i], 30f * i);
             Sprite("Sprite_Turntable", t);
             Label("Label_Count", t);
             Label("Label_cardCount", t);
