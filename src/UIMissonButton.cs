@@ -121,5 +121,16 @@ public class UIMissonButton : UIScene
 
 	protected void ButtonDownOnClick(UISceneWidget eventObj)
 	{
+		AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
+
+		StartCoroutine("MoveDown", m_Map.transform.localPosition.y);
+	}
+
+	// Up's move the other way: the map rises by 110.
+	protected IEnumerator MoveDown(float currentY){
+		while(m_Map.transform.localPosition.y <= currentY + 100){
+			m_Map.transform.localPosition = Vector3.MoveTowards(m_Map.transform.localPosition, new Vector3(m_Map.transform.localPosition.x,m_Map.transform.localPosition.y + 20,m_Map.transform.localPosition.z),10);
+			yield return null;
+		}
 	}
 }

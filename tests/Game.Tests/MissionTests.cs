@@ -6,10 +6,6 @@ using Xunit;
 
 public class MissionTests
 {
-    // Until the run goes the length of a mission, resumes after a revive, and the main menu's MissionManager takes
-    // Scenes.FinishMarks() as its theFinishMarks.
-    const string Blocked = "needs the run to reach the finish and resume after a revive, and Scenes.FinishMarks() in UIGameEnter";
-
     // The main menu (for its persistent objects), the stars of the first missions, then the level map as the code
     // loads it; guided: the first-time guide not yet seen.
     static void Map(bool guided, params int[] stars)
@@ -20,6 +16,7 @@ public class MissionTests
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
         MonoSingleton<UIManager>.Instance.m_Game_Type = GAME_MODE_TYPE.GAME_MODE_MISSION; // as the menu's Mission button leaves it
+        Account.instance.setIsFristPlay(0); // the menu sends a first play to the novice run, never to the map
         for (int i = 0; i < stars.Length; i++)
         {
             Account.instance.setMaxMission(i + 1);
@@ -76,6 +73,9 @@ public class MissionTests
         Assert.True(Person.Click("UI_MissonButton/Button_Up"));
         EngineLoop.Frames(15);
         Assert.Equal(-110f, map.localPosition.y, 1);
+        Assert.True(Person.Click("UI_MissonButton/Button_Down"));
+        EngineLoop.Frames(15);
+        Assert.Equal(0f, map.localPosition.y, 1);
 
         Assert.True(Person.Click("UI_MissonButton/Button_Close"));
         Assert.Equal("UIChoose", Until("UIChoose"));
@@ -193,7 +193,7 @@ public class MissionTests
         Assert.False(Shown("UI_Attribute"));
     }
 
-    [Fact(Skip = Blocked)]
+    [Fact]
     public void AfterAPaidReviveTheRunGoesOn()
     {
         Player player = Enter(0);
@@ -234,6 +234,7 @@ public class MissionTests
             EngineLoop.Frame();
         Assert.True(Person.Touch("Chest"));
         Assert.Equal("SettlementUI", Loaded("SettlementUI", 90));
+        EngineLoop.Frame(); // the scene starts: its skip button shows
         Assert.True(Person.Click("UI_FinishAnim/UI_FinishAnim"));
         Assert.True(Shown("UI_Lucky"));
     }
@@ -255,7 +256,7 @@ public class MissionTests
         return seen;
     }
 
-    [Fact(Skip = Blocked)]
+    [Fact]
     public void AMissionRunToItsEndSavesItsStarsOpensTheNextDoorAndContinues()
     {
         Player player = Enter(2, 3, 3);
@@ -273,7 +274,7 @@ public class MissionTests
         Assert.Equal(3, MissionManager.instance.getCurrentMissionId());
     }
 
-    [Fact(Skip = Blocked)]
+    [Fact]
     public void TheCardsShowTheDrawnPrizeBuyAllStaysUnpaidAndCloseGrantsIt()
     {
         Player player = Enter(2, 3, 3);
