@@ -85,6 +85,7 @@ public static partial class Scenes
         controller.radius = 0.4f;
         controller.center = new Vector3(0f, 1f, 0f);
         Player player = go.AddComponent<Player>();
+        go.AddComponent<Combo>(); // the ghosts' hits count here
         SkillControl skills = go.AddComponent<SkillControl>();
         Blanks(skills, go.transform);
         go.AddComponent<PlayerInput>();
@@ -319,6 +320,53 @@ public static partial class Scenes
         string[] triggers = { "SpeedUpRoad", "LandscapeModeEnterTrigger", "LandscapeModeExitTrigger", "Water", "WaterExitTrigger", "ReadyToWelkin", "UpToWelkin" };
         for (int i = 0; i < triggers.Length; i++)
             Pickup(triggers[i], piece.transform, new Vector3(-10f, 1f, 10f + 10f * i));
+        // Off the track on the right: the gems, a combo trigger, two ghosts, an enemy and a smashable box.
+        string[] extras = { "Ghost", "Ghost", "RedGem", "GreenGem", "BlueGem", "ComboTrigger", "Enemy", "SmashableBox" };
+        for (int i = 0; i < extras.Length; i++)
+        {
+            GameObject extra = Pickup(extras[i], piece.transform, new Vector3(14f, 1f, 15f + 5f * i));
+            if (extras[i] == "Ghost" || extras[i] == "Enemy")
+            {
+                Rigidbody body = extra.AddComponent<Rigidbody>();
+                body.isKinematic = true;
+                if (extras[i] == "Ghost")
+                {
+                    Set(extra.GetComponent<Ghost>(), "_rigidbody", body);
+                    Set(extra.GetComponent<Ghost>(), "_anim", extra.AddComponent<Animation>());
+                }
+            }
+            if (extras[i] == "SmashableBox")
+            {
+                GameObject broken = EngineLoop.CreatePrefab("BrokenBox");
+                broken.AddComponent<BrokenBox>();
+                Set(extra.GetComponent<SmashableBox>(), "_brokenBox", broken);
+            }
+        }
+        // A map piece (its id the first five letters of its name), a moving precipice, and the monster that chases after a hit.
+        Pickup("MapItem", piece.transform, new Vector3(14f, 1f, 60f)).name = "10001_MapItem";
+        GameObject precipice = Make("MovePrecipice", piece.transform);
+        precipice.transform.localPosition = new Vector3(14f, 1f, 65f);
+        BoxCollider edge = precipice.AddComponent<BoxCollider>();
+        edge.isTrigger = true;
+        edge.size = new Vector3(3f, 2f, 3f);
+        precipice.AddComponent<Animator>();
+        precipice.AddComponent<MovePrecipiceTigger>();
+        Make("BackwardMonster", piece.transform).AddComponent<BackwardMonster>().transform.localPosition = new Vector3(14f, 0f, 70f);
+        // A chaser, beside the track until its first lane change.
+        GameObject chaser = Make("ChaseAI", piece.transform);
+        chaser.transform.localPosition = new Vector3(-14f, 1.1f, 20f);
+        chaser.AddComponent<CharacterController>();
+        chaser.AddComponent<ChaseAI>();
+        // An enemy that shoots once the player comes within 20 of it.
+        GameObject shooter = Pickup("Enemy", piece.transform, new Vector3(-14f, 1f, 60f));
+        shooter.name = "ProjectileEnemy";
+        shooter.AddComponent<Rigidbody>().isKinematic = true;
+        shooter.GetComponent<Enemy>().enabled = false; // until the player comes near
+        BoxCollider near = shooter.AddComponent<BoxCollider>();
+        near.isTrigger = true;
+        ProjectileEnemy shooting = shooter.AddComponent<ProjectileEnemy>();
+        Set(shooting, "_trigger", near);
+        Set(shooting, "_distanceToTrigger", 20f);
         return lc;
     }
 }

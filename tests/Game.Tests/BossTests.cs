@@ -113,6 +113,8 @@ public class BossTests
         EngineLoop.Frames(120);
         Person.Click("UI_Lucky/Button_Close");
         Assert.True(Shown("UI_Success"));
+        Assert.Equal(3, mission.getInGameStarNum()); // the boss beaten: 3 stars, kept on the account
+        Assert.Equal(3, Account.instance.getMissionStar(1));
     }
 
     [Fact]

@@ -6,7 +6,7 @@ public class RunTests
 {
     // The main menu's persistent objects, then a character (with a pet, a horse) and a mission set as UIChoose sets them, then the loading
     // scene, which loads MissionGame and UIInGame additively (LoadingIt), then Enter, and the intro skipped.
-    static Player Run(int mission = 1, int pet = 0, int horse = 0)
+    internal static Player Run(int mission = 1, int pet = 0, int horse = 0)
     {
         Play.Fresh();
         Play.Load("UIGameEnter");

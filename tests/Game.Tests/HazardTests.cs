@@ -1,0 +1,71 @@
+// The run's gems, combos, enemies and hazards (issue 7, jobs 3 and 4): each reached by the player as the start's `touch` does.
+using UnityEngine;
+using Xunit;
+
+public class HazardTests
+{
+    [Fact]
+    public void GemsCountFiftyCoinsAndTheGhostsHitsShowTheCombo()
+    {
+        Player player = RunTests.Run(8);
+        int coins = player.LevelModel.coinCount();
+        Person.Touch("RedGem");
+        Person.Touch("GreenGem");
+        Person.Touch("BlueGem");
+        EngineLoop.Frame();
+        Assert.Equal(MissionManager.doubleMode ? 2 : 1, player.LevelModel.RedGemCount);
+        Assert.Equal(player.LevelModel.RedGemCount, player.LevelModel.GreenGemCount);
+        Assert.Equal(player.LevelModel.RedGemCount, player.LevelModel.BlueGemCount);
+        Assert.True(player.LevelModel.coinCount() >= coins + 150);
+        Assert.True(DevelopEngine.MonoSingleton<UIManager>.Instance.IsVisible("UI_EatFiftyCoin"));
+
+        int maps = Account.instance.getMapCount();
+        Person.Touch("10001_MapItem");
+        Assert.Equal(maps + 1, Account.instance.getMapCount());
+        Assert.Contains(10001, MissionManager.instance.getCurrentMissionInfo().currentItem);
+
+        Person.Touch("ComboTrigger");
+        Assert.True(player.LevelModel.Combo.MaxCombo >= 1);
+
+        Person.Touch("Ghost");
+        EngineLoop.RunFor(1.1f);
+        Person.Touch("Ghost");
+        EngineLoop.Frame();
+        Assert.True(DevelopEngine.MonoSingleton<UIManager>.Instance.IsVisible("UI_Combo"));
+        Assert.Equal("Ui_Icom_Combo_1", GameObject.Find("UI_Combo/Num2").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void EnemiesCostAHeartASlideSmashesABoxAndTheShooterFires()
+    {
+        Player player = RunTests.Run(8);
+        float hp = Account.instance.getCurrentPlayer().getHP();
+        Person.Touch("Enemy");
+        Assert.Equal(hp - 1, Account.instance.getCurrentPlayer().getHP());
+        // The hit sets the monster behind the player on.
+        EngineLoop.Frame();
+        Assert.Contains(Object.FindObjectsOfType(typeof(BackwardMonster)), m => Mathf.Abs(((BackwardMonster)m).transform.position.z - (player.transform.position.z - 7.5f)) < 1f);
+
+        Person.Touch("MovePrecipice");
+        Assert.Equal(1, GameObject.Find("MovePrecipice").GetComponent<Animator>().GetInteger("Move"));
+
+        Person.Swipe(new Vector2(0, -1));
+        Person.Touch("SmashableBox");
+        Assert.NotNull(GameObject.Find("BrokenBox(Clone)"));
+        Assert.False(GameObject.Find("SmashableBox") != null && GameObject.Find("SmashableBox").transform.position == player.transform.position);
+
+        // The chaser runs forward at the mission's speed.
+        Transform chaser = GameObject.Find("ChaseAI").transform;
+        float from = chaser.position.z;
+        EngineLoop.RunFor(1f);
+        Assert.True(chaser.position.z > from + 0.5f * MissionManager.instance.getCurrentMissionInfo().m_Speed);
+
+        // Coming near the shooter wakes it (its enemy part turns on) and it fires a projectile back down the track.
+        Person.Touch("ProjectileEnemy");
+        Assert.True(GameObject.Find("ProjectileEnemy").GetComponent<Enemy>().enabled);
+        GameObject projectile = GameObject.Find("Projectile(Clone)");
+        float z = projectile.transform.position.z;
+        EngineLoop.Frames(5);
+        Assert.True(projectile.transform.position.z < z);
+    }
+}
