@@ -11,7 +11,7 @@ public class EndlessTests
     static UIManager UI { get { return UIManager.Instance; } }
 
     // The main menu, with the first-time overlays behind the player.
-    static void Menu()
+    internal static void Menu()
     {
         Play.Fresh();
         Play.Load("UIGameEnter");
@@ -137,7 +137,7 @@ public class CardModeTests
     // The menu with the second mission starred, then the card screens up to the second one.
     static void CardScreens(int tickets)
     {
-        EndlessTestsMenu();
+        EndlessTests.Menu();
         Account.instance.setMissionStar(1, 3);
         Account.instance.AddCardTime(tickets - Account.instance.GetCardTime());
         Person.Click("Button_CardMode");
@@ -148,15 +148,6 @@ public class CardModeTests
         Assert.True(UI.IsVisible("UI_CradInfoSecond"));
         int hour = DateTime.Now.Hour; // the jackpot drops by 100 a minute, from its first minute, outside 3 to 9 o'clock
         Assert.Equal((hour > 2 && hour < 10 ? 976500 : 976400).ToString(), Text("Sprite_JiangChi/Label_Jackpot"));
-    }
-
-    static void EndlessTestsMenu()
-    {
-        Play.Fresh();
-        Play.Load("UIGameEnter");
-        EngineLoop.Frames(2);
-        PlayerPrefs.SetInt("oneUInovice", 1);
-        Account.instance.setIsFristPlay(0);
     }
 
     [Fact]
