@@ -23,7 +23,8 @@ public static class Person
         EngineLoop.Frames(2);
     }
 
-    // A finger down at the middle of the screen, moved 40 px a frame for four frames, then lifted.
+    // A finger down at the middle of the screen, moved 40 px a frame for four frames, then lifted (TouchKit and NGUI's
+    // camera both read it).
     public static void Swipe(Vector2 direction)
     {
         Vector2 at = new Vector2(Screen.width / 2, Screen.height / 2);

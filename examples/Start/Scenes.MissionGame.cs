@@ -11,8 +11,8 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // The pickups each platform piece carries, in the order they lie along it.
-    static readonly string[] Pickups = { "Coin", "CoinMagnet", "DoubleCoin", "ShieldPowerup", "BigJump", "Mushroom", "Weapon", "FlyIteam" };
+    // The pickups each platform piece carries, in the order they lie along it (the rechargeable card stays only in card mode).
+    static readonly string[] Pickups = { "Coin", "CoinMagnet", "DoubleCoin", "ShieldPowerup", "BigJump", "Mushroom", "Weapon", "FlyIteam", "RechargeableCard" };
 
     static void BuildMissionGame()
     {
@@ -367,6 +367,8 @@ public static partial class Scenes
         ProjectileEnemy shooting = shooter.AddComponent<ProjectileEnemy>();
         Set(shooting, "_trigger", near);
         Set(shooting, "_distanceToTrigger", 20f);
+        Props(piece.transform);
+        Triggers(piece.transform);
         return lc;
     }
 }

@@ -20,7 +20,7 @@ public static partial class Scenes
         BookButton("Button_Start", ui);
         BookButton("Button_RoateModel", ui);
         GameObject startPet = BookButton("Button_StartPet", ui);
-        startPet.AddComponent<BoxCollider>();
+        startPet.AddComponent<BoxCollider>().size = Vector3.zero;   // laid out nowhere, as the start's buttons (Widgets.Button)
         startPet.AddComponent<ButtonStartPet>();
         startPet.AddComponent<ButtonChooseCollider>();
 

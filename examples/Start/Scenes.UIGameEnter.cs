@@ -35,7 +35,9 @@ public static partial class Scenes
         Widgets.TurntableScreen(ui);
     }
 
-    // Pieces of NGUI screens: art is a blank sprite, a button is a sprite with a collider and a UISceneWidget.
+    // Pieces of NGUI screens: art is a blank sprite, a button is a sprite with a collider and a UISceneWidget. The start
+    // lays no button out, so a button's collider has no area: a finger (swipe, tap) finds none, `click` names it. A
+    // widget over the whole screen has the screen's box.
     public static class Widgets
     {
         const int UILayer = 5;
@@ -85,10 +87,21 @@ public static partial class Scenes
         public static UISceneWidget Button(string name, Transform parent, string label = null)
         {
             UISprite sprite = Sprite(name, parent);
-            sprite.gameObject.AddComponent<BoxCollider>();
+            sprite.gameObject.AddComponent<BoxCollider>().size = Vector3.zero;
             if (label != null)
                 Label("Label", sprite.transform, label);
             return sprite.gameObject.AddComponent<UISceneWidget>();
+        }
+
+        // A button that covers the screen (a page, a guide's ground): sprite and collider are the screen's size.
+        public static UISceneWidget FullScreen(string name, Transform parent)
+        {
+            UISceneWidget widget = Button(name, parent);
+            UISprite sprite = widget.GetComponent<UISprite>();
+            sprite.width = UnityEngine.Screen.width;
+            sprite.height = UnityEngine.Screen.height;
+            widget.GetComponent<BoxCollider>().size = new Vector3(sprite.width, sprite.height, 1f);
+            return widget;
         }
 
         // A tween that waits, turned off, until the code plays it.
@@ -311,7 +324,7 @@ public static partial class Scenes
             for (int i = 1; i <= 20; i++)
             {
                 Transform text = Node("Button_Text" + i.ToString("D2"), t).transform;
-                text.gameObject.AddComponent<BoxCollider>();
+                text.gameObject.AddComponent<BoxCollider>().size = Vector3.zero;
                 Sprite("Background", text);
                 Label("Label", text);
             }
@@ -321,7 +334,7 @@ public static partial class Scenes
             Button("Button_Text02", novice);
 
             Transform text2 = Screen<UIXiaoshuoText>("UI_XiaoshuoText", ui).transform;
-            Button("Sprite_Black", text2);
+            FullScreen("Sprite_Black", text2);
             UILabel page = Label("Label_Text", text2);
             page.width = 560;
             page.height = 720;
@@ -337,7 +350,7 @@ public static partial class Scenes
             Label("Label_foot", effect);
             Button("Button_Next", text2);
             Button("Button_Close", text2);
-            Button("Sprite_button", Node("Novice", text2).transform);
+            FullScreen("Sprite_button", Node("Novice", text2).transform);
             Button("Sprite_button", Node("Novice2", text2).transform);
         }
 

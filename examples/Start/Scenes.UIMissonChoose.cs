@@ -41,7 +41,7 @@ public static partial class Scenes
             MisDoor(i, map.transform);
         Transform novice = Widgets.Node("NoviceUI", drag).transform;
         Widgets.Label("Label_novice", Widgets.Sprite("Sprite_NoviceTips", novice).transform);
-        Widgets.Button("Button_Ground", novice);
+        Widgets.FullScreen("Button_Ground", novice);
         foreach (string name in new[] { "Sprite_Up", "Sprite_Down", "Sprite_Button_Misson000", "Sprite_Button_Misson001", "Sprite_Button_Misson002" })
             Widgets.Sprite(name, novice);
 

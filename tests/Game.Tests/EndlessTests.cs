@@ -167,15 +167,19 @@ public class CardModeTests
         Assert.True(Person.Click("Button_Enter"));
         EngineLoop.Frames(5);
         Player player = MissionManager.instance.inGame.Player;
-        player.LevelModel.PickupRechargeableCard(5);
+        Person.Touch("RechargeableCard"); // the first card counts 8 to 13
+        int cards = player.LevelModel.RechargeableCard;
+        Assert.InRange(cards, 8, 13);
+        EngineLoop.Frame();
+        Assert.Equal(cards.ToString(), Text("Label_CardCount"));
         Person.Touch("DeadTrigger");
         Person.Click("UI_Attribute/Button_Close");
         Assert.True(UI.IsVisible("UI_CardMode"));
-        Assert.Equal("5元", Text("UI_CardMode/Label_cardCount"));
+        Assert.Equal(cards + "元", Text("UI_CardMode/Label_cardCount"));
 
         Person.Click("UI_CardMode/Button_Prize");
         Assert.True(UI.IsVisible("UI_Turntable"));
-        Assert.Equal("5 元", Text("UI_Turntable/Label_cardCount"));
+        Assert.Equal(cards + " 元", Text("UI_Turntable/Label_cardCount"));
         Person.Click("UI_Turntable/ButtonStart"); // the first spin is free
         EngineLoop.RunFor(20f);
         Assert.Equal("剩余次数： 4", Text("UI_Turntable/Label_Count"));

@@ -68,4 +68,59 @@ public class HazardTests
         EngineLoop.Frames(5);
         Assert.True(projectile.transform.position.z < z);
     }
+
+    [Fact]
+    public void PropsPlayAsTheRunnerComesNearAndStopWhenPassed()
+    {
+        Player player = RunTests.Run(8);
+        // The props of the first piece whose cave is still more than 90 ahead.
+        Anim2612Control cave = null;
+        foreach (Anim2612Control c in Object.FindObjectsOfType(typeof(Anim2612Control)))
+            if (c.transform.position.z > player.transform.position.z + 90f && (cave == null || c.transform.position.z < cave.transform.position.z))
+                cave = c;
+        Transform piece = cave.transform.parent;
+        Animation camel = piece.Find("70001").GetComponent<Animation>();
+        Animator trends = piece.Find("Trends").GetComponentInChildren<Animator>();
+        GameObject shown = cave.transform.Find("cave").gameObject;
+        Assert.False(shown.activeSelf);
+        Assert.False(camel.IsPlaying("CamelL"));
+
+        // 90 short of the cave it shows with "cave"; a camel plays "CamelL" once within 30 x the speed ratio (its
+        // standard velocity is 20), at that ratio; Trends raises its Animator's flag in the same range.
+        RunTo(player, cave.transform.position.z - 90f);
+        Assert.True(shown.activeSelf);
+        Assert.True(cave.GetComponent<Animation>().IsPlaying("cave"));
+        float ratio = player.MoveModel.CurrentForwardSpeed / 20f;
+        RunTo(player, camel.transform.position.z - 30f * ratio);
+        Assert.True(camel.IsPlaying("CamelL"));
+        Assert.Equal(ratio, camel["CamelL"].speed, 3);
+        Assert.Equal(0, trends.GetInteger("flag"));
+        RunTo(player, trends.transform.position.z - 30f * ratio);
+        Assert.Equal(1, trends.GetInteger("flag"));
+        RunTo(player, trends.transform.position.z + 5f);
+        Assert.Equal(0, trends.GetInteger("flag"));
+
+        // Between the top platform's inner and outer points the camera keeps to it, and lets go once the runner is
+        // past them on the ground.
+        Transform top = piece.Find("2112");
+        CameraFollowPlayer camera = player.FollowCamera.GetComponent<CameraFollowPlayer>();
+        Assert.False(camera.GetOnTopPlatfrom());
+        RunTo(player, top.Find("innerPoint").position.z);
+        Assert.True(camera.GetOnTopPlatfrom());
+        RunTo(player, top.Find("outerPoint").position.z);
+        Assert.False(camera.GetOnTopPlatfrom());
+
+        // 50 past the cave it hides again with "nodown".
+        RunTo(player, cave.transform.position.z + 50.5f);
+        Assert.False(shown.activeSelf);
+        Assert.True(cave.GetComponent<Animation>().IsPlaying("nodown"));
+    }
+
+    // Runs until the player is past z, then a frame more so that every prop has seen it there.
+    static void RunTo(Player player, float z)
+    {
+        for (int i = 0; i < 1000 && player.transform.position.z < z; i++)
+            EngineLoop.Frame();
+        EngineLoop.Frame();
+    }
 }

@@ -30,13 +30,10 @@ public class NovelTests
         return GameObject.Find(path) != null;
     }
 
-    // A finger drags the page leftwards and lets go; the page turns over the next frames.
+    // A finger swipes the page leftwards; the page turns over the next frames.
     static void TurnPage()
     {
-        GameObject page = GameObject.Find("UI_XiaoshuoText/Sprite_Black");
-        UICamera.Press(page, true);
-        UICamera.Drag(page, new Vector2(-60f, 0f));
-        UICamera.Press(page, false);
+        Person.Swipe(new Vector2(-1, 0));
         EngineLoop.Frames(12);
     }
 

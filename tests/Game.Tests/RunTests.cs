@@ -152,6 +152,14 @@ public class RunTests
         Assert.False(MissionManager.m_pause);
         EngineLoop.Frames(5);
         Assert.True(player.transform.position.z > z + 2f);
+
+        // Losing focus mid-run pauses as the button does; regaining it leaves the pause screen up.
+        EngineLoop.Focus(false);
+        Assert.True(MissionManager.m_pause);
+        Assert.True(Shown("UI_TimeOut"));
+        EngineLoop.Focus(true);
+        EngineLoop.Frame();
+        Assert.True(Shown("UI_TimeOut"));
     }
 
     [Fact]
@@ -203,6 +211,9 @@ public class RunTests
         float speed = player.MoveModel.CurrentForwardSpeed;
         Person.Touch("SpeedUpRoad");
         Assert.Equal(speed + 10f, player.MoveModel.CurrentForwardSpeed);
+        Person.Touch("BigJump"); // the big jump's own state, at its own speed
+        Assert.Equal(PlayerMoveModel.State.BigJump, player.MoveModel.MoveState);
+        Assert.Equal(30f, player.MoveModel.CurrentForwardSpeed);
 
         Person.Touch("LandscapeModeEnterTrigger");
         Assert.True(player.StateMachine.IsInState<PlayerLandscapeState>());
@@ -213,8 +224,99 @@ public class RunTests
         Person.Touch("Water");
         Assert.True(player.StateMachine.IsInState<PlayerSwimState>());
         Person.Touch("WaterExitTrigger");
+        Person.Touch("ReadyToWelkin"); // to the middle lane, where swipes no longer steer
+        Assert.True(player.StateMachine.IsInState<PlayerReadyToWelkinState>());
+        Person.Swipe(new Vector2(1, 0));
+        EngineLoop.Frames(10);
+        Assert.Equal(ObjectLocation.Center, player.MoveModel.TargetLane);
+        Assert.True(System.Math.Abs(player.transform.position.x) < 0.5f);
         Person.Touch("UpToWelkin");
         Assert.True(player.StateMachine.IsInState<PlayerFlyState>());
         Assert.True(player.IsFlying);
+    }
+
+    [Fact]
+    public void TheTurnTurnsTheLevelAndTheWallsAreRunAlongAfterTheirGuide()
+    {
+        Player player = Run(8);
+        MissionLevel level = MissionManager.instance.infiniteLevel;
+        Platform bottom = level.Model.CurrentBottomPlatform;
+        Person.Touch("TurnTrigger"); // the level turns with the player: the pieces so far become the branch left behind
+        Assert.Same(bottom, level.Model.PreviousBottomPlatform);
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+
+        // A returning player's first walls stop the run for the guide; swiping toward the wall takes the player onto it,
+        // and at its outer point down into that side's lane.
+        Person.Touch("LeftWall");
+        Assert.True(MissionManager.m_pause);
+        Assert.Equal("手指向左拖拽，控制人物向左移动跳上墙壁", Text("Bel_Label"));
+        Person.Swipe(new Vector2(-1, 0));
+        EngineLoop.Frames(10);
+        Assert.False(MissionManager.m_pause);
+        Assert.Equal(PlayerMoveModel.State.RunOnTheWall, player.MoveModel.MoveState);
+        Assert.True(player.transform.position.y > 2f);
+        EngineLoop.RunFor(2f);
+        Assert.Equal(ObjectLocation.Left, player.MoveModel.TargetLane);
+        Assert.True(player.transform.position.y < 0.2f);
+
+        // The right wall is taken from the right lane only: from the middle, the guide's swipe changes lane, the next one climbs.
+        Person.Swipe(new Vector2(1, 0));
+        EngineLoop.Frames(20);
+        Person.Touch("RightWall");
+        Assert.Equal("手指向右拖拽，控制人物向右移动跳上墙壁", Text("Bel_Label"));
+        Person.Swipe(new Vector2(1, 0));
+        Assert.Equal(ObjectLocation.Right, player.MoveModel.TargetLane);
+        Assert.Equal(PlayerMoveModel.State.Run, player.MoveModel.MoveState);
+        Person.Swipe(new Vector2(1, 0));
+        Assert.Equal(PlayerMoveModel.State.RunOnTheWall, player.MoveModel.MoveState);
+        EngineLoop.RunFor(2f);
+        Assert.NotEqual(PlayerMoveModel.State.RunOnTheWall, player.MoveModel.MoveState);
+        Assert.Equal(2, PlayerPrefs.GetInt("SideGuide", 0)); // each wall counted as the player comes down: no guide after the third
+    }
+
+    [Fact]
+    public void OnTheShootingPlatformATapShootsItsEnemyWhichDiesAndStandsAgain()
+    {
+        Player player = Run(8);
+        Person.Touch("ShotPlatfrom");
+        Assert.True(player.StateMachine.IsInState<PlayerShotState>());
+        Assert.True(player.Views.GetView<PlayerShooting>().enabled);
+        Assert.Equal(10f, player.MoveModel.CurrentForwardSpeed);
+
+        // The first time, the run stops to say "tap the enemy"; a tap on it shoots it, and the run goes on.
+        EngineLoop.Frames(20);
+        Assert.True(MissionManager.m_pause);
+        Assert.Equal("点击怪物进行射击", Text("Label_Pet_Prompt"));
+        Animation enemy = GameObject.Find("ShotPlatfrom/BeShotEnemy").GetComponent<Animation>();
+        Person.Tap(); // it stands in the middle of the view
+        Assert.False(MissionManager.m_pause);
+        Assert.True(enemy.IsPlaying("death"));
+
+        // Its death clip, then at least 5 s, and it stands again; at the platform's outer point the player runs on.
+        EngineLoop.RunFor(6.5f);
+        Assert.True(enemy.IsPlaying("idle") || enemy.IsPlaying("patrol"));
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+        Assert.False(player.Views.GetView<PlayerShooting>().enabled);
+    }
+
+    [Fact]
+    public void TheHorsesSkillCarriesThePlayerOnAfterDeathOnce()
+    {
+        // Horse 301's skill 3101, the one pet or horse skill that acts on death, revives as often as its attendance attribute says: once.
+        Player player = Run(8, 0, 301);
+        float hp = Account.instance.getCurrentPlayer().getHP();
+        Person.Touch("DeadTrigger");
+        Assert.False(player.IsDead);
+        Assert.Equal(hp, Account.instance.getCurrentPlayer().getHP());
+        Assert.Equal("坐骑技能触发", Text("Label_Pet_Prompt"));
+        Assert.True(player.m_skill_control.getHorseSee());
+        Assert.Equal(SkillDefManager.instance.getDef(3101).m_speed, player.MoveModel.CurrentForwardSpeed);
+        Assert.True(player.LevelModel.IsInvincible);
+
+        EngineLoop.RunFor(4.5f); // its 200 at 50 a second ridden
+        Assert.False(player.m_skill_control.getHorseSee());
+        Person.Touch("DeadTrigger");
+        Assert.True(player.IsDead);
+        Assert.True(MissionManager.m_pause);
     }
 }

@@ -87,6 +87,21 @@ namespace UnityEngine
                 Frame(dt);
         }
 
+        // The host's app loses (false) or regains (true) focus, as on a phone's home key: the active scripts get
+        // OnApplicationPause(paused) then OnApplicationFocus(focused), or on regaining the focus first; one sent
+        // without a parameter is called as well.
+        public static void Focus(bool focused)
+        {
+            foreach (string message in focused ? new[] { "OnApplicationFocus", "OnApplicationPause" } : new[] { "OnApplicationPause", "OnApplicationFocus" })
+            {
+                foreach (MonoBehaviour mb in behaviours.ToArray())
+                {
+                    if (mb.on && !mb.destroyed)
+                        Send(mb, message, message == "OnApplicationFocus" ? focused : !focused, true);
+                }
+            }
+        }
+
         static void CallAll(string message)
         {
             foreach (MonoBehaviour mb in behaviours.ToArray())
