@@ -256,6 +256,8 @@ public static partial class Scenes
     // A blank level piece for each platform and scene id that the chunk tables (missionbuild, endless) name: a
     // platform is 100 long, with its InnerPoint at the start, its OuterPoint at the end, a ground box three lanes
     // wide, its coins, pickups, an obstacle, and (beside the track) hazards and triggers; a scene is an empty piece.
+    // Piece 2002 is the turn to the right (see TurnPiece); piece 2003, the run after it, is the plain ground: the
+    // far-off parts of the others that measure the player's way along his forward axis would cross it as he turns.
     public static List<LevelComponent> LevelPieces()
     {
         List<LevelComponent> pieces = new List<LevelComponent>();
@@ -270,7 +272,7 @@ public static partial class Scenes
                 (m.Groups[1].Value == "platform" ? platforms : scenes).Add(m.Groups[2].Value);
         }
         foreach (string id in platforms)
-            pieces.Add(PlatformPiece(id));
+            pieces.Add(id == RightTurnPiece ? TurnPiece(id) : PlatformPiece(id));
         foreach (string id in scenes)
         {
             if (platforms.Contains(id))
@@ -303,6 +305,8 @@ public static partial class Scenes
         box.center = new Vector3(0f, -0.5f, length / 2f);
         box.size = new Vector3(12f, 1f, length);
         lc.StaticColliders = new List<Collider> { box };
+        if (id == PlainPiece)
+            return lc;
         // A row of coins in the middle lane, then one of each pickup, in the side lanes.
         List<Coin> coins = new List<Coin>();
         for (int i = 0; i < 5; i++)
@@ -369,6 +373,34 @@ public static partial class Scenes
         Set(shooting, "_distanceToTrigger", 20f);
         Props(piece.transform);
         Triggers(piece.transform);
+        return lc;
+    }
+
+    const string RightTurnPiece = "2002";
+    const string PlainPiece = "2003";
+
+    // The turn to the right: a curved piece (its flag IsRightTurn, which turns the level as the player comes onto it)
+    // whose middle lane bends from its InnerPoint at the start, heading along the piece, to its OuterPoint 20 to the
+    // right and 20 ahead, turned to face right (where the next piece goes on); one ground box under the whole bend.
+    static LevelComponent TurnPiece(string id)
+    {
+        const float radius = 20f;
+        GameObject piece = EngineLoop.CreatePrefab(id);
+        LevelComponent lc = piece.AddComponent<LevelComponent>();
+        lc.ID = id;
+        lc.Type = ObjectType.Platform;
+        Platform platform = piece.AddComponent<Platform>();
+        platform.IsRightTurn = true;
+        platform.IsCurved = true;
+        platform.InnerPoint = Marker("InnerPoint", piece.transform, Vector3.zero);
+        platform.OuterPoint = Marker("OuterPoint", piece.transform, new Vector3(radius, 0f, radius));
+        platform.OuterPoint.localRotation = Quaternion.Euler(0f, 90f, 0f);
+        platform.BezierControlPoints = new List<Transform> { platform.InnerPoint, Marker("Corner", piece.transform, new Vector3(0f, 0f, radius)), platform.OuterPoint };
+        platform.Styles = new List<PlatformUnitsStyle>();
+        BoxCollider box = Make("Ground", piece.transform).AddComponent<BoxCollider>();
+        box.center = new Vector3((radius - 6f) / 2f, -0.5f, (radius + 6f) / 2f);
+        box.size = new Vector3(radius + 6f, 1f, radius + 6f);
+        lc.StaticColliders = new List<Collider> { box };
         return lc;
     }
 }

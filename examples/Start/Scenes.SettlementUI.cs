@@ -21,7 +21,7 @@ public static partial class Scenes
         GameObject marks = EngineLoop.CreatePrefab("FinishMarks");
         BoxCollider line = marks.AddComponent<BoxCollider>();
         line.isTrigger = true;
-        line.size = new Vector3(20f, 40f, 1f);
+        line.size = new Vector3(1f, 40f, 20f);
         marks.AddComponent<Win>();
         GameObject chest = Make("Chest", marks.transform);
         chest.transform.localPosition = new Vector3(0f, 0f, 5f);

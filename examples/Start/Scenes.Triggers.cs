@@ -1,5 +1,5 @@
-// The parts of a blank platform piece that switch the player's way of moving by their own checks: a turn trigger,
-// a wall on each side, and the shooting platform (its entry and exit points and the enemy shot from it). The walls and
+// The parts of a blank platform piece that switch the player's way of moving by their own checks: a wall on each
+// side, and the shooting platform (its entry and exit points and the enemy shot from it). The walls and
 // the shooting platform measure the player's way along the run only (not across it), so they lie far behind their
 // piece, where the player never is, until a person brings one to the player (`touch <name>`). Art is blank.
 using UnityEngine;
@@ -8,9 +8,6 @@ public static partial class Scenes
 {
     static void Triggers(Transform piece)
     {
-        // A turn to the right, beside the track.
-        Set(Pickup("TurnTrigger", piece, new Vector3(-18f, 1f, 20f)).GetComponent<TurnTrigger>(), "_turnRight", true);
-
         // A wall on each side, 2 beyond the lane it is taken from and 3 up: the player gets on it near intoPoint
         // (swiping toward it), runs along it from tartgetPosition and comes down into that side's lane at outerPoint.
         foreach (string side in new[] { "LeftWall", "RightWall" })

@@ -236,14 +236,33 @@ public class RunTests
     }
 
     [Fact]
-    public void TheTurnTurnsTheLevelAndTheWallsAreRunAlongAfterTheirGuide()
+    public void AtTheTurnThePlayerRunsRightOnThePiecesPlacedThatWayAndThoseBehindGo()
+    {
+        Player player = Run(7); // its second piece is the turn to the right, and the pieces after it are placed going right
+        MissionLevel level = MissionManager.instance.infiniteLevel;
+        Platform first = level.Model.CurrentBottomPlatform, turn = level.Model.CurrentTurnPlatform;
+        Assert.True(turn.IsRightTurn);
+        Assert.True(level.Model.CurrentTopPlatform.GetOuterDirection().x > 0.99f);
+
+        // On the bend the level turns (the pieces before it become the branch left behind) and the player with it.
+        EngineLoop.RunFor(5f);
+        Assert.Same(turn, level.Model.CurrentBottomPlatform);
+        Assert.Same(first, level.Model.PreviousBottomPlatform);
+        Assert.True(player.transform.forward.x > 0.99f);
+
+        // He runs on along the pieces after the turn; those behind go once he is 270 on.
+        EngineLoop.RunFor(10f);
+        Assert.True(player.transform.position.x > 280f && player.transform.position.y > -0.1f);
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+        Assert.Null(level.Model.PreviousBottomPlatform);
+        Assert.NotSame(turn, level.Model.CurrentBottomPlatform);
+        Assert.False(first.gameObject.activeInHierarchy || turn.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void TheWallsAreRunAlongAfterTheirGuide()
     {
         Player player = Run(8);
-        MissionLevel level = MissionManager.instance.infiniteLevel;
-        Platform bottom = level.Model.CurrentBottomPlatform;
-        Person.Touch("TurnTrigger"); // the level turns with the player: the pieces so far become the branch left behind
-        Assert.Same(bottom, level.Model.PreviousBottomPlatform);
-        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
 
         // A returning player's first walls stop the run for the guide; swiping toward the wall takes the player onto it,
         // and at its outer point down into that side's lane.
