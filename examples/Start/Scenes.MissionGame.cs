@@ -290,11 +290,9 @@ public static partial class Scenes
     static LevelComponent PlatformPiece(string id)
     {
         const float length = 100f;
-        GameObject piece = EngineLoop.CreatePrefab(id);
-        LevelComponent lc = piece.AddComponent<LevelComponent>();
-        lc.ID = id;
-        lc.Type = ObjectType.Platform;
-        Platform platform = piece.AddComponent<Platform>();
+        Platform platform = BlankPlatform(id);
+        GameObject piece = platform.gameObject;
+        LevelComponent lc = platform.LevelComponent;
         platform.InnerPoint = Make("InnerPoint", piece.transform).transform;
         platform.OuterPoint = Make("OuterPoint", piece.transform).transform;
         platform.OuterPoint.localPosition = new Vector3(0f, 0f, length);
@@ -376,6 +374,16 @@ public static partial class Scenes
         return lc;
     }
 
+    // A platform piece of that id, with its LevelComponent.
+    static Platform BlankPlatform(string id)
+    {
+        GameObject piece = EngineLoop.CreatePrefab(id);
+        LevelComponent lc = piece.AddComponent<LevelComponent>();
+        lc.ID = id;
+        lc.Type = ObjectType.Platform;
+        return piece.AddComponent<Platform>();
+    }
+
     const string RightTurnPiece = "2002";
     const string PlainPiece = "2003";
 
@@ -385,11 +393,9 @@ public static partial class Scenes
     static LevelComponent TurnPiece(string id)
     {
         const float radius = 20f;
-        GameObject piece = EngineLoop.CreatePrefab(id);
-        LevelComponent lc = piece.AddComponent<LevelComponent>();
-        lc.ID = id;
-        lc.Type = ObjectType.Platform;
-        Platform platform = piece.AddComponent<Platform>();
+        Platform platform = BlankPlatform(id);
+        GameObject piece = platform.gameObject;
+        LevelComponent lc = platform.LevelComponent;
         platform.IsRightTurn = true;
         platform.IsCurved = true;
         platform.InnerPoint = Marker("InnerPoint", piece.transform, Vector3.zero);
