@@ -74,9 +74,7 @@ public static partial class Scenes
 
     static GameObject Prop(string name, Transform piece, float z, float x = 20f)
     {
-        GameObject prop = Make(name, piece);
-        prop.transform.localPosition = new Vector3(x, 0f, z);
-        return prop;
+        return Marker(name, piece, new Vector3(x, 0f, z)).gameObject;
     }
 
     static Animation Clips(Animation animation, params string[] clips)
@@ -115,9 +113,7 @@ public static partial class Scenes
 
     static Transform Child(string name, Transform prop, float z)
     {
-        Transform child = Make(name, prop).transform;
-        child.localPosition = new Vector3(0f, 0f, z);
-        return child;
+        return Marker(name, prop, new Vector3(0f, 0f, z));
     }
 
     static void Points(MonoBehaviour control, float inner, float outer)

@@ -12,8 +12,7 @@ public static partial class Scenes
         // (swiping toward it), runs along it from tartgetPosition and comes down into that side's lane at outerPoint.
         foreach (string side in new[] { "LeftWall", "RightWall" })
         {
-            GameObject wall = Make(side, piece);
-            wall.transform.localPosition = new Vector3(-18f, 0f, -1000f);
+            GameObject wall = Marker(side, piece, new Vector3(-18f, 0f, -1000f)).gameObject;
             MonoBehaviour script = (MonoBehaviour)wall.AddComponent(typeof(Player).Assembly.GetType(side));
             float x = side == "LeftWall" ? -2f : 2f;
             Set(script, "intoPoint", Marker("intoPoint", wall.transform, new Vector3(0f, 0f, 4f)));
@@ -25,8 +24,7 @@ public static partial class Scenes
         // trigger does one of the two, once, so there is one for each); on a ledge to the left, in the middle of the
         // shooting camera's view, an enemy to shoot (tagged Shoot, hit by a ray from the camera), which would throw
         // its weapon at a player within 12 of it.
-        GameObject platform = Make("ShotPlatfrom", piece);
-        platform.transform.localPosition = new Vector3(-18f, 0f, -1000f);
+        GameObject platform = Marker("ShotPlatfrom", piece, new Vector3(-18f, 0f, -1000f)).gameObject;
         Set(platform.AddComponent<ShotPlatfromTrigger>(), "innerPos", Marker("InnerPos", platform.transform, new Vector3(0f, 0f, 3f)));
         Set(platform.AddComponent<ShotPlatfromTrigger>(), "outerPos", Marker("OuterPos", platform.transform, new Vector3(0f, 0f, 60f)));
         GameObject enemy = Make("BeShotEnemy", platform.transform);

@@ -58,7 +58,7 @@ public class UICamera : MonoBehaviour
 
 	private void Update()
 	{
-		if (Cameras()[0] != this)
+		if ((Input.touchCount == 0 && fingers.Count == 0) || Cameras()[0] != this)
 			return;
 		List<int> down = new List<int>();
 		for (int i = 0; i < Input.touchCount; i++)
