@@ -499,7 +499,7 @@ public class BookEventManager : MonoSingleton<BookEventManager>
     public void OnButtonBuyClick()
     {
         buyButtonClick = true;
-        if (MonoSingleton<ActorManager>.Instance.playerId == 121) //雪莉自己的购买逻辑
+        if (MonoSingleton<ActorManager>.Instance.currentType == ACTOR_TYPE.ACTOR_PLAYER && MonoSingleton<ActorManager>.Instance.playerId == 121) //雪莉自己的购买逻辑
         {
             BuyShirley();
         }

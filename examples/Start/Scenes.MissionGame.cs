@@ -344,8 +344,11 @@ public static partial class Scenes
                 Set(extra.GetComponent<SmashableBox>(), "_brokenBox", broken);
             }
         }
-        // A map piece (its id the first five letters of its name), a moving precipice, and the monster that chases after a hit.
-        Pickup("MapItem", piece.transform, new Vector3(14f, 1f, 60f)).name = "10001_MapItem";
+        // A mission's own piece (missionbuild names it by the map piece it holds, one of mission.xml's debris ids)
+        // holds that map piece, its id the first five letters of its name; then a moving precipice, and the monster
+        // that chases after a hit.
+        if (id.StartsWith("801"))
+            Pickup("MapItem", piece.transform, new Vector3(14f, 1f, 60f)).name = id + "_MapItem";
         GameObject precipice = Make("MovePrecipice", piece.transform);
         precipice.transform.localPosition = new Vector3(14f, 1f, 65f);
         BoxCollider edge = precipice.AddComponent<BoxCollider>();

@@ -53,7 +53,7 @@ public static partial class Scenes
         Widgets.Label("Label_titleMission", fail);
         Widgets.Label("Label_levelCost", fail);
         EndGoals(fail, "Main", "Branch01", "Branch02");
-        foreach (string button in new[] { "Button_Replay", "Button_LevelUp", "Button_Continue", "Button_Close" })
+        foreach (string button in new[] { "Button_Replay", "Button_LevelUp", "Button_Close" })
             Widgets.Button(button, fail);
 
         // The score of a run outside the missions, which the revive screen's Close shows when there is no star.

@@ -186,6 +186,8 @@ public class BookTests
     public void OtherActorsAreBoughtThroughPayWhichAnswersUnpaid()
     {
         Book();
+        Click("Button_Left");
+        Click("Button_Left"); // player 121 seen last
         Click("Zuoqi");
         Click("ButtonBuyPetDiamond", 2);
         Assert.Equal("是否花费10元购买此坐骑？", Text("UI_MakeSure/Label_text"));

@@ -146,7 +146,7 @@ public class GiftTests
         Click("Button_Sign");
         Assert.Equal("x500", Text("UI_SignIn/AllItems/Item01/itemLabel"));
         Click("Btn_Sure");
-        Assert.StartsWith("是否花费6元购买？\n第一天签到礼包", Text("UI_MakeSure/Label_text"));
+        Assert.Equal("是否花费6元购买？\n第一天签到礼包金币x500", Text("UI_MakeSure/Label_text"));
         int coins = A.getGoldCoin();
         Click("UI_MakeSure/Button_Left");
         Assert.Equal("签到礼包", Pay.instance.itemIndex);

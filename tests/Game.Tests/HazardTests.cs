@@ -20,9 +20,9 @@ public class HazardTests
         Assert.True(DevelopEngine.MonoSingleton<UIManager>.Instance.IsVisible("UI_EatFiftyCoin"));
 
         int maps = Account.instance.getMapCount();
-        Person.Touch("10001_MapItem");
+        Person.Touch("80106_MapItem");
         Assert.Equal(maps + 1, Account.instance.getMapCount());
-        Assert.Contains(10001, MissionManager.instance.getCurrentMissionInfo().currentItem);
+        Assert.Contains(80106, MissionManager.instance.getCurrentMissionInfo().currentItem);
 
         Person.Touch("ComboTrigger");
         Assert.True(player.LevelModel.Combo.MaxCombo >= 1);

@@ -99,8 +99,8 @@ public class MissionTests
         Assert.True(Shown("UI_Settlement_Button"));
         Assert.False(Shown("UI_MissonButton"));
         Mission mission = MissionManager.instance.getCurrentMissionInfo();
-        string goal = mission.getTraditionTip(TRADITION_TYPE.TRADITION_MASTER).Substring(1);
-        Assert.Equal(goal, GameObject.Find("Label_Condition01").GetComponent<UILabel>().text);
+        Assert.Equal("Run 300 m", GameObject.Find("Label_Condition01").GetComponent<UILabel>().text);
+        Assert.Equal("Ui_Fight_Btn_Run", GameObject.Find("UI_Settlement_Button/Main/Sprite_Icon").GetComponent<UISprite>().spriteName);
 
         Assert.True(Person.Click("UI_Settlement_Button/Button_VIP"));
         Assert.True(Shown("UI_VIP"));
@@ -191,6 +191,7 @@ public class MissionTests
         Person.Click("UI_Attribute/Button_Close");
         Assert.True(Shown("UI_Fail"));
         Assert.False(Shown("UI_Attribute"));
+        Assert.Null(GameObject.Find("UI_Fail/Button_Continue")); // the revive stays behind Pay
     }
 
     [Fact]
@@ -215,7 +216,7 @@ public class MissionTests
         Die(player);
         Person.Click("UI_Attribute/Button_Close");
         Mission mission = MissionManager.instance.getCurrentMissionInfo();
-        Assert.Equal(mission.getTraditionTip(TRADITION_TYPE.TRADITION_MASTER).Substring(1), GameObject.Find("UI_Fail/Main/Label_Condition01").GetComponent<UILabel>().text);
+        Assert.Equal("Run 300 m", GameObject.Find("UI_Fail/Main/Label_Condition01").GetComponent<UILabel>().text);
         Assert.Equal("Ui_CustomsPass_Icom_No", GameObject.Find("UI_Fail/Main/Sprite_Tradition01_Bool").GetComponent<UISprite>().spriteName);
 
         int gems = Account.instance.getGems();
@@ -272,6 +273,26 @@ public class MissionTests
         Person.Click("UI_Success/Button_Replay");
         Assert.Equal("UILoading", Until("UILoading"));
         Assert.Equal(3, MissionManager.instance.getCurrentMissionId());
+    }
+
+    [Fact]
+    public void AMapPieceFoundInAPassedMissionShowsInTheGalleryAndTheNextMissionOffersItsOwn()
+    {
+        Player player = Enter(0);
+        Assert.True(Person.Touch("80101_MapItem"));
+        Assert.True(MissionManager.instance.getCurrentMissionInfo().getCurrentState(TRADITION_TYPE.TRADITION_TOP));
+        Finish(player);
+        Person.Click("UI_Lucky/Button_Card01");
+        EngineLoop.Frames(120);
+        Person.Click("UI_Lucky/Button_Close");
+        Person.Click("UI_Success/Button_Close");
+        Assert.Equal("UIMissonChoose", Until("UIMissonChoose"));
+        EngineLoop.Frames(2);
+        Person.Click("UI_MissonButton/Button_MapItem");
+        Assert.Equal(Color.white, GameObject.Find("UI_MapItemIndex/Button_Text01/Background").GetComponent<UISprite>().color);
+
+        RunTests.Run(3, fresh: false);
+        Assert.NotNull(GameObject.Find("80102_MapItem"));
     }
 
     [Fact]

@@ -6,9 +6,10 @@ public class RunTests
 {
     // The main menu's persistent objects, then a character (with a pet, a horse) and a mission set as UIChoose sets them, then the loading
     // scene, which loads MissionGame and UIInGame additively (LoadingIt), then Enter, and the intro skipped.
-    internal static Player Run(int mission = 1, int pet = 0, int horse = 0)
+    internal static Player Run(int mission = 1, int pet = 0, int horse = 0, bool fresh = true)
     {
-        Play.Fresh();
+        if (fresh)
+            Play.Fresh();
         Play.Load("UIGameEnter");
         EngineLoop.Frames(2);
         DevelopEngine.MonoSingleton<UIManager>.Instance.m_Game_Type = GAME_MODE_TYPE.GAME_MODE_MISSION;
