@@ -98,7 +98,6 @@ public class MissionTests
         Assert.Equal(1, MissionManager.instance.getCurrentMissionId());
         Assert.True(Shown("UI_Settlement_Button"));
         Assert.False(Shown("UI_MissonButton"));
-        Mission mission = MissionManager.instance.getCurrentMissionInfo();
         Assert.Equal("Run 300 m", GameObject.Find("Label_Condition01").GetComponent<UILabel>().text);
         Assert.Equal("Ui_Fight_Btn_Run", GameObject.Find("UI_Settlement_Button/Main/Sprite_Icon").GetComponent<UISprite>().spriteName);
 
@@ -215,7 +214,6 @@ public class MissionTests
         Player player = Enter(0);
         Die(player);
         Person.Click("UI_Attribute/Button_Close");
-        Mission mission = MissionManager.instance.getCurrentMissionInfo();
         Assert.Equal("Run 300 m", GameObject.Find("UI_Fail/Main/Label_Condition01").GetComponent<UILabel>().text);
         Assert.Equal("Ui_CustomsPass_Icom_No", GameObject.Find("UI_Fail/Main/Sprite_Tradition01_Bool").GetComponent<UISprite>().spriteName);
 
