@@ -423,8 +423,8 @@ public class BookEventManager : MonoSingleton<BookEventManager>
            async = Application.LoadLevelAdditiveAsync("TempLoading");
            async = Application.LoadLevelAsync("UIMissonChoose");
            async.allowSceneActivation = false;
-           while (async.isDone)
-               yield return async;
+           while (async.progress < 0.9f)
+               yield return null;
            async.allowSceneActivation = true;
        }
        else
@@ -572,8 +572,8 @@ public class BookEventManager : MonoSingleton<BookEventManager>
         async = Application.LoadLevelAdditiveAsync("TempLoading");
         async = Application.LoadLevelAsync("UIGameEnter");
         async.allowSceneActivation = false;
-        while (async.isDone)
-            yield return async;
+        while (async.progress < 0.9f)
+            yield return null;
         async.allowSceneActivation = true;
         AudioManager.instance.CloseMusic(AudioManager.instance.getLastMusicState());
         AudioManager.instance.PlayBGMLogin();

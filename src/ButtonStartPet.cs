@@ -24,9 +24,9 @@ public class ButtonStartPet : MonoBehaviour {
         async = Application.LoadLevelAsync("UIMissonChoose");
 
         async.allowSceneActivation = false;
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         async.allowSceneActivation = true;
     }

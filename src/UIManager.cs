@@ -232,7 +232,7 @@ public class UIManager : MonoSingleton<UIManager>
          string[] name = new string[id.Length];
          for (int i = 0; i < name.Length; i++)
          {
-             name[i] = ItemDefManager.instance.getDef(Convert.ToInt32( id[i])).m_name;
+             name[i] = IdToName(Convert.ToInt32( id[i]));
          }
          return name;
      }

@@ -37,6 +37,7 @@ public class UIMapItemIndex : UIScene
             if (Account.instance.getMapList().Contains(int.Parse("801" + i.ToString("D2"))))
             {
                 mapCount++;
+                Global.FindChild<UISprite>(texts[i - 1].transform, "Background").color = Color.white;
                 texts[i - 1].OnMouseClick = OnTextOpenClick;
             }
             else

@@ -51,7 +51,7 @@ public class UIMode : UIScene
 		{
 			if (Account.instance.getIsSign())
 			{
-				if (Account.instance.getLastSignDateTime().Day == System.DateTime.Now.Day)
+				if (Account.instance.getLastSignDateTime().Date == System.DateTime.Now.Date)
 				{
 					but_sign.gameObject.SetActive(false);
 				}	

@@ -20,6 +20,7 @@ public class DragMap : UIDragScrollView
 
 		if (index < 0)
 		{
+			index = Account.instance.getMaxMissin() - 1;
 			for (int i = 0; i < Account.instance.getMaxMissin(); i++)
 			{
 				if (Account.instance.getMissionStar(i) < 1)

@@ -115,10 +115,13 @@ public class UIXiaoshuoIndex : UIScene
                     Destroy(Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextOld(Clone)"));
                     if (!Account.instance.getStoryRead((i-1)))
                     {
-                        GameObject a = (GameObject)Instantiate(newGO);
-                        a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
-                        a.transform.localPosition = Vector3.zero;
-                        a.transform.localScale = Vector3.one;
+                        if (Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextNew(Clone)") == null)
+                        {
+                            GameObject a = (GameObject)Instantiate(newGO);
+                            a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
+                            a.transform.localPosition = Vector3.zero;
+                            a.transform.localScale = Vector3.one;
+                        }
                     }
                     else
                     {
@@ -133,10 +136,13 @@ public class UIXiaoshuoIndex : UIScene
                     Destroy(Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextOld(Clone)"));
                     if (!Account.instance.getStoryRead((i - 1)))
                     {
-                        GameObject a = (GameObject)Instantiate(newGO);
-                        a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
-                        a.transform.localPosition = Vector3.zero;
-                        a.transform.localScale = Vector3.one;
+                        if (Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextNew(Clone)") == null)
+                        {
+                            GameObject a = (GameObject)Instantiate(newGO);
+                            a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
+                            a.transform.localPosition = Vector3.zero;
+                            a.transform.localScale = Vector3.one;
+                        }
                     }
                     else
                     {

@@ -124,6 +124,7 @@ public class UI_MissionGift : MonoBehaviour {
         missionGift.SetActive(false);
         ObscuredInt count = Account.instance.getStarCount();
         ObscuredInt star = 3;
+        bool tierLeft = true;
         if (Account.instance.getOwnerGiftbag(13) == false && Account.instance.getOwnerGiftbag(14) == false)
         {
             star = 3;
@@ -149,8 +150,13 @@ public class UI_MissionGift : MonoBehaviour {
         {
             star = 60;
         }
+        else
+        {
+            star = 60;
+            tierLeft = false;
+        }
         m_spr_star.text = count.ToString() + "/" + star.ToString();
-        if (count >= star)
+        if (tierLeft && count >= star)
         {
             m_spr_box.color= Color.white;
             m_spr_box.collider.enabled=true;
@@ -263,7 +269,9 @@ public class UI_MissionGift : MonoBehaviour {
                     name[i] = UIManager.IdToName(id);
                     count02[i] = cot;
                 }
-                Label_Prompt.text = "是否花费6元购买？\n" + name[0] + "x" + count02[0] + "," + name[1] + "x" + count02[1] + name[2] + "x" + count02[2];
+                Label_Prompt.text = "是否花费6元购买？\n";
+                for (int i = 0; i < num; i++)
+                    Label_Prompt.text += (i > 0 ? "," : "") + name[i] + "x" + count02[i];
             }
             DoubleBuy.SetActive(true);
         }

@@ -224,9 +224,9 @@ public class UI_Turntable : UIScene
 		{
 			if (count == 5)
 			{
-				while (cardInfo[flag].x == 0)
+				if (cardInfo[flag].x == 0)
 				{
-					flag = UnityEngine.Random.Range(0, 12);
+					return RandomCard();
 				}
 			}
 			return cardInfo[flag];
@@ -251,9 +251,9 @@ public class UI_Turntable : UIScene
 		async = Application.LoadLevelAdditiveAsync("TempLoading");
 		async = Application.LoadLevelAsync("UIGameEnter");
 		async.allowSceneActivation = false;
-		while (async.isDone)
+		while (async.progress < 0.9f)
 		{
-			yield return async;
+			yield return null;
 		}
 		async.allowSceneActivation = true;
 

@@ -113,7 +113,7 @@ public class UI_tips : UIScene
 	{
 		for(int i = 0; i < str.Count; ++i)
 		{
-			lab_tips[index].text = "恭喜获得 " + str[i] + "  X" + counts[i].ToString();
+			lab_tips[index].text = "恭喜获得 " + str[i] + (counts == null ? "" : "  X" + counts[i].ToString());
 			tp_tips[index].ResetToBeginning();
 			tp_tips[index].PlayForward();
 			ta_tips[index].ResetToBeginning();
