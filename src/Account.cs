@@ -677,6 +677,15 @@ public class Account : MonoBehaviour {
 
 			isSign = Misc.toBool(Misc.toInt(ss[indexer++]));
 
+			// 宠物、坐骑碎片（之前存的记录到此为止）
+			foreach(Dictionary<int,int> chips in new[] { m_owner_pets_chips, m_owner_horses_chips }) {
+				int chips_cut = indexer < ss.Length ? Misc.toInt(ss[indexer++]) : 0;
+				for(int i = 0 ; i < chips_cut; ++i) {
+					int _id = Misc.toInt(ss[indexer++]);
+					chips[_id] = Misc.toInt(ss[indexer++]);
+				}
+			}
+
 			return true;
 		}	
 		return false;
@@ -820,6 +829,16 @@ public class Account : MonoBehaviour {
 			}
 			new_datas += ",";
 			new_datas += Misc.toString(Misc.toInt(isSign));
+			foreach(Dictionary<int,int> chips in new[] { m_owner_pets_chips, m_owner_horses_chips }) {
+				new_datas += ",";
+				new_datas += Misc.toString(chips.Count);
+				foreach(KeyValuePair<int,int> kvp in chips) {
+					new_datas += ",";
+					new_datas += Misc.toString(kvp.Key);
+					new_datas += ",";
+					new_datas += Misc.toString(kvp.Value);
+				}
+			}
 			PlayerPrefs.SetString("account",new_datas);
 			m_save_f = false;
 		}

@@ -90,7 +90,7 @@ public class ActorInfo
 	}
 
 	public int getMaxLevel(){
-		return 5;
+		return m_max_level;
 	}
 
 	public bool isMaxLevel(){
@@ -215,6 +215,9 @@ public class ActorInfo
 					if( Account.instance.addGoldCoin( -info.m_coin_cost ) ){
 						bCanUpgrade = true;
 					}else {
+						if( (info.m_cost_type & 2) > 0 ){
+							Account.instance.addGems( info.m_gems_cost );
+						}
 						return -2;
 					}
 				}

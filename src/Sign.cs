@@ -59,7 +59,7 @@ public class Sign : UIScene {
 	{
 		base.Start();
 		initUI();
-		if(Account.instance.getLastSignDateTime().Day != System.DateTime.Now.Day||Account.instance.getLastSignDateTime().Month != System.DateTime.Now.Month
+		if(Account.instance.getLastSignDateTime().Date != System.DateTime.Now.Date
 		   ||Account.instance.fristSign)
 		{
 			if(!Account.instance.fristSign)

@@ -41,23 +41,27 @@ class GiftBagDefManager
 		XMLNode gift_node = parser.Parse( res );
 
 
-		XMLNodeList ItemNodeList = gift_node.GetNodeList( "root>0>gift" );
+		XMLNodeList GiftNodeList = gift_node.GetNodeList( "root>0>gift" );
 
-		for(int ii = 0; ii < ItemNodeList.Count; ii++){
-			XMLNode node = (XMLNode) ItemNodeList[ii];
+		for(int jj = 0; jj < GiftNodeList.Count; jj++){
+			XMLNodeList ItemNodeList = ((XMLNode) GiftNodeList[jj]).GetNodeList( "property" );
 
-			GiftBagDef def = new GiftBagDef();
-			if( def != null ){
-				int gift_id = int.Parse( node.GetValue( "@gift" ));
-				def.m_item_id =  int.Parse( node.GetValue( "@itemid" ));
-				def.m_item_count = int.Parse( node.GetValue( "@count" ));
+			for(int ii = 0; ii < ItemNodeList.Count; ii++){
+				XMLNode node = (XMLNode) ItemNodeList[ii];
 
-				if(m_defs.ContainsKey(gift_id)){
-					m_defs[gift_id].Add(def);
-				}else{
-					List<GiftBagDef> defs = new List<GiftBagDef>();
-					defs.Add(def);
-					m_defs.Add(gift_id , defs);
+				GiftBagDef def = new GiftBagDef();
+				if( def != null ){
+					int gift_id = int.Parse( node.GetValue( "@gift" ));
+					def.m_item_id =  int.Parse( node.GetValue( "@itemid" ));
+					def.m_item_count = int.Parse( node.GetValue( "@count" ));
+
+					if(m_defs.ContainsKey(gift_id)){
+						m_defs[gift_id].Add(def);
+					}else{
+						List<GiftBagDef> defs = new List<GiftBagDef>();
+						defs.Add(def);
+						m_defs.Add(gift_id , defs);
+					}
 				}
 			}
 		}

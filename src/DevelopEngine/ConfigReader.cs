@@ -131,7 +131,7 @@ namespace DevelopEngine
                         val.Add(section, new Dictionary<string, string>());
                     }
 
-                    val[section].Add(key, value);
+                    val[section][key] = value;
                 }
             }
 

@@ -1,5 +1,6 @@
 // The player's account: defaults of a first start, the record kept in PlayerPrefs across starts, a new day's reset.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -47,6 +48,8 @@ public class AccountTests
         a.addOwnerGiftbag(13);
         a.RemoveTicket(5);
         a.setIsSign(true);
+        a.SavePetsChips(201, 4);
+        a.SaveHorsesChips(301, 2);
         EngineLoop.Frame();
 
         Restart();
@@ -56,6 +59,9 @@ public class AccountTests
         Assert.Equal(1, ActorInfoManager.instance.getActorInfo(111).getLevel());
         Assert.True(a.getOwnerPets(201) && a.getOwnerHorses(301) && a.getMapList().Contains(80101) && a.GetStory(2));
         Assert.True(a.getOwnerGiftbag(13) && a.getIsSign() && a.GetTicket(2) && !a.GetTicket(5));
+        var horseChips = (Dictionary<int, int>)typeof(Account)
+            .GetField("m_owner_horses_chips", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(a);
+        Assert.Equal(new[] { 4, 2 }, new[] { a.GetPetsChips(201), horseChips.GetValueOrDefault(301) });
     }
 
     [Fact]
@@ -95,5 +101,12 @@ public class AccountTests
         a.addGems(-190);                                  // 10 gems left, a pet's first level costs 20
         Assert.Equal(-1, pet.upgrade(1));
         Assert.Equal(new[] { 0, 10 }, new[] { pet.getLevel(), a.getGems() });
+        // A level that costs gems and coins, the gems there and the coins short: nothing is paid.
+        ActorUpgradeInfo both = pet.getUpgradeInfo(1);
+        both.m_cost_type = 3;
+        both.m_coin_cost = 5000;
+        a.addGems(190);
+        Assert.Equal(-2, pet.upgrade(1));
+        Assert.Equal(new[] { 0, 200, 4000 }, new[] { pet.getLevel(), a.getGems(), a.getGoldCoin() });
     }
 }

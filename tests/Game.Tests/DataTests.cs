@@ -50,6 +50,9 @@ public class DataTests
             Assert.NotEmpty(items);
             Assert.All(items, item => Assert.True(Account.instance.gavenItem(item.m_item_id, item.m_item_count)));
         }
+        // The table as the manager's comment shows it: each gift's items under it, VIP 1's three together.
+        var vip = (List<GiftBagDef>)manager.GetMethod("getDef").Invoke(bags, new object[] { 8 });
+        Assert.Equal(new[] { 88, 2000, 99, 20, 1, 3 }, vip.SelectMany(i => new[] { i.m_item_id, i.m_item_count }));
     }
 
     [Fact]
