@@ -450,6 +450,8 @@ public class UIFail : UIScene
 	{
 		Mission _info = MissionManager.instance.getCurrentMissionInfo();
 		string str = _info.getTraditionTip(_info.getTradition(traditionTip));
+		if(str.Equals(string.Empty))
+			return str;
 		
 		switch(str.Substring(0 ,1))
 		{

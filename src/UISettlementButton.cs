@@ -58,6 +58,8 @@ public class UISettlementButton : UIScene
 	private string SetByMissonCondition(GameObject go_Tradition,int traditionTip){
 		Mission curMissionInfo = MissionManager.instance.getCurrentMissionInfo();
 		string itemName = curMissionInfo.getTraditionTip(curMissionInfo.getTradition(traditionTip));
+		if(itemName.Equals(string.Empty))
+			return itemName;
 		switch(itemName.Substring(0,1)){
 		case "A":
 			Global.FindChild<UISprite>(go_Tradition.transform,"Sprite_Icon").spriteName = "Ui_Fight_Icom_Gold";
@@ -122,7 +124,7 @@ public class UISettlementButton : UIScene
 		
 		missionLableSpr[0] = Global.FindChild<UISprite>(transform,"missionSprite01");
 		missionLableSpr[1] = Global.FindChild<UISprite>(transform,"missionSprite02");
-		if(curMissionInfo.getTraditionTip(curMissionInfo.getTradition(2)).Equals(string.Empty)){
+		if(curMissionInfo.getTraditionTip(curMissionInfo.getTradition(1)).Equals(string.Empty)){
 			Global.FindChild<Transform>(transform,"Main").localPosition = new Vector3(90,15,0);
 			go_Condition02.SetActive(false);
 		}

@@ -614,6 +614,8 @@ public class UISuccess : UIScene
     {
         Mission mss = MissionManager.instance.getCurrentMissionInfo();
         string str = mss.getTraditionTip(mss.getTradition(traditionTip));
+        if (str.Equals(string.Empty))
+            return str;
 
         switch (str.Substring(0, 1))
         {

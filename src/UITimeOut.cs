@@ -166,6 +166,8 @@ public class UITimeOut : UIScene
 		Mission mission = MissionManager.instance.getCurrentMissionInfo();
 
 		string sting = mission.getTraditionTip(mission.getTradition(traditionTip));
+		if (sting.Equals(string.Empty))
+			return sting;
 		switch (sting.Substring(0, 1))
 		{
 			case "A":

@@ -223,6 +223,33 @@ public class MissionTests
         Assert.Equal("UILoading", Until("UILoading"));
     }
 
+    // A mission whose row in the table sets no third goal (its type 0), as the loader then leaves it.
+    internal static void NoThirdGoal()
+    {
+        MissionManager.instance.getCurrentMissionInfo().setTraditionType(2, TRADITION_TYPE.TRAIDTION_UNKNOWN);
+    }
+
+    [Fact]
+    public void AMissionWithTwoGoalsShowsBothOnItsBriefingAndItsFailure()
+    {
+        Map(false);
+        Person.Click("Button_Misson000");
+        NoThirdGoal();
+        MonoSingleton<UIManager>.Instance.GetUI<UISettlementButton>("UI_Settlement_Button").SetMissionName(); // as the door fills it
+        Transform brief = GameObject.Find("UI_Settlement_Button").transform;
+        Assert.Equal("Collect 35 coins", brief.Find("Brounch/Label_Condition02").GetComponent<UILabel>().text);
+        Assert.True(brief.Find("Brounch").gameObject.activeSelf);
+        Assert.False(brief.Find("Brounch02").gameObject.activeSelf);
+
+        Player player = Enter(0);
+        NoThirdGoal();
+        Die(player);
+        Person.Click("UI_Attribute/Button_Close");
+        Transform fail = GameObject.Find("UI_Fail").transform;
+        Assert.Equal("Collect 35 coins", fail.Find("Branch01/Label_Condition02").GetComponent<UILabel>().text);
+        Assert.False(fail.Find("Branch02").gameObject.activeSelf);
+    }
+
     // The run to its end: the finish mark comes near, the player runs through its line and into the chest, the
     // settlement scene plays and its skip button goes on to the cards.
     static void Finish(Player player)

@@ -164,6 +164,16 @@ public class RunTests
     }
 
     [Fact]
+    public void ThePauseScreenShowsAMissionsTwoGoals()
+    {
+        Run();
+        MissionTests.NoThirdGoal();
+        Person.Click("Button_TimeOut");
+        Assert.Equal("Collect 35 coins", Text("UI_TimeOut/GameTradition/Label_Condition02"));
+        Assert.False(GameObject.Find("UI_TimeOut/GameTradition").transform.Find("Branch02").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void WithNoItemLeftTheItemPackGoesThroughPayUnpaidAndBackLeavesForTheBook()
     {
         Player player = Run();
