@@ -11,8 +11,8 @@ public class EndGanemAnim : MonoBehaviour {
 
 	void Start() {
 		goToLucky2 = MonoSingleton<UIManager>.Instance.GetUI<UI_FinishAnim>("UI_FinishAnim"); 
-		goToLucky2.gameObject.SetActive(true);
 		if (null != goToLucky2) {
+			goToLucky2.gameObject.SetActive(true);
 			goToLucky2.btn_finishAnim.OnMouseClick = AnimFinish2;
 		}
 	}
@@ -32,7 +32,9 @@ public class EndGanemAnim : MonoBehaviour {
 			control.gameObject.SetActive(false);
 		}
 
-		goToLucky2.gameObject.SetActive(false);
+		if (null != goToLucky2) {
+			goToLucky2.gameObject.SetActive(false);
+		}
 
 		Animation aa = GetComponent<Animation>();
 		if(aa != null)

@@ -45,7 +45,8 @@ public class FinishGameAnimControl : MonoBehaviour {
             shadow.gameObject.SetActive(false);   
         }
 
-        goToLucky2.gameObject.SetActive(false);
+        if (goToLucky2 != null)
+            goToLucky2.gameObject.SetActive(false);
         Animation anim = this.GetComponent<Animation>();
         if (anim!=null)
         {

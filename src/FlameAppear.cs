@@ -113,7 +113,8 @@ public class FlameAppear : MonoBehaviour {
         localCamera.SetActive(false);
         inGame.StartGame();
         gameObject.transform.root.gameObject.SetActive(false);
-        gotoInGame.SetVisible(false);
+        if (gotoInGame != null)
+            gotoInGame.SetVisible(false);
     }
 
     void GoToInGameButton(UISceneWidget ue)

@@ -15,18 +15,18 @@ public class UIBreakGlass : UIScene {
     {
         m_red[index].gameObject.SetActive(true);
         m_red[index].alpha=1;
-        StartCoroutine(CloseThis());
+        StartCoroutine(CloseThis(index));
         if (++index >= m_red.Length)
         {
             index = 0;
         }
     }
 
-    public IEnumerator CloseThis()
+    public IEnumerator CloseThis(int shown)
     {
-        red_tweenAlp[index].ResetToBeginning();
+        red_tweenAlp[shown].ResetToBeginning();
         yield return new WaitForSeconds(0.5f);
-        red_tweenAlp[index].PlayForward();
+        red_tweenAlp[shown].PlayForward();
         yield return new WaitForSeconds(1.2f);
         gameObject.SetActive(false);
     }

@@ -43,9 +43,9 @@ public class UICardModeEnd : UIScene
 
         async.allowSceneActivation = false;
 
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         async.allowSceneActivation = true;
     }

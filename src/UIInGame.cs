@@ -468,12 +468,12 @@ public class UIInGame : UIScene
 
     IEnumerator IE_SkillCoolDown(UISprite spr, float timer, bool flg)
     {
-        float speed = Time.deltaTime / timer;
+        float speed = 1F / timer;
         spr.fillAmount = 1F;
         while (flg && Account.instance.getCurrentPlayer().getHP() > 0)
         {
             if (!MissionManager.m_pause)
-                spr.fillAmount -= speed;
+                spr.fillAmount -= speed * Time.deltaTime;
             if (spr.fillAmount <= 0F)
             {
                 spr.fillAmount = 0F;
@@ -725,7 +725,7 @@ public class UIInGame : UIScene
                 StartCoroutine(ShowDis());
             }
         }
-        else
+        else if (!isShowDis)
         {
             if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CONTINUE || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
             {

@@ -235,9 +235,9 @@ public class UITimeOut : UIScene
 		}
 
 		async.allowSceneActivation = false;
-		while (async.isDone)
+		while (async.progress < 0.9f)
 		{
-			yield return async;
+			yield return null;
 		}
 		async.allowSceneActivation = true;
 	}

@@ -17,8 +17,8 @@ public class UI_bosBat_QTE : MonoSingleton<UI_bosBat_QTE> {
     }
 
     public void CreateQTE() {
-        StopCoroutine(IE_CreateQTE());
-        StartCoroutine(IE_CreateQTE());
+        StopCoroutine("IE_CreateQTE");
+        StartCoroutine("IE_CreateQTE");
     }
 
     IEnumerator IE_CreateQTE() {
