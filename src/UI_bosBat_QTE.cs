@@ -24,6 +24,7 @@ public class UI_bosBat_QTE : MonoSingleton<UI_bosBat_QTE> {
     IEnumerator IE_CreateQTE() {
         clickCounts = 0;
         hideCounts = 0;
+        UseNodes.Clear();
         int count = Random.Range(3, 6);
         for (int i = 0; i < count; i++) {
             if(i > allQTEs.Length - 1) {
