@@ -414,8 +414,8 @@ public class UIFail : UIScene
 		async= Application.LoadLevelAdditiveAsync ("TempLoading");
 		async = Application.LoadLevelAsync ("UIChoose");
 		async.allowSceneActivation = false;
-		while (async.isDone) {
-			yield return async;
+		while (async.progress < 0.9f) {
+			yield return null;
 		}
 		async.allowSceneActivation = true;
 	}
@@ -450,6 +450,8 @@ public class UIFail : UIScene
 	{
 		Mission _info = MissionManager.instance.getCurrentMissionInfo();
 		string str = _info.getTraditionTip(_info.getTradition(traditionTip));
+		if(str.Equals(string.Empty))
+			return str;
 		
 		switch(str.Substring(0 ,1))
 		{

@@ -17,13 +17,14 @@ public class UI_bosBat_QTE : MonoSingleton<UI_bosBat_QTE> {
     }
 
     public void CreateQTE() {
-        StopCoroutine(IE_CreateQTE());
-        StartCoroutine(IE_CreateQTE());
+        StopCoroutine("IE_CreateQTE");
+        StartCoroutine("IE_CreateQTE");
     }
 
     IEnumerator IE_CreateQTE() {
         clickCounts = 0;
         hideCounts = 0;
+        UseNodes.Clear();
         int count = Random.Range(3, 6);
         for (int i = 0; i < count; i++) {
             if(i > allQTEs.Length - 1) {
