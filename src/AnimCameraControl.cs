@@ -34,7 +34,7 @@ public class AnimCameraControl : MonoBehaviour {
 	{
 		Transform player = MissionManager.instance.inGame.Player.transform;
 		transform.position = player.position;
-		transform.localRotation.Set(0,0,0,0);
+		transform.localRotation = Quaternion.identity;
 		followCamera.gameObject.SetActive(false);
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		cam.SetActive(true);
@@ -45,7 +45,7 @@ public class AnimCameraControl : MonoBehaviour {
 	{
 		canMove = false;
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
-		transform.localRotation.Set(0,0,0,0);
+		transform.localRotation = Quaternion.identity;
 		followCamera.gameObject.SetActive(false);
 		cam.SetActive(true);
 	}

@@ -87,6 +87,7 @@ public class ArrPlayer : MonoBehaviour {
 		}
 
 		tempgo.transform.parent = transform;
+		StopAllCoroutines(); // an intro still running would move and turn the model too
 		StartCoroutine(PlayerIntroShow());
 
 	}

@@ -38,6 +38,11 @@ public class BeShotEnemyControl : MonoBehaviour
 
 	private bool isTrigger;
 
+	/// <summary>
+	/// Set from the end of the death clip until IERest revives it, so that one death waits once.
+	/// </summary>
+	private bool isRest;
+
 	private GameObject _weapon;
 
 	private Vector3 direction;
@@ -126,7 +131,7 @@ public class BeShotEnemyControl : MonoBehaviour
 					}
 				}
 			}
-			else
+			else if(!isRest)
 			{
 				isMove = false;
 
@@ -139,6 +144,7 @@ public class BeShotEnemyControl : MonoBehaviour
 				if((animLength -= Time.deltaTime) <= 0){
 					animLength = _anim["death"].length;
 					_anim.enabled = false;
+					isRest = true;
 					StartCoroutine(IERest());
 				}
 			}
@@ -148,6 +154,12 @@ public class BeShotEnemyControl : MonoBehaviour
 			if(_anim.enabled)
 				_anim.enabled = false;
 		}
+	}
+
+	// A disabled object's coroutines end: a dead enemy plays its death and waits again when it is back.
+	void OnDisable()
+	{
+		isRest = false;
 	}
 
 	IEnumerator IERest()
@@ -164,6 +176,7 @@ public class BeShotEnemyControl : MonoBehaviour
 		this.isTrigger = false;
 		this.attack = false;
 		this.isMove = false;
+		this.isRest = false;
 		this.animLength = _anim["death"].length;
 		if(UnityEngine.Random.Range(0,100) % 2 == 0)
 		{

@@ -113,7 +113,7 @@ public class ChaseAI : MonoBehaviour
 	*/
 	private void LaneChange()
 	{
-		timer -= Time.fixedDeltaTime;
+		timer -= Time.deltaTime;
 		if(timer <= 0 && !changeLane){
 			changeLane = true;
 			var rand = Random.Range(0,100);

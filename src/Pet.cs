@@ -90,7 +90,7 @@ public class Pet : MonoBehaviour {
                 actionElapse = 0f;
             }
 
-            Vector3 pos = new Vector3(petLeft, y, petBack);
+            Vector3 pos = new Vector3(x, y, petBack);
             transform.position = target.TransformPoint(pos);
             transform.LookAt(target.TransformPoint(Vector3.up * lookAt + Vector3.forward * 100f));
         }

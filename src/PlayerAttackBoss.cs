@@ -32,7 +32,8 @@ public class PlayerAttackBoss : MonoBehaviour
             if (transform.position.z - obj.transform.position.z > 5)
             {
 
-                distanceToTarget = Vector3.Distance(transform.position, obj.transform.position);
+                if (distanceToTarget <= 0f)
+                    distanceToTarget = Vector3.Distance(transform.position, obj.transform.position);
 
                 Vector3 targetPos = obj.transform.position;
 
@@ -57,6 +58,7 @@ public class PlayerAttackBoss : MonoBehaviour
     {
         isAttack = true;
         damge = da;
+        distanceToTarget = 0f; // measured again from where this attack starts
     }
     public void SetTarget(GameObject go=null)
     {

@@ -105,6 +105,7 @@ public class PlayerAudios : MonoBehaviour {
     }
 
     void PlayVoiceAudio(AudioClip clip, float pitch = 0.6f) {
+        _voiceAudioSource.pitch = pitch;
         _voiceAudioSource.PlayClip(clip);
     }
 }

@@ -187,7 +187,9 @@ public class PlayerForwardCheck : ElementViewComponent<Player>
             if (hit.collider.isTrigger)
             {
                 FunctionalUnit unit = hit.transform.GetComponent<FunctionalUnit>();
-                return unit != null && unit.IsHazardous;
+                if (unit != null && unit.IsHazardous)
+                    return true;
+                continue;
             }
             return true;
         }

@@ -279,6 +279,7 @@ public class PlayerLevelModel
         _blueGemCount = 0;
         _ghostCount = 0;
         CoinCount = 0;
+        _pickupCoin = 0;
         StrikeEnemyCount = 0;
         NearMissCount = 0;
         Score = 0;

@@ -224,7 +224,7 @@ public class PlayerMoveModel
             return false;
         TargetLane = (TargetLane == ObjectLocation.Center ? ObjectLocation.Right : ObjectLocation.Center);
         OnLaneChange(TargetLane, true, knockback);
-        AudioManager.instance.OnLaneChange(TargetLane, false, knockback);
+        AudioManager.instance.OnLaneChange(TargetLane, true, knockback);
         return true;
     }
 

@@ -141,7 +141,7 @@ public partial class PlayerParabolaDetector : DisposableObject
         float halfAngle = 0.5f * Mathf.Asin((Gravity * offset.magnitude) / (InitialVelocity * InitialVelocity));
         float amplitude = InitialVelocity * InitialVelocity * Mathf.Sin(2 * halfAngle) / Gravity;
         float offsetOfV = Vector3.Dot(offset.normalized, _lineContainer.transform.forward);
-        float period = Mathf.Abs(offsetOfV / Mathf.Cos(halfAngle));
+        float period = Mathf.Abs(amplitude * offsetOfV / (InitialVelocity * Mathf.Cos(halfAngle)));
         if (offsetOfV < 0)
         {
             period = -period;

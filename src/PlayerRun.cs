@@ -55,6 +55,7 @@ public class PlayerRun : ElementViewComponent<Player>
 	private float _currentForwardSpeed;
 
 	private GoTween _colliderHeightTween;
+	private Coroutine _stopSlideRoutine;
 	private bool _pauseAfterRespawn;
 
     [HideInInspector]
@@ -99,13 +100,14 @@ public class PlayerRun : ElementViewComponent<Player>
 			if (_moveModel.MoveState == PlayerMoveModel.State.Landslide || _moveModel.MoveState == PlayerMoveModel.State.SlopeLaneSlide)
 			{
 				_moveModel.MoveState = PlayerMoveModel.State.SlopeLaneSlide;
-				this.StopCoroutine(StopSlideInSeconds());
 			}
 			else
 			{
 				_moveModel.MoveState = PlayerMoveModel.State.Slide;
 			}
-			this.StartCoroutine(StopSlideInSeconds());
+			if (_stopSlideRoutine != null)
+				this.StopCoroutine(_stopSlideRoutine);
+			_stopSlideRoutine = this.StartCoroutine(StopSlideInSeconds());
 		}
     }
     private bool right_wall_trigger = false;
@@ -186,6 +188,7 @@ public class PlayerRun : ElementViewComponent<Player>
 
         _levelModel.CoinMagnetSkill.OnStart += UpdateMagnetModle;
         _levelModel.CoinMagnetSkill.OnStop += UpdateMagnetModle;
+        UpdateMagnetModle(); // the magnet may have started or stopped while this was disabled
 	}
 	
 	private void OnDisable()
@@ -200,6 +203,9 @@ public class PlayerRun : ElementViewComponent<Player>
 		_playerInput.OnSwipeDown -= OnSlideTrigger;
 		_playerInput.OnSwipeLeft -= OnMoveLeftTrigger;
 		_playerInput.OnSwipeRight -= OnMoveRightTrigger;
+
+        _levelModel.CoinMagnetSkill.OnStart -= UpdateMagnetModle;
+        _levelModel.CoinMagnetSkill.OnStop -= UpdateMagnetModle;
     }
 
     public bool _changeToRightLane { get; private set; }

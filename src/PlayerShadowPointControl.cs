@@ -16,7 +16,7 @@ public class PlayerShadowPointControl : MonoBehaviour
 		_projector.enabled = false;
 		offset    = transform.position - MissionManager.instance.inGame.Player.transform.position;
 		length    = offset.magnitude;
-		direction = offset.normalized;
+		direction = Quaternion.Inverse(MissionManager.instance.inGame.Player.transform.rotation) * offset.normalized;
 	}
 
 	private void Update()

@@ -73,18 +73,19 @@ public class PlayerShooting : ElementViewComponent<Player>
         }
     }
     private void Shooting() {
-        if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonUp(0) || Input.touchCount > 0)
+        if (Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase != TouchPhase.Ended))
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             Shoot = true;
             AudioManager.instance.PlayShot();
-            if (Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1Efi != null)
+            FlyItemModle items = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+            if (items != null && items.gun1Efi != null)
             {
-                Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1Efi.SetActive(true);
+                items.gun1Efi.SetActive(true);
             }
-            if (Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2Efi != null)
+            if (items != null && items.gun2Efi != null)
             {
-                Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2Efi.SetActive(true);
+                items.gun2Efi.SetActive(true);
             }
             StartCoroutine(GunEfi());
             if (PlayerPrefs.GetInt("oneshot", 0) == 0)
@@ -114,13 +115,14 @@ public class PlayerShooting : ElementViewComponent<Player>
     IEnumerator GunEfi()
     {
         yield return new WaitForSeconds(0.2f);
-        if (Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1Efi != null)
+        FlyItemModle items = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+        if (items != null && items.gun1Efi != null)
         {
-            Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1Efi.SetActive(false);
+            items.gun1Efi.SetActive(false);
         }
-        if (Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2Efi != null)
+        if (items != null && items.gun2Efi != null)
         {
-            Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2Efi.SetActive(false);
+            items.gun2Efi.SetActive(false);
         }
     }
 

@@ -192,10 +192,11 @@ public class PlayerShotState : SKState<Player>
         _context.Views.GetView<PlayerExtend>().PetShow();
         _context.Views.GetView<PlayerShooting>().Deactivate();
 
-        if (_context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1 && _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2)
+        var fm = _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+        if (fm != null && fm.gun1 && fm.gun2)
         {
-            _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1.SetActive(false);
-            _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2.SetActive(false);
+            fm.gun1.SetActive(false);
+            fm.gun2.SetActive(false);
         }
     }
 }

@@ -81,7 +81,7 @@ public class ShotByPlayerEnemy : MonoBehaviour {
             }
 
             transform.forward = MissionManager.instance.inGame.Player.transform.forward;
-            transform.Translate(MissionManager.instance.inGame.Player.transform.forward * MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().get_currentForwardSpeed() * Time.fixedDeltaTime);
+            transform.Translate(MissionManager.instance.inGame.Player.transform.forward * MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().get_currentForwardSpeed() * Time.fixedDeltaTime, Space.World);
 
             if(playAnim) {
                 StartCoroutine(AnimAndStateControl());
@@ -103,7 +103,7 @@ public class ShotByPlayerEnemy : MonoBehaviour {
 
             if(animState == AnimState.Escape1) {
                 transform.Translate(((MissionManager.instance.inGame.Player.transform.position + MissionManager.instance.inGame.Player.transform.forward * 7) - transform.position) * 
-                    Time.fixedDeltaTime);
+                    Time.fixedDeltaTime, Space.World);
                 if(m_anim_camera_control != null && cameraAnimPlay) {
                     m_anim_camera_control.exitingAnim("EndCameraAnimation");
                     cameraAnimPlay = false;
@@ -240,12 +240,14 @@ public class ShotByPlayerEnemy : MonoBehaviour {
             case AnimState.Escape1:
                 playAnim = false;
                 _anim.Play(Anim.ESCAPE);
-                yield return new WaitForSeconds(Mathf.Max(m_anim_camera_control.AnimLength("EndCameraAnimation"), _anim[Anim.ESCAPE].length));
+                yield return new WaitForSeconds(Mathf.Max(m_anim_camera_control != null ? m_anim_camera_control.AnimLength("EndCameraAnimation") : 0f, _anim[Anim.ESCAPE].length));
                 while(MissionManager.m_pause) {
                     yield return null;
                 }
                 // 动画相机复原；
-                m_anim_camera_control.exiting();
+                if(m_anim_camera_control != null) {
+                    m_anim_camera_control.exiting();
+                }
                 cameraAnimPlay = true;
                 // 使玩家能够重新操作；
                 MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().InputEnabled = true;
@@ -256,12 +258,14 @@ public class ShotByPlayerEnemy : MonoBehaviour {
             case AnimState.Escape2:
                 playAnim = false;
                 _anim.Play(Anim.ESCAPE2);
-                yield return new WaitForSeconds(Mathf.Max(m_anim_camera_control.AnimLength("EndCameraAnimation2"), _anim[Anim.ESCAPE2].length));
+                yield return new WaitForSeconds(Mathf.Max(m_anim_camera_control != null ? m_anim_camera_control.AnimLength("EndCameraAnimation2") : 0f, _anim[Anim.ESCAPE2].length));
                 while(MissionManager.m_pause) {
                     yield return null;
                 }
                 // 动画相机复原；
-                m_anim_camera_control.exiting();
+                if(m_anim_camera_control != null) {
+                    m_anim_camera_control.exiting();
+                }
                 cameraAnimPlay = true;
                 // 使玩家能够重新操作；
                 MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().InputEnabled = true;
