@@ -78,10 +78,11 @@ public class AnimCameraControl : MonoBehaviour {
 	/// <param name="player">Player.</param>
 	private IEnumerator ChangePlayerState(Player player,GameObject obj){
 		
-		if(player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1 && player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2 )
+		FlyItemModle fm = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+		if(fm != null && fm.gun1 && fm.gun2 )
 		{
-			player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1.SetActive(true);
-			player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2.SetActive(true);
+			fm.gun1.SetActive(true);
+			fm.gun2.SetActive(true);
 		}
 
 		player.LevelModel.StopAllSkills();

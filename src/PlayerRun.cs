@@ -188,7 +188,6 @@ public class PlayerRun : ElementViewComponent<Player>
 
         _levelModel.CoinMagnetSkill.OnStart += UpdateMagnetModle;
         _levelModel.CoinMagnetSkill.OnStop += UpdateMagnetModle;
-        UpdateMagnetModle(); // the magnet may have started or stopped while this was disabled
 	}
 	
 	private void OnDisable()

@@ -339,4 +339,57 @@ public class RunTests
         Assert.True(player.IsDead);
         Assert.True(MissionManager.m_pause);
     }
+
+    [Fact]
+    public void ASlideAfterAJumpOutOfOneLastsItsOwnTimeAndANewRunCountsItsCoinsAnew()
+    {
+        Player player = Run(8);
+        Person.Swipe(new Vector2(0, -1));
+        float slid = Time.time;
+        Person.Swipe(new Vector2(0, 1)); // the jump ends the slide, and a slide in the air starts anew
+        Person.Swipe(new Vector2(0, -1));
+        Assert.True(player.MoveModel.IsSliding);
+        EngineLoop.RunFor(slid + 1.1f - Time.time); // past the first slide's time, not the second's
+        Assert.True(player.MoveModel.IsSliding);
+
+        // The mission's gold counts the coins of this run only.
+        Person.Touch("Coin");
+        MissionManager.instance.inGame.Restart();
+        EngineLoop.Frames(3);
+        Person.Touch("Coin");
+        Assert.Equal(MissionManager.doubleMode ? 2 : 1, MissionManager.instance.getCurrentMissionInfo().getCurrentValue(MissionControlType.MISSION_CONTROL_GOLD));
+    }
+
+    [Fact]
+    public void APickupAtTheFeetDoesNotHideAnObstacleAtHeadHeight()
+    {
+        Player player = Run(8);
+        Vector3 ahead = player.transform.position + player.transform.forward * 3f;
+        GameObject.Find("Coin").transform.position = ahead - Vector3.up * 0.3f;
+        GameObject.Find("Obstacle").transform.position = ahead + Vector3.up * 2.3f;
+        EngineLoop.Frame();
+        Assert.True(player.Views.GetView<PlayerForwardCheck>().WillCollide);
+    }
+
+    [Fact]
+    public void WithoutItemModelsATapIsOneShotAndTheEnemyWaitsOutEachDeath()
+    {
+        Player player = Run(8);
+        Object.DestroyImmediate(player.GetComponentInChildren<FlyItemModle>().gameObject);
+        Person.Touch("ShotPlatfrom");
+        EngineLoop.Frames(20);
+        GameObject enemy = GameObject.Find("ShotPlatfrom/BeShotEnemy");
+        Animation anim = enemy.GetComponent<Animation>();
+        Person.Tap(); // one shot: the finger's release shoots no more
+        Assert.True(anim.IsPlaying("death"));
+        Assert.Single(Resources.FindObjectsOfTypeAll<GameObject>(), o => o.name == "shootingEffects(Clone)");
+
+        // It stands again once, as the player runs on; killed again then, it waits its full time once more.
+        EngineLoop.RunFor(6.5f);
+        Assert.True(anim.IsPlaying("idle") || anim.IsPlaying("patrol"));
+        Assert.True(player.StateMachine.IsInState<PlayerRunState>());
+        enemy.GetComponent<BeShotEnemyControl>().BeShot();
+        EngineLoop.RunFor(2f);
+        Assert.False(anim.IsPlaying("idle") || anim.IsPlaying("patrol"));
+    }
 }
