@@ -34,7 +34,7 @@ public class AnimCameraControl : MonoBehaviour {
 	{
 		Transform player = MissionManager.instance.inGame.Player.transform;
 		transform.position = player.position;
-		transform.localRotation.Set(0,0,0,0);
+		transform.localRotation = Quaternion.identity;
 		followCamera.gameObject.SetActive(false);
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		cam.SetActive(true);
@@ -45,7 +45,7 @@ public class AnimCameraControl : MonoBehaviour {
 	{
 		canMove = false;
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
-		transform.localRotation.Set(0,0,0,0);
+		transform.localRotation = Quaternion.identity;
 		followCamera.gameObject.SetActive(false);
 		cam.SetActive(true);
 	}
@@ -78,10 +78,11 @@ public class AnimCameraControl : MonoBehaviour {
 	/// <param name="player">Player.</param>
 	private IEnumerator ChangePlayerState(Player player,GameObject obj){
 		
-		if(player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1 && player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2 )
+		FlyItemModle fm = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+		if(fm != null && fm.gun1 && fm.gun2 )
 		{
-			player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun1.SetActive(true);
-			player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().gun2.SetActive(true);
+			fm.gun1.SetActive(true);
+			fm.gun2.SetActive(true);
 		}
 
 		player.LevelModel.StopAllSkills();
