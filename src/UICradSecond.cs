@@ -226,9 +226,9 @@ public class UICradSecond : UIScene  {
         async = Application.LoadLevelAsync("UIChoose");
         async.allowSceneActivation = false;
 
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         // Activate the Scene
         async.allowSceneActivation = true;

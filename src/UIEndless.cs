@@ -52,8 +52,8 @@ public class UIEndless : UIScene
 		async= Application.LoadLevelAdditiveAsync ("TempLoading");
 		async = Application.LoadLevelAsync ("UIChoose");
 		async.allowSceneActivation = false;
-		while (async.isDone) {
-			yield return async;
+		while (async.progress < 0.9f) {
+			yield return null;
 		}
 		async.allowSceneActivation = true;
 	}

@@ -92,8 +92,8 @@ public class UIMissonButton : UIScene
 		async = Application.LoadLevelAsync("UIChoose");
 		// Holds back activation of UIChoose until it is set true at the end.
 		async.allowSceneActivation = false;
-		while(async.isDone){
-			yield return async;
+		while(async.progress < 0.9f){
+			yield return null;
 		}
 		async.allowSceneActivation = true;
 	}

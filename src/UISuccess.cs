@@ -337,9 +337,9 @@ public class UISuccess : UIScene
         async = Application.LoadLevelAdditiveAsync("TempLoading");
         async = Application.LoadLevelAsync("UIMissonChoose");
         async.allowSceneActivation = false;
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         async.allowSceneActivation = true;
     }
@@ -349,9 +349,9 @@ public class UISuccess : UIScene
         async = Application.LoadLevelAdditiveAsync("TempLoading");
         async = Application.LoadLevelAsync("UIGameEnter");
         async.allowSceneActivation = false;
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         async.allowSceneActivation = true;
         AudioManager.instance.CloseMusic(AudioManager.instance.getLastMusicState());

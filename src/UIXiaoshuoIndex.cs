@@ -226,9 +226,9 @@ public class UIXiaoshuoIndex : UIScene
         async = Application.LoadLevelAdditiveAsync("TempLoading");
         async = Application.LoadLevelAsync("UIChoose");
         async.allowSceneActivation = false;
-        while (async.isDone)
+        while (async.progress < 0.9f)
         {
-            yield return async;
+            yield return null;
         }
         async.allowSceneActivation = true;
     }
