@@ -346,6 +346,8 @@ public class BookPage : UIScene {
                         {
                             label_chipcount.text = Account.instance.GetPetsChips(MonoSingleton<ActorManager>.Instance.currentId).ToString();
                         }
+                        else
+                            label_chipcount.text = "0";
                         Button_Buy_Coin_Collider.enabled = false;
                         Button_Buy_Diamond_Collider.enabled = false;
                         Button_Damaoxian_Collider.enabled = true;

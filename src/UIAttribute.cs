@@ -126,13 +126,20 @@ public class UIAttribute : UIScene
 				if(ui_makesure!=null)
 				{
 					ui_makesure.gameObject.SetActive(true);
-					ui_makesure.Set("是否花费"+ActorInfoManager.instance.getActorInfo (121).getUpgradeInfo (1).m_coin_cost.ToString()+"金币购买此角色？",
+					ui_makesure.Set("是否花费80玉髓购买50k金币？",
 					                "购 买","取 消",null);
 					ui_makesure.cacelCallBack=BuyCoins;
                     return;
 				}
 			}
 
+		}
+		else if(Account.instance.isGems(ActorInfoManager.instance.getActorInfo (121).getUpgradeInfo (1).m_gems_cost)) //玉髓
+		{
+			Account.instance.addOwnerActor (121);
+			Show ();
+			Account.instance.addGems( -ActorInfoManager.instance.getActorInfo (121).getUpgradeInfo (1).m_gems_cost);
+			Account.instance.setM_save_f(true);
 		}
         return;
     }
@@ -289,6 +296,7 @@ public class UIAttribute : UIScene
                 }
                 else
                 {
+                    ui_makesure.SetVisible(false);
                     AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.RELIVE);
                     Account.instance.addGems(-60);
                     MonoSingleton<UIManager>.Instance.isInReLifeCoroutine = true;

@@ -293,9 +293,10 @@ public class UILucky : UIScene {
 	{
 		if (isFinish)
 		{
+			isFinish = false;
 			for (int i = 0; i < m_ButtonList.Count; ++i)
 			{
-				TweenRotation.Begin(m_ButtonList[i].gameObject, roleSpeed, Quaternion.AngleAxis(180, Vector3.up)).AddOnFinished(new EventDelegate(this, "ChangeOtherTexture"));
+				TweenRotation.Begin(m_ButtonList[i].gameObject, roleSpeed, Quaternion.AngleAxis(180, Vector3.up));
 
 				UISprite spriteBack = Global.FindChild<UISprite>(m_ButtonList[i].gameObject.transform, "Background");		
 				spriteBack.spriteName = "Ui_Reward_Btn_Card2";
@@ -408,6 +409,7 @@ public class UILucky : UIScene {
 	private void CheckVIPClick(UISceneWidget ue){
 		AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
 		MonoSingleton<UIManager>.Instance.SetVisible("UI_VIP",true);
+		MonoSingleton<UIManager>.Instance.GetUI<UI_VIP>("UI_VIP").callback -= CheckVIP;
 		MonoSingleton<UIManager>.Instance.GetUI<UI_VIP>("UI_VIP").callback += CheckVIP;
 	}
 
@@ -455,6 +457,10 @@ public class UILucky : UIScene {
 			int id = int.Parse(m_ElseItem_Ids[i]);
 			Account.instance.addOwnerItem(id,m_ElseItem_Nums[i]);
 		}
+		foreach(int s in MissionManager.instance.getCurrentMissionInfo().currentItem){
+			Account.instance.AddIntoMapList(s);
+		}
+		Account.instance.gavenItem(int.Parse(m_GetItem_Id),m_GetItem_Num);
 		tips.PopUpTips (names, m_ElseItem_Nums,false);
 		Account.instance.setM_save_f (true);
 	}

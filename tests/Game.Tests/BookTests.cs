@@ -101,6 +101,18 @@ public class BookTests
     }
 
     [Fact]
+    public void APetsChipCountShowsAndTheNextPetWithNoneShowsNone()
+    {
+        Book();
+        A.SavePetsChips(201, 3);
+        Click("Chongwu");
+        Assert.Equal("3", Text("PageA/Label_chips"));
+        Click("Button_Right");
+        Assert.Equal("Pet202", Text("PageA/Sprite_Name"));
+        Assert.Equal("0", Text("PageA/Label_chips"));
+    }
+
+    [Fact]
     public void StartWithAnOwnedPlayerGoesOnToTheEndlessMission()
     {
         Book();

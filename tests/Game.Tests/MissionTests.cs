@@ -208,6 +208,33 @@ public class MissionTests
         Assert.False(MissionManager.m_pause);
     }
 
+    // The current player at its top level: the revive screen offers player 121. Short of coins its Buy offers the
+    // coin exchange and says so; priced in gems, it buys 121 for gems.
+    [Fact]
+    public void TheReviveScreenSellsPlayer121ThroughTheCoinExchangeOrForGems()
+    {
+        Player player = Enter(0);
+        ActorInfo top = ActorInfoManager.instance.getActorInfo(101);
+        top.setLevel(top.getMaxLevel());
+        foreach (int id in ActorInfoManager.instance.getActorListByType(1))
+            if (id != 121)
+                Account.instance.addOwnerActor(id);
+        Account.instance.addGoldCoin(-Account.instance.getGoldCoin());
+        int gems = Account.instance.getGems();
+        Die(player);
+        Person.Click("UI_Attribute/Button_Buy");
+        Assert.Equal("是否花费80玉髓购买50k金币？", GameObject.Find("UI_MakeSure/Label_text").GetComponent<UILabel>().text);
+        Person.Click("UI_MakeSure/Button_Left");
+        Assert.Equal(new[] { 50000, gems - 80 }, new[] { Account.instance.getGoldCoin(), Account.instance.getGems() });
+
+        ActorUpgradeInfo price = ActorInfoManager.instance.getActorInfo(121).getUpgradeInfo(1);
+        price.m_cost_type = 2;
+        price.m_gems_cost = 60;
+        Person.Click("UI_Attribute/Button_Buy");
+        Assert.Contains(121, Account.instance.getOwnerPlayers());
+        Assert.Equal(new[] { 50000, gems - 140 }, new[] { Account.instance.getGoldCoin(), Account.instance.getGems() });
+    }
+
     [Fact]
     public void FailureShowsTheGoalsNotMetAndReplaysForThirtyGems()
     {
@@ -313,5 +340,43 @@ public class MissionTests
         Person.Click("UI_Lucky/Button_Close");
         Assert.True(Shown("UI_Success"));
         Assert.True(Holding(int.Parse(prize.Id)) >= held + prize.Ran);
+    }
+
+    // The picked card turns and then the others, once; buying them all, once paid, gives the picked prize and the map
+    // piece found too.
+    [Fact]
+    public void TheOtherCardsTurnOnceAndBuyAllGivesThePickedPrizeAndTheMapPieceToo()
+    {
+        Player player = Enter(0);
+        Assert.True(Person.Touch("80101_MapItem"));
+        Finish(player);
+        LotteryInfo prize = MissionManager.instance.currentPrize;
+        int held = Holding(int.Parse(prize.Id));
+        Person.Click("UI_Lucky/Button_Card01");
+        EngineLoop.Frames(120);
+        Assert.False(GameObject.Find("UI_Lucky/Button_Card02").GetComponent<TweenRotation>().enabled);
+
+        Person.Click("UI_Lucky/Button_Left");
+        GameObject.Find("Pay").SendMessage("PaySuccess", Pay.instance.index.IndexOf("全部领取").ToString());
+        EngineLoop.Frames(120);
+        Assert.True(Shown("UI_Success"));
+        Assert.True(Holding(int.Parse(prize.Id)) >= held + prize.Ran);
+        Assert.Contains(80101, Account.instance.getMapList());
+    }
+
+    // Two taps on the locked VIP card, then VIP bought: the VIP card joins the others once, so that it turns with the
+    // fifth other prize.
+    [Fact]
+    public void AVipBoughtAfterTwoTapsOnItsCardJoinsTheCardsOnce()
+    {
+        Player player = Enter(2, 3, 3);
+        Finish(player);
+        Person.Click("UI_Lucky/Button_CardVIP");
+        Person.Click("UI_Lucky/Button_CardVIP");
+        GameObject.Find("Pay").SendMessage("PaySuccess", Pay.instance.index.IndexOf("VIP").ToString());
+        Person.Click("UI_VIP/ButtonClose");
+        Person.Click("UI_Lucky/Button_Card01");
+        EngineLoop.Frames(120);
+        Assert.Equal("x" + MissionManager.instance.elsePrize[4].Ran, GameObject.Find("UI_Lucky/Button_CardVIP/Label_Item").GetComponent<UILabel>().text);
     }
 }
