@@ -29,7 +29,7 @@ public class UICardInfo : UIScene {
             }
             obj_Novice.SetActive(false);
         }
-        if (PlayerPrefs.GetInt("onecard", 0) == 0) {
+        if (obj_Novice != null && PlayerPrefs.GetInt("onecard", 0) == 0) {
             obj_Novice.SetActive(true);
         }
     }

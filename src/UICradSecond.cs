@@ -66,7 +66,7 @@ public class UICradSecond : UIScene  {
             }
             obj_novice.SetActive(false);
         }
-        if (PlayerPrefs.GetInt("onecard", 0) == 0) {
+        if (obj_novice != null && PlayerPrefs.GetInt("onecard", 0) == 0) {
             obj_novice.SetActive(true);
         }
 		

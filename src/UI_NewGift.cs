@@ -214,7 +214,7 @@ public class UI_NewGift : UIScene
                 if (UmengGiftsBag != null)
                 {
                     ItemID = int.Parse(UmengGiftsBag[i].Split(new char[] { ',' })[0]);
-                    ItemCount = int.Parse(UmengGiftsBag[i].Split(new char[] { ',' })[1]);
+                    ItemCount = int.Parse(UmengGiftsBag[i].Split(new char[] { ',' })[1]) * _scale;
                 }
                 else
                 {
