@@ -1,9 +1,9 @@
 /*
  * Loads the listed player and level-piece asset bundles from StreamingAssets and keeps each
  * bundle's main asset under its list name. A bundle that is not cached at version 5 loads in a
- * coroutine, and a cached one loads at once. Update polls isLoadAssetsOver every frame and, once
- * it holds, runs initLevelComponentGroups a single time. That step files the pieces into the
- * shared groups, then refreshes colliders, renames IDs and sets pool sizes. LoadPro and
+ * coroutine, and a cached one in one too, as it still takes frames. Update polls isLoadAssetsOver
+ * every frame and, once it holds, runs initLevelComponentGroups a single time. That step files the
+ * pieces into the shared groups, then refreshes colliders, renames IDs and sets pool sizes. LoadPro and
  * LoadAssetsOver feed a loading bar.
  */
 using UnityEngine;
@@ -201,7 +201,7 @@ public class LoadAssetsBundle : MonoBehaviour
 				if(!Caching.IsVersionCached(path,5)){
 					StartCoroutine(loadPlayerAssetsBundleFromNet(path,playerAssetsList[i]));
 				}else{
-					loadPlayerAssetsBundleFromCache(path,playerAssetsList[i]);
+					StartCoroutine(loadPlayerAssetsBundleFromCache(path,playerAssetsList[i]));
 				}
 			}
 			for(int i=0;i<levelComponentList.Count;++i){
@@ -209,7 +209,7 @@ public class LoadAssetsBundle : MonoBehaviour
 				if(!Caching.IsVersionCached(path,5)){
 					StartCoroutine(loadLevelComponentAssetsBundleFromNet(path,levelComponentList[i]));
 				}else{
-					loadLevelComponentAssetsBundleFromCache(path,levelComponentList[i]);
+					StartCoroutine(loadLevelComponentAssetsBundleFromCache(path,levelComponentList[i]));
 				}
 			}
 			
@@ -239,14 +239,17 @@ public class LoadAssetsBundle : MonoBehaviour
 
 	}
 	/// <summary>
-	/// Does the same as the coroutine but without waiting. It is used when Caching reports the
-	/// bundle is already stored.
+	/// Does the same as the coroutine above. It is used when Caching reports the bundle is already
+	/// stored, which still loads it over frames.
 	/// </summary>
-	void loadPlayerAssetsBundleFromCache(string path,string name)
+	IEnumerator loadPlayerAssetsBundleFromCache(string path,string name)
 	{
 		//从Assetbundle中下载资源文件
 		WWW bundle = WWW.LoadFromCacheOrDownload(path,5);
 		
+		// A cached bundle still loads asynchronously: wait for it as the download does.
+		while(!bundle.isDone)
+			yield return null;
 		//将下载的资源添加到字典中。
 		if(!PlayerAssets.ContainsKey(name))
 		{
@@ -275,11 +278,13 @@ public class LoadAssetsBundle : MonoBehaviour
 		bundle.assetBundle.Unload(false);
 	}
 
-	void loadLevelComponentAssetsBundleFromCache(string path,string name)
+	IEnumerator loadLevelComponentAssetsBundleFromCache(string path,string name)
 	{
 		//从Assetbundle中下载资源文件
 		WWW bundle = WWW.LoadFromCacheOrDownload(path,5);
 		
+		while(!bundle.isDone)
+			yield return null;
 		//将下载的资源添加到字典中。
 		if(!LevelComponentAssets.ContainsKey(name))
 		{

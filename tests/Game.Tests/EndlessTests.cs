@@ -2,6 +2,7 @@
 // the end screens of these runs, the card screens and the turntable, and the bundles that the menu preloads.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -226,5 +227,20 @@ public class PreloadTests
         Assert.Single(platforms);
         Assert.All(platforms, c => Assert.Equal(21, c.PoolSize));
         Assert.Contains(groups.SceneGroup.Group, c => c.ID == "1001" && c.PoolSize == 21);
+    }
+
+    [Fact]
+    public void BundlesAlreadyCachedLoadOverFramesToo()
+    {
+        Play.Fresh();
+        Play.Load("UIGameEnter");
+        EngineLoop.Frames(5); // every bundle is cached now
+        // The next launch's preload finds them in the cache.
+        typeof(LoadAssetsBundle).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        LoadAssetsBundle preload = new GameObject("LoadAssetsBundle").AddComponent<LoadAssetsBundle>();
+        Scenes.LevelPieceBundles(preload);
+        EngineLoop.Frames(3);
+        Assert.True(preload.isLoadAssetsOver() && preload.LoadAssetsOver);
+        Assert.Equal("2101", preload.GetAssets("2101").name);
     }
 }

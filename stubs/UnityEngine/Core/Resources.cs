@@ -152,7 +152,8 @@ namespace UnityEngine
     }
 
     // Nothing is downloaded: a request brings the bundle whose main asset the host handed over for that file name
-    // (Serve), else none. A download is done on the next frame; a cached bundle is there at once.
+    // (Serve), else none. A load is done on the next frame, from the cache too, as the engine loads a cached bundle
+    // asynchronously; until then, as in the engine, the request has no bundle yet.
     public class WWW
     {
         static Dictionary<string, Object> served = new Dictionary<string, Object>();
@@ -160,7 +161,7 @@ namespace UnityEngine
         int doneFrame;
 
         public bool isDone { get { return Time.frameCount >= doneFrame; } }
-        public AssetBundle assetBundle { get { return bundle; } }
+        public AssetBundle assetBundle { get { return isDone ? bundle : null; } }
 
         // Host: a bundle named name (its file name without extension) has this main asset.
         public static void Serve(string name, Object mainAsset)
@@ -178,8 +179,7 @@ namespace UnityEngine
         {
             Debug.Log("WWW.LoadFromCacheOrDownload " + url + " (no downloads here)");
             WWW www = new WWW();
-            if (!Caching.IsVersionCached(url, version))
-                www.doneFrame = Time.frameCount + 1;
+            www.doneFrame = Time.frameCount + 1;
             Object main;
             if (served.TryGetValue(Path.GetFileNameWithoutExtension(url), out main))
             {
