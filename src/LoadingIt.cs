@@ -35,6 +35,7 @@ public class LoadingIt : MonoBehaviour {
                 pro.value = displayProgress / 100.0f;
                 yield return new WaitForEndOfFrame();
             }
+            yield return new WaitForEndOfFrame();
         }
 
         toProgress = 100;
@@ -44,7 +45,7 @@ public class LoadingIt : MonoBehaviour {
 
             pro.value = displayProgress / 100.0f;
 
-            if (displayProgress == 87 || displayProgress == 88)
+            if (displayProgress >= 87 && !async1.allowSceneActivation)
             {
                 async1.allowSceneActivation = true;
                 Time.timeScale = 0;

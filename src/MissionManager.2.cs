@@ -232,7 +232,7 @@ public class MissionManager : MonoBehaviour
                 m_mission.m_Speed = 25;
             }
             CreatMission();
-
+            return;
         }
 
         currentPrize = FirstPrizes();

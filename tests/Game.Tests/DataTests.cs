@@ -74,6 +74,11 @@ public class DataTests
         Assert.All(manager.getCurrentMissionInfo().levelChunk, c => Assert.Equal("1001", c.Scene.ComponentID));
         Assert.NotNull(manager.currentPrize.Id);
         Assert.Equal(5, manager.elsePrize.Count);
+        // Played again (its replay), the endless run keeps its own chunks.
+        manager.setCurrentMission(99, true);
+        Assert.Equal(99, manager.getCurrentMissionId());
+        Assert.All(manager.getCurrentMissionInfo().levelChunk, c => Assert.Equal("1001", c.Scene.ComponentID));
+        Assert.NotEmpty(manager.getCurrentMissionInfo().levelChunk);
     }
 
     static MissionControlType GoalOf(int id)
