@@ -149,7 +149,7 @@ public class Mission : MonoBehaviour
                 if (m_master_tradition == MissionControlType.MISSION_CONTROL_TIME)
                     return m_current_value[(int)m_master_tradition] <= m_master_tradition_value[(int)m_master_tradition];
                 else
-                    return m_current_value[(int)m_master_tradition] > m_master_tradition_value[(int)m_master_tradition];
+                    return m_current_value[(int)m_master_tradition] >= m_master_tradition_value[(int)m_master_tradition];
             case TRADITION_TYPE.TRADITION_BOTTOM:
                 if (m_bottom_tradition == MissionControlType.MISSION_CONTROL_TIME)
                     return m_current_value[(int)m_bottom_tradition] <= m_bottom_tradition_value[(int)m_bottom_tradition];

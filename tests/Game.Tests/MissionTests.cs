@@ -223,6 +223,17 @@ public class MissionTests
         Assert.Equal("UILoading", Until("UILoading"));
     }
 
+    [Fact]
+    public void AGoalOfDistanceReachedExactlyCountsAsMet()
+    {
+        Player player = Enter(0);
+        Die(player);
+        Mission mission = MissionManager.instance.getCurrentMissionInfo();
+        mission.setCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE, 300f); // the run counted 300 m of its 300
+        Person.Click("UI_Attribute/Button_Close");
+        Assert.Equal("Ui_CustomsPass_Icom_Yes", GameObject.Find("UI_Fail/Main/Sprite_Tradition01_Bool").GetComponent<UISprite>().spriteName);
+    }
+
     // The run to its end: the finish mark comes near, the player runs through its line and into the chest, the
     // settlement scene plays and its skip button goes on to the cards.
     static void Finish(Player player)
