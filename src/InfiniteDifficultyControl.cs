@@ -45,8 +45,8 @@ public class InfiniteDifficultyControl
     private void UpdateDifficulty()
     {
         _currentDifficulty = _nextDifficulty;
-        if ((int)_nextDifficulty <= ((int)LevelDifficulty.Hard) && 
-            (int)_nextDifficulty > ((int)LevelDifficulty.Easy))
+        if ((int)_nextDifficulty < ((int)LevelDifficulty.Hard) && 
+            (int)_nextDifficulty >= ((int)LevelDifficulty.Easy))
         {
             _nextDifficulty = (LevelDifficulty)((int)_nextDifficulty + 1); // Increment the next difficulty
             _nextDistanceToUpdateDifficulty = GameConfig.DifficultySegments[(int)_nextDifficulty - 1];

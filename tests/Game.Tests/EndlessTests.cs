@@ -93,6 +93,18 @@ public class EndlessTests
     }
 
     [Fact]
+    public void TheEndlessDifficultyRisesAtEachOfItsSegmentsUpToHard()
+    {
+        Play.Fresh();
+        Scenes.RegisterRunAssets(); // the run's config: its segments at 1000, 2000 and 4000 m
+        InfiniteDifficultyControl difficulty = new InfiniteDifficultyControl();
+        Assert.Equal(LevelDifficulty.Easy, difficulty.GetCurrentDifficulty(500f));
+        Assert.Equal(LevelDifficulty.Normal, difficulty.GetCurrentDifficulty(1500f));
+        Assert.Equal(LevelDifficulty.Hard, difficulty.GetCurrentDifficulty(2500f));
+        Assert.Equal(LevelDifficulty.Hard, difficulty.GetCurrentDifficulty(5000f));
+    }
+
+    [Fact]
     public void LevelUpOnTheEndlessScoreRaisesTheLevelForItsCost()
     {
         Menu();
