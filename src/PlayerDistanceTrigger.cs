@@ -40,6 +40,10 @@ public abstract class PlayerDistanceTrigger : PlayerTriggerable {
         _trigger.size = _originalColliderSize;
         _trigger.center = _originalColliderCenter;
         gameObject.layer = _originalLayer;
+
+        if ( _functionalUnit != null ) {
+            _functionalUnit.IsHazardous = _isHazardous;
+        }
     }
 
     protected override void OnPlayerEnterTrigger(Player player) {

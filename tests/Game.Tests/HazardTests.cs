@@ -70,6 +70,33 @@ public class HazardTests
     }
 
     [Fact]
+    public void AShooterPlacedAgainBeforeTheRunnerCameNearIsStillAHazardOnceItIsNear()
+    {
+        RunTests.Run(8);
+        GameObject shooter = new GameObject("Shooter");
+        shooter.SetActive(false);
+        BoxCollider near = shooter.AddComponent<BoxCollider>();
+        near.isTrigger = true;
+        shooter.AddComponent<Rigidbody>().isKinematic = true;
+        shooter.AddComponent<Enemy>();
+        FunctionalUnit unit = shooter.AddComponent<FunctionalUnit>();
+        unit.IsHazardous = true;
+        ProjectileEnemy shooting = shooter.AddComponent<ProjectileEnemy>();
+        Scenes.Set(shooting, "_trigger", near);
+        Scenes.Set(shooting, "_distanceToTrigger", 20f);
+        // Placed, taken back by its pool and placed again, the runner still far off: no hazard until it comes near.
+        shooter.SetActive(true);
+        shooter.SetActive(false);
+        shooter.SetActive(true);
+        Assert.False(unit.IsHazardous);
+        // The runner comes within its 20.
+        shooter.transform.position = GameObject.FindWithTag("Player").transform.position + new Vector3(0f, 0f, 10f);
+        EngineLoop.Frame();
+        Assert.True(shooter.GetComponent<Enemy>().enabled);
+        Assert.True(unit.IsHazardous);
+    }
+
+    [Fact]
     public void PropsPlayAsTheRunnerComesNearAndStopWhenPassed()
     {
         Player player = RunTests.Run(8);
