@@ -35,6 +35,7 @@ public class PowerUpSpawnPoint : MonoBehaviour {
 		if (!MonoSingleton<EffectManager>.IsQuiting && _currentPowerupObject != null)
 		{
 			MonoSingleton<EffectManager>.Instance.FreeObject(_currentPowerupObject.name, _currentPowerupObject);
+			_currentPowerupObject = null;
 		}
 	}
 	

@@ -97,6 +97,33 @@ public class HazardTests
     }
 
     [Fact]
+    public void APowerUpPointGivesBackOnlyThePowerUpItPlaced()
+    {
+        RunTests.Run(8);
+        GameObject point = new GameObject("PowerUpSpawnPoint");
+        point.SetActive(false);
+        point.transform.position = new Vector3(500f, 0f, 0f);
+        LevelComponent piece = point.AddComponent<LevelComponent>();
+        PowerUpSpawnPoint spawn = point.AddComponent<PowerUpSpawnPoint>();
+        Scenes.Set(spawn, "_powerups", new System.Collections.Generic.List<string> { "Projectile" });
+        Scenes.Set(spawn, "_seperationDistance", 1000f);
+        // Placed, it places a power-up; taken back, it gives it back; placed again too soon after, it places none.
+        point.SetActive(true);
+        piece.OnBecomeActive(MissionManager.instance.infiniteLevel);
+        GameObject placed = null;
+        foreach (Projectile p in Object.FindObjectsOfType(typeof(Projectile)))
+            placed = p.transform.position == point.transform.position ? p.gameObject : placed;
+        point.SetActive(false);
+        Assert.False(placed.activeSelf);
+        point.SetActive(true);
+        piece.OnBecomeActive(MissionManager.instance.infiniteLevel);
+        // Another takes the power-up from the pool; the point, taken back again, leaves it to them.
+        Assert.Same(placed, DevelopEngine.MonoSingleton<EffectManager>.Instance.CreateObject("Projectile"));
+        point.SetActive(false);
+        Assert.True(placed.activeSelf);
+    }
+
+    [Fact]
     public void PropsPlayAsTheRunnerComesNearAndStopWhenPassed()
     {
         Player player = RunTests.Run(8);
