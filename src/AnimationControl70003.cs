@@ -53,7 +53,7 @@ public class AnimationControl70003 : MonoBehaviour
 					this._anim.Play("idle");
 				}
 			}
-			else if(distance > 0){
+			else if(distance < 0){
 				Destroy(this.gameObject);
 			}
 		}

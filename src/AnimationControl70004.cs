@@ -52,7 +52,7 @@ public class AnimationControl70004 : MonoBehaviour
 					this._anim.Play("idle");
 				}
 			}
-			else if(distance > 0){
+			else if(distance < 0){
 				Destroy(this.gameObject);
 			}
 		}

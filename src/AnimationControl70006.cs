@@ -37,7 +37,7 @@ public class AnimationControl70006 : PlayerTriggerable
 					this.transform.Translate(-this.transform.forward * speed * Time.deltaTime);
 				}
 			}
-			else if(distance > 0){
+			else if(distance < 0){
 				Destroy(this.gameObject);
 			}
 		}

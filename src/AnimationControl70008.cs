@@ -47,7 +47,7 @@ public class AnimationControl70008 : PlayerTriggerable
 					this.transform.Translate(-this.transform.forward * standard_velocity * Time.deltaTime);
 				}
 			}
-			else if(distance > 0){
+			else if(distance < 0){
 				Destroy(this.gameObject);
 			}
 		}

@@ -18,18 +18,17 @@ public static partial class Scenes
         GameObject unit20017 = Prop("20017", piece, 24f);
         Clips(Child("model", unit20017.transform, 0f).gameObject.AddComponent<Animation>(), "down", "up");
         Range(unit20017.AddComponent<AnimationControl20017>(), 30f, 20f);
-        // 70003 and 70004 slide a child model in from the left and the right; a unit still beyond its range when its
-        // piece is placed goes away, so theirs reach past the spawn distance.
+        // 70003 and 70004 slide a child model in from the left and the right as the runner comes within their range.
         foreach (string id in new[] { "70003", "70004" })
         {
             GameObject unit = Prop(id, piece, id == "70003" ? 28f : 32f);
             Animation model = Clips(Child("model", unit.transform, 0f).gameObject.AddComponent<Animation>(), "idle", "run");
             MonoBehaviour control = id == "70003" ? unit.AddComponent<AnimationControl70003>() : (MonoBehaviour)unit.AddComponent<AnimationControl70004>();
             Set(control, "_anim", model);
-            Range(control, 400f, 20f);
+            Range(control, 30f, 20f);
         }
-        // The walkers (70005 ahead, 70006 back) and the runners (70007 ahead, 70008 back), whose range too reaches past
-        // the spawn distance; 70006..70008 take a life on contact, so they carry a trigger box.
+        // The walkers (70005 ahead, 70006 back) and the runners (70007 ahead, 70008 back), set off within 30 of the
+        // runner; 70006..70008 take a life on contact, so they carry a trigger box.
         Set(Walker<AnimationControl70005>("70005", piece, 36f, "walk"), "speed", 2f);
         Set(Walker<AnimationControl70006>("70006", piece, 40f, "walk"), "speed", 2f);
         Set(Walker<AnimationControl70007>("70007", piece, 44f, "idle", "run"), "standard_velocity", 3f);
@@ -96,7 +95,7 @@ public static partial class Scenes
     static T Walker<T>(string name, Transform piece, float z, params string[] clips) where T : MonoBehaviour
     {
         T control = AnimatedProp<T>(name, piece, z, clips);
-        Set(control, "_distance", 400f);
+        Set(control, "_distance", 30f);
         if (control is PlayerTriggerable)
         {
             BoxCollider touch = control.gameObject.AddComponent<BoxCollider>();

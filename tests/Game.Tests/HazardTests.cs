@@ -138,6 +138,10 @@ public class HazardTests
         GameObject shown = cave.transform.Find("cave").gameObject;
         Assert.False(shown.activeSelf);
         Assert.False(camel.IsPlaying("CamelL"));
+        // The sliding and walking props wait beside the track, still out of range, until the runner comes near.
+        Transform slider = piece.Find("70003");
+        Assert.NotNull(slider);
+        Assert.NotNull(piece.Find("70005"));
 
         // 90 short of the cave it shows with "cave"; a camel plays "CamelL" once within 30 x the speed ratio (its
         // standard velocity is 20), at that ratio; Trends raises its Animator's flag in the same range.
@@ -149,6 +153,11 @@ public class HazardTests
         Assert.True(camel.IsPlaying("CamelL"));
         Assert.Equal(ratio, camel["CamelL"].speed, 3);
         Assert.Equal(0, trends.GetInteger("flag"));
+        // 70003's model slides in once the runner is within 30 x the ratio, and the prop goes once it is passed.
+        RunTo(player, slider.position.z - 30f * ratio + 5f);
+        Assert.True(slider.Find("model").localPosition.x > -20f);
+        RunTo(player, slider.position.z + 1f);
+        Assert.Null(piece.Find("70003"));
         RunTo(player, trends.transform.position.z - 30f * ratio);
         Assert.Equal(1, trends.GetInteger("flag"));
         RunTo(player, trends.transform.position.z + 5f);
