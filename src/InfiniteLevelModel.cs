@@ -265,6 +265,10 @@ public class InfiniteLevelModel
                     List<BossConfig> bosses = newenvironment.Bosses;
                     CurrentBoss = bosses[mission.m_current_boss_index];
                 }
+                else
+                {
+                    IsInBossMode = false; // no mission to name its boss
+                }
             }
         }
 
