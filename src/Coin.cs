@@ -52,7 +52,7 @@ public class Coin : Absorbable
 		m_rotate_angle = Random.Range(4.0f, 10.0f);
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		if (_levelComponent)
 		{

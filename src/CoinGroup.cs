@@ -23,7 +23,7 @@ public class CoinGroup : MonoBehaviour
 		levelComponent.OnInstantiate += this.OnInstantiate;
 	}
 
-	void Destroy()
+	void OnDestroy()
 	{
 		var levelComponent = GetComponent<LevelComponent>();
 		levelComponent.OnInstantiate -= OnInstantiate;

@@ -16,6 +16,9 @@ public class InGamePlayingState : SKState<InGame> {
 
 	public override void end() {
 		_context.Player.LevelModel.OnIntDistanceChange -= OnIntDistanceChange;
+		_context.Player.LevelModel.Combo.OnCountChange -= OnComboCountChange;
+		_context.Player.LevelModel.OnCoinCountChange -= OnCoinCountChange;
+		_context.Player.LevelModel.OnStrikeEnemy -= OnStrikeEnemy;
 	}
 
 	void OnIntDistanceChange(int oldDistance, int newDistance) {

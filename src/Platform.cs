@@ -88,7 +88,8 @@ public class Platform : MonoBehaviour
     //-----------------------------
     public void Reset()
     {
-        _unitsOnPlatform.Clear();
+        if (_unitsOnPlatform != null)
+            _unitsOnPlatform.Clear();
     }
 
     //-----------------------------

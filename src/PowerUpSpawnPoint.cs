@@ -25,7 +25,7 @@ public class PowerUpSpawnPoint : MonoBehaviour {
         _transform = transform;
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		_levelComponent.OnBecomeActive -= OnBecomeActive;
 	}

@@ -13,7 +13,7 @@ public class SpeedUpRoad : MonoBehaviour {
 
             if (UIManager.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE||UIManager.Instance.m_Game_Type==GAME_MODE_TYPE.GAME_MODE_BOSS)
             {
-                if (MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed + 15.0f<=55.0f)
+                if (MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed + 10.0f<=55.0f)
                     MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed = MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed + 10.0f;
                 else
                 {
