@@ -25,7 +25,7 @@ public class PowerUpSpawnPoint : MonoBehaviour {
         _transform = transform;
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 		_levelComponent.OnBecomeActive -= OnBecomeActive;
 	}
@@ -35,6 +35,7 @@ public class PowerUpSpawnPoint : MonoBehaviour {
 		if (!MonoSingleton<EffectManager>.IsQuiting && _currentPowerupObject != null)
 		{
 			MonoSingleton<EffectManager>.Instance.FreeObject(_currentPowerupObject.name, _currentPowerupObject);
+			_currentPowerupObject = null;
 		}
 	}
 	

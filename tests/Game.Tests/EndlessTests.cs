@@ -2,6 +2,7 @@
 // the end screens of these runs, the card screens and the turntable, and the bundles that the menu preloads.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -89,6 +90,18 @@ public class EndlessTests
         Assert.True(MissionManager.instance.infinitIndex > 0); // the chunk list ran out and was set up again
         Assert.True(player.LevelModel.Distance > 1000f);
         Assert.Equal(speed + 0.5f, mission.m_Speed);
+    }
+
+    [Fact]
+    public void TheEndlessDifficultyRisesAtEachOfItsSegmentsUpToHard()
+    {
+        Play.Fresh();
+        Scenes.RegisterRunAssets(); // the run's config: its segments at 1000, 2000 and 4000 m
+        InfiniteDifficultyControl difficulty = new InfiniteDifficultyControl();
+        Assert.Equal(LevelDifficulty.Easy, difficulty.GetCurrentDifficulty(500f));
+        Assert.Equal(LevelDifficulty.Normal, difficulty.GetCurrentDifficulty(1500f));
+        Assert.Equal(LevelDifficulty.Hard, difficulty.GetCurrentDifficulty(2500f));
+        Assert.Equal(LevelDifficulty.Hard, difficulty.GetCurrentDifficulty(5000f));
     }
 
     [Fact]
@@ -226,5 +239,20 @@ public class PreloadTests
         Assert.Single(platforms);
         Assert.All(platforms, c => Assert.Equal(21, c.PoolSize));
         Assert.Contains(groups.SceneGroup.Group, c => c.ID == "1001" && c.PoolSize == 21);
+    }
+
+    [Fact]
+    public void BundlesAlreadyCachedLoadOverFramesToo()
+    {
+        Play.Fresh();
+        Play.Load("UIGameEnter");
+        EngineLoop.Frames(5); // every bundle is cached now
+        // The next launch's preload finds them in the cache.
+        typeof(LoadAssetsBundle).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        LoadAssetsBundle preload = new GameObject("LoadAssetsBundle").AddComponent<LoadAssetsBundle>();
+        Scenes.LevelPieceBundles(preload);
+        EngineLoop.Frames(3);
+        Assert.True(preload.isLoadAssetsOver() && preload.LoadAssetsOver);
+        Assert.Equal("2101", preload.GetAssets("2101").name);
     }
 }

@@ -70,6 +70,60 @@ public class HazardTests
     }
 
     [Fact]
+    public void AShooterPlacedAgainBeforeTheRunnerCameNearIsStillAHazardOnceItIsNear()
+    {
+        RunTests.Run(8);
+        GameObject shooter = new GameObject("Shooter");
+        shooter.SetActive(false);
+        BoxCollider near = shooter.AddComponent<BoxCollider>();
+        near.isTrigger = true;
+        shooter.AddComponent<Rigidbody>().isKinematic = true;
+        shooter.AddComponent<Enemy>();
+        FunctionalUnit unit = shooter.AddComponent<FunctionalUnit>();
+        unit.IsHazardous = true;
+        ProjectileEnemy shooting = shooter.AddComponent<ProjectileEnemy>();
+        Scenes.Set(shooting, "_trigger", near);
+        Scenes.Set(shooting, "_distanceToTrigger", 20f);
+        // Placed, taken back by its pool and placed again, the runner still far off: no hazard until it comes near.
+        shooter.SetActive(true);
+        shooter.SetActive(false);
+        shooter.SetActive(true);
+        Assert.False(unit.IsHazardous);
+        // The runner comes within its 20.
+        shooter.transform.position = GameObject.FindWithTag("Player").transform.position + new Vector3(0f, 0f, 10f);
+        EngineLoop.Frame();
+        Assert.True(shooter.GetComponent<Enemy>().enabled);
+        Assert.True(unit.IsHazardous);
+    }
+
+    [Fact]
+    public void APowerUpPointGivesBackOnlyThePowerUpItPlaced()
+    {
+        RunTests.Run(8);
+        GameObject point = new GameObject("PowerUpSpawnPoint");
+        point.SetActive(false);
+        point.transform.position = new Vector3(500f, 0f, 0f);
+        LevelComponent piece = point.AddComponent<LevelComponent>();
+        PowerUpSpawnPoint spawn = point.AddComponent<PowerUpSpawnPoint>();
+        Scenes.Set(spawn, "_powerups", new System.Collections.Generic.List<string> { "Projectile" });
+        Scenes.Set(spawn, "_seperationDistance", 1000f);
+        // Placed, it places a power-up; taken back, it gives it back; placed again too soon after, it places none.
+        point.SetActive(true);
+        piece.OnBecomeActive(MissionManager.instance.infiniteLevel);
+        GameObject placed = null;
+        foreach (Projectile p in Object.FindObjectsOfType(typeof(Projectile)))
+            placed = p.transform.position == point.transform.position ? p.gameObject : placed;
+        point.SetActive(false);
+        Assert.False(placed.activeSelf);
+        point.SetActive(true);
+        piece.OnBecomeActive(MissionManager.instance.infiniteLevel);
+        // Another takes the power-up from the pool; the point, taken back again, leaves it to them.
+        Assert.Same(placed, DevelopEngine.MonoSingleton<EffectManager>.Instance.CreateObject("Projectile"));
+        point.SetActive(false);
+        Assert.True(placed.activeSelf);
+    }
+
+    [Fact]
     public void PropsPlayAsTheRunnerComesNearAndStopWhenPassed()
     {
         Player player = RunTests.Run(8);
@@ -84,6 +138,10 @@ public class HazardTests
         GameObject shown = cave.transform.Find("cave").gameObject;
         Assert.False(shown.activeSelf);
         Assert.False(camel.IsPlaying("CamelL"));
+        // The sliding and walking props wait beside the track, still out of range, until the runner comes near.
+        Transform slider = piece.Find("70003");
+        Assert.NotNull(slider);
+        Assert.NotNull(piece.Find("70005"));
 
         // 90 short of the cave it shows with "cave"; a camel plays "CamelL" once within 30 x the speed ratio (its
         // standard velocity is 20), at that ratio; Trends raises its Animator's flag in the same range.
@@ -95,6 +153,11 @@ public class HazardTests
         Assert.True(camel.IsPlaying("CamelL"));
         Assert.Equal(ratio, camel["CamelL"].speed, 3);
         Assert.Equal(0, trends.GetInteger("flag"));
+        // 70003's model slides in once the runner is within 30 x the ratio, and the prop goes once it is passed.
+        RunTo(player, slider.position.z - 30f * ratio + 5f);
+        Assert.True(slider.Find("model").localPosition.x > -20f);
+        RunTo(player, slider.position.z + 1f);
+        Assert.Null(piece.Find("70003"));
         RunTo(player, trends.transform.position.z - 30f * ratio);
         Assert.Equal(1, trends.GetInteger("flag"));
         RunTo(player, trends.transform.position.z + 5f);
