@@ -10,20 +10,20 @@ namespace DevelopEngine
         {
             get
             {
-                if (MonoSingleton<T>.instance == null)
+                if (instance == null)
                 {
-                    MonoSingleton<T>.instance = FindObjectOfType(typeof(T)) as T;
-                    if (MonoSingleton<T>.instance == null)
+                    instance = FindObjectOfType(typeof(T)) as T;
+                    if (instance == null)
                     {
-                        MonoSingleton<T>.instance = new GameObject("_" + typeof(T).Name).AddComponent<T>();
-                        DontDestroyOnLoad(MonoSingleton<T>.instance);
+                        instance = new GameObject("_" + typeof(T).Name).AddComponent<T>();
+                        DontDestroyOnLoad(instance);
                     }
-                    if (MonoSingleton<T>.instance == null)
+                    if (instance == null)
                     {
                         Debug.LogError("Failed to create instance of " + typeof(T).FullName + ".");
                     }
                 }
-                return MonoSingleton<T>.instance;
+                return instance;
             }
         }
 
@@ -39,20 +39,20 @@ namespace DevelopEngine
 
         private void OnApplicationQuit()
         {
-            MonoSingleton<T>.IsQuiting = true;
-            if (MonoSingleton<T>.instance != null)
+            IsQuiting = true;
+            if (instance != null)
             {
-                MonoSingleton<T>.instance = null;
+                instance = null;
             }
         }
 
         public static T CreateInstance()
         {
-            if (MonoSingleton<T>.Instance != null)
+            if (Instance != null)
             {
-                MonoSingleton<T>.Instance.OnCreate();
+                Instance.OnCreate();
             }
-            return MonoSingleton<T>.Instance;
+            return Instance;
         }
         protected virtual void OnCreate()
         {
