@@ -36,7 +36,7 @@ public class MapItem : MonoBehaviour
 		Account.instance.setM_save_f( true );
         MissionManager.instance.getCurrentMissionInfo().currentItem.Add( mapId );
         MissionManager.instance.getCurrentMissionInfo().setCurrentValue( MissionControlType.MISSION_CONTROL_MAPITEM,
-            (float)MissionManager.instance.getCurrentMissionInfo().getCurrentValue( MissionControlType.MISSION_CONTROL_MAPITEM ) + 1 );
+            MissionManager.instance.getCurrentMissionInfo().getCurrentValue( MissionControlType.MISSION_CONTROL_MAPITEM ) + 1 );
 
         MissionManager.instance.inGame.Player.LevelModel.OnPickMapItem.Invoke();
 

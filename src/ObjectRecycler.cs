@@ -57,7 +57,7 @@ public class ObjectRecycler
 
     private GameObject CreateObject()
     {
-        GameObject obj = (GameObject)Object.Instantiate(_prefab);
+        GameObject obj = Object.Instantiate(_prefab);
         obj.transform.parent = _parent.transform;
         obj.SetActive(true);
         _objects.Add(obj);
