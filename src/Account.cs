@@ -43,7 +43,7 @@ public class Account : MonoBehaviour {
 	private int giftbagDisplay = 1;
 	protected ObscuredInt m_cardtime;             //月卡领取时间
 	protected int m_current_section_open;
-	protected List<int> missionHasTes = new List<int>();
+	protected List<int> missionTickets = new List<int>();
 	private DateTime lastDateTime;
 	private DateTime lastSignDateTime;
 	public bool fristSign;
@@ -470,34 +470,34 @@ public class Account : MonoBehaviour {
 		break;
 
 
-		case 77:
+		case (int)ITEM_ID.PATCH:
 			{
 			addMapCount(_item_count);
 			timeToSave = true;
 			}
 		break;
 
-		case 88:
+		case (int)ITEM_ID.COIN:
 		{
 			addGoldCoin(_item_count);
 			timeToSave = true;
 		}
 		break;
 
-		case 99:
+		case (int)ITEM_ID.DIAMOND:
 			{
 				addGems(_item_count);
 				timeToSave = true;
 			
 			}
 			break;
-    case 1:
-			case 2:
-			case 3:
-			case 4:
-			case 5:
-			case 6:
-			case 7:
+    case (int)ITEM_ID.MAGNET:
+			case (int)ITEM_ID.SHIELD:
+			case (int)ITEM_ID.DOUBLECOIN:
+			case (int)ITEM_ID.HOOF:
+			case (int)ITEM_ID.MOJIN:
+			case (int)ITEM_ID.BOOM:
+			case (int)ITEM_ID.FLY:
 	     {
 		 	addOwnerItem(_item_id, _item_count);
 			timeToSave = true;
@@ -537,7 +537,7 @@ public class Account : MonoBehaviour {
 			}		
 		}
 
-			return false;;	
+			return false;	
 	}
 	//	获取坐骑个数
 	public int GetOwnerHouseCount()
@@ -578,36 +578,36 @@ public class Account : MonoBehaviour {
 			m_vip_level = Misc.toInt(ss[indexer++]);
 			m_level = Misc.toInt(ss[indexer++]);
 			//load_actorinfo.
-			int cnt = Misc.toInt(ss[indexer++]);
-			for(int i=0; i<cnt; ++i) {
+			int player_cnt = Misc.toInt(ss[indexer++]);
+			for(int i=0; i<player_cnt; ++i) {
 				String key = ss[indexer++];
 				int	id = Misc.toInt(key);
-				string a = PlayerPrefs.GetString(key,empty_str);
+				string actor_data = PlayerPrefs.GetString(key,empty_str);
 				ActorInfo actor_info = ActorInfoManager.instance.getActorInfo(id);
 				if ( actor_info != null ) {
-					actor_info.load(a);
+					actor_info.load(actor_data);
 					addOwnerActor(id);
 				}
 			}
-			int cnt1 = Misc.toInt(ss[indexer++]);
-			for(int i=0; i<cnt1; ++i) {
-				String key1 = ss[indexer++];
-				int id = Misc.toInt(key1);
-				string a2 = PlayerPrefs.GetString(key1,empty_str);
+			int pet_cnt = Misc.toInt(ss[indexer++]);
+			for(int i=0; i<pet_cnt; ++i) {
+				String key = ss[indexer++];
+				int id = Misc.toInt(key);
+				string actor_data = PlayerPrefs.GetString(key,empty_str);
 				ActorInfo actor_info = ActorInfoManager.instance.getActorInfo(id);
 				if ( actor_info != null ) {
-					actor_info.load(a2);
+					actor_info.load(actor_data);
 					addOwnerActor(id);
 				}
 			}
-			int cnt2 = Misc.toInt(ss[indexer++]);
-			for(int i=0; i<cnt2; ++i) {
-				String key2 = ss[indexer++];
-				int id = Misc.toInt(key2);
-				string a3 = PlayerPrefs.GetString(key2,empty_str);
+			int horse_cnt = Misc.toInt(ss[indexer++]);
+			for(int i=0; i<horse_cnt; ++i) {
+				String key = ss[indexer++];
+				int id = Misc.toInt(key);
+				string actor_data = PlayerPrefs.GetString(key,empty_str);
 				ActorInfo actor_info = ActorInfoManager.instance.getActorInfo(id);
 				if ( actor_info != null ) {
-					actor_info.load(a3);
+					actor_info.load(actor_data);
 					addOwnerActor(id);
 				}
 			}
@@ -664,10 +664,10 @@ public class Account : MonoBehaviour {
 			giftbagDisplay = Misc.toInt(ss[indexer++]);
 			signCount = Misc.toInt(ss[indexer++]);
 			int missionCuts = Misc.toInt(ss[indexer++]);
-			missionHasTes.Clear();
+			missionTickets.Clear();
 			for(int i = 0 ; i < missionCuts; ++i)
 			{
-				missionHasTes.Add(Misc.toInt(ss[indexer++]));
+				missionTickets.Add(Misc.toInt(ss[indexer++]));
 			}
 
 			for(int i = 0 ; i < m_story_read.Length; ++i)
@@ -816,11 +816,11 @@ public class Account : MonoBehaviour {
 			new_datas += ",";
 			new_datas += Misc.toString(signCount);
 			new_datas += ",";
-			new_datas += Misc.toString(missionHasTes.Count);
-			for(int i = 0 ; i < missionHasTes.Count ; ++i)
+			new_datas += Misc.toString(missionTickets.Count);
+			for(int i = 0 ; i < missionTickets.Count ; ++i)
 			{
 				new_datas += ",";
-				new_datas += Misc.toString(missionHasTes[i]);
+				new_datas += Misc.toString(missionTickets[i]);
 			}
 			for(int i = 0 ; i < m_story_read.Length ; ++i)
 			{
@@ -967,23 +967,23 @@ public class Account : MonoBehaviour {
 	public void DayReset()
 	{
 		m_cardtime += getVip_level ();
-		missionHasTes.Clear();
-		missionHasTes.Add(2);
-		missionHasTes.Add(5);
-		missionHasTes.Add(9);
-		missionHasTes.Add(13);
-		missionHasTes.Add(15);
-		missionHasTes.Add(19);
+		missionTickets.Clear();
+		missionTickets.Add(2);
+		missionTickets.Add(5);
+		missionTickets.Add(9);
+		missionTickets.Add(13);
+		missionTickets.Add(15);
+		missionTickets.Add(19);
 		SetVIPGift (1, true);
 		m_save_f = true;
 	}
 
 	public bool GetTicket(int missionName)
 	{
-		int count = missionHasTes.Count;
+		int count = missionTickets.Count;
 		for(int i = 0 ; i < count; ++i)
 		{
-			if(missionHasTes[i] == missionName)
+			if(missionTickets[i] == missionName)
 			{
 				return true;	
 			}
@@ -992,7 +992,7 @@ public class Account : MonoBehaviour {
 	}
 	public void RemoveTicket(int missionName)
 	{
-		missionHasTes.Remove (missionName);
+		missionTickets.Remove (missionName);
 	}
 }
 
