@@ -66,7 +66,7 @@ public class PageProcessor : MonoSingleton<PageProcessor>
         }
         else
         {
-            foreach (int actorId in ActorInfoManager.instance.getActorListByType(1))
+            foreach (int actorId in ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER))
             {
                 if (!Account.instance.getOwnerPlayers().Contains(actorId))
                 {
