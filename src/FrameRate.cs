@@ -15,12 +15,12 @@ public class FrameRate : MonoBehaviour
 
     public bool ShowFPS = false;
 
-    GUIStyle bb;
+    GUIStyle labelStyle;
     // Use this for initialization
     void Start()
     {
-        bb = new GUIStyle();
-        bb.fontSize =40;
+        labelStyle = new GUIStyle();
+        labelStyle.fontSize =40;
         
 
         DontDestroyOnLoad(gameObject);
@@ -34,17 +34,17 @@ public class FrameRate : MonoBehaviour
         {
             if (fps > 30)
             {
-                bb.normal.textColor = Color.green;                
+                labelStyle.normal.textColor = Color.green;                
             }
             else if (fps > 15)
             {
-                bb.normal.textColor = Color.yellow;
+                labelStyle.normal.textColor = Color.yellow;
             }
             else
             {
-                bb.normal.textColor = Color.red;
+                labelStyle.normal.textColor = Color.red;
             }
-            GUILayout.Label("FPS:" + fps.ToString("f0"), bb);
+            GUILayout.Label("FPS:" + fps.ToString("f0"), labelStyle);
         }
     }
 

@@ -161,21 +161,21 @@ public class GiftBagControl : MonoBehaviour {
     public void RandomDisplayGiftBag(UISprite[] spr, UILabel[] lab_counts) {
         generateGiftBag();
 
-        List<GiftBagDef> GB_BAG_Def = GiftBagDefManager.instance.getDef(m_currentGiftBagID);
+        List<GiftBagDef> giftBagDefs = GiftBagDefManager.instance.getDef(m_currentGiftBagID);
 
-        if (GB_BAG_Def != null) {
+        if (giftBagDefs != null) {
 
             for (int i = 0; i < 3; ++i) {
                 spr[i].gameObject.SetActive(false);
                 lab_counts[i].gameObject.SetActive(false);
             }
 
-            int j =(GB_BAG_Def.Count > 3)? 3:GB_BAG_Def.Count;
-            for (int i = 0; i< j; ++i) {
+            int shownCount =(giftBagDefs.Count > 3)? 3:giftBagDefs.Count;
+            for (int i = 0; i< shownCount; ++i) {
                 spr[i].gameObject.SetActive(true);
                 lab_counts[i].gameObject.SetActive(true);
-                spr[i].spriteName = UIManager.ItemIdToSpriteName(GB_BAG_Def[i].m_item_id);
-                lab_counts[i].text = "x" + GB_BAG_Def[i].m_item_count.ToString();
+                spr[i].spriteName = UIManager.ItemIdToSpriteName(giftBagDefs[i].m_item_id);
+                lab_counts[i].text = "x" + giftBagDefs[i].m_item_count.ToString();
             }
 
         }

@@ -41,13 +41,13 @@ class GiftBagDefManager
 		XMLNode gift_node = parser.Parse( res );
 
 
-		XMLNodeList GiftNodeList = gift_node.GetNodeList( "root>0>gift" );
+		XMLNodeList giftNodeList = gift_node.GetNodeList( "root>0>gift" );
 
-		for(int jj = 0; jj < GiftNodeList.Count; jj++){
-			XMLNodeList ItemNodeList = ((XMLNode) GiftNodeList[jj]).GetNodeList( "property" );
+		for(int jj = 0; jj < giftNodeList.Count; jj++){
+			XMLNodeList propertyNodeList = ((XMLNode) giftNodeList[jj]).GetNodeList( "property" );
 
-			for(int ii = 0; ii < ItemNodeList.Count; ii++){
-				XMLNode node = (XMLNode) ItemNodeList[ii];
+			for(int ii = 0; ii < propertyNodeList.Count; ii++){
+				XMLNode node = (XMLNode) propertyNodeList[ii];
 
 				GiftBagDef def = new GiftBagDef();
 				if( def != null ){

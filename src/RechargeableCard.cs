@@ -40,8 +40,8 @@ public class RechargeableCard : MonoBehaviour {
             isInstance = true;
         }
         Vector3 dirvec = transform.position - MissionManager.instance.inGame.Player.transform.position;
-        float distance = Vector3.SqrMagnitude(dirvec);
-        if (distance < 2.25f)
+        float sqrDistance = Vector3.SqrMagnitude(dirvec);
+        if (sqrDistance < 2.25f)
         {
             //声音处理
             AudioManager.instance.OnGetCard();

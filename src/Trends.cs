@@ -37,11 +37,11 @@ public class Trends : MonoBehaviour {
 			
 		    float speed = MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed;
 			
-		    float temp = Vector3.Dot(transform.position-MissionManager.instance.inGame.Player.transform.position,MissionManager.instance.inGame.Player.transform.forward);
+		    float ahead = Vector3.Dot(transform.position-MissionManager.instance.inGame.Player.transform.position,MissionManager.instance.inGame.Player.transform.forward);
 			
 		    if(!isPlay)
             {
-		    	if(temp>0.0f && Mathf.Abs(temp)<=_distance*speed/standard_velocity)
+		    	if(ahead>0.0f && Mathf.Abs(ahead)<=_distance*speed/standard_velocity)
                 {
 		    		_anim.SetInteger("flag",1);
 		    		isPlay = true;
@@ -49,7 +49,7 @@ public class Trends : MonoBehaviour {
 		    }
             else
             {
-		    	if(temp<0 && Mathf.Abs(temp)>=5.0f)
+		    	if(ahead<0 && Mathf.Abs(ahead)>=5.0f)
                 {
 		    		_anim.SetInteger("flag",0);
 		    		isPlay = false;
