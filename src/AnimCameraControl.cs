@@ -35,7 +35,7 @@ public class AnimCameraControl : MonoBehaviour {
 		Transform player = MissionManager.instance.inGame.Player.transform;
 		transform.position = player.position;
 		transform.localRotation = Quaternion.identity;
-		followCamera.gameObject.SetActive(false);
+		followCamera.SetActive(false);
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		cam.SetActive(true);
 		anim.Play ("RoleGamesAnimation");
@@ -46,7 +46,7 @@ public class AnimCameraControl : MonoBehaviour {
 		canMove = false;
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		transform.localRotation = Quaternion.identity;
-		followCamera.gameObject.SetActive(false);
+		followCamera.SetActive(false);
 		cam.SetActive(true);
 	}
 	

@@ -31,10 +31,10 @@ public class ArrPlayer : MonoBehaviour {
 		if(!ActorInfoManager.instance.getActorInfo(ArrId).isMaxLevel()){
 			if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
 				tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2+""+Account.instance.getCurrentPlayerId()) as GameObject,
-				                     transform.position,transform.rotation) as GameObject;
+				                     transform.position,transform.rotation);
 			else
 				tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2"+Account.instance.getCurrentPlayerId()),
-				                     transform.position,transform.rotation) as GameObject;	
+				                     transform.position,transform.rotation);	
 		}else{
 			List<int> listType = new List<int>();
 			List<int> tempList = ActorInfoManager.instance.getActorListByType(1);
@@ -53,10 +53,10 @@ public class ArrPlayer : MonoBehaviour {
                 ArrId = listType[tempR];
                 if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
                     tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2 + "" + ArrId) as GameObject,
-                                         transform.position, transform.rotation) as GameObject;
+                                         transform.position, transform.rotation);
                 else
                     tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2" + ArrId),
-                                         transform.position, transform.rotation) as GameObject;
+                                         transform.position, transform.rotation);
             }
             else
             {
@@ -65,10 +65,10 @@ public class ArrPlayer : MonoBehaviour {
 					if(ActorInfoManager.instance.getActorInfo(item).getLevel() != 5){
 						if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
 							tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2+""+item) as GameObject,
-							                     transform.position,transform.rotation) as GameObject;
+							                     transform.position,transform.rotation);
 						else
 							tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2"+item),
-							                     transform.position,transform.rotation) as GameObject;
+							                     transform.position,transform.rotation);
 						ArrId = item;
 						tempC++;
 						break;
@@ -77,10 +77,10 @@ public class ArrPlayer : MonoBehaviour {
 				if(tempC == 0){
 					if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
 						tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2+""+ArrId) as GameObject,
-						                     transform.position,transform.rotation) as GameObject;
+						                     transform.position,transform.rotation);
 					else
 						tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2"+ArrId),
-						                     transform.position,transform.rotation) as GameObject;	
+						                     transform.position,transform.rotation);	
 					isFull = true;
 				}
 			} 

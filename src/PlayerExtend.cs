@@ -77,7 +77,7 @@ public class PlayerExtend : ElementViewComponent<Player>
         {
             model = roleFBX[1];
         }
-        GameObject role1 = Instantiate(model, transform.position, Quaternion.identity) as GameObject;
+        GameObject role1 = Instantiate(model, transform.position, Quaternion.identity);
         role1.transform.parent = roleRoot;
 
         SkinnedMeshRenderer[] meshRender = role1.GetComponentsInChildren<SkinnedMeshRenderer>();  //角色特效
@@ -116,7 +116,7 @@ public class PlayerExtend : ElementViewComponent<Player>
         {
             fbx = Resources.Load("UIPlayerModel/2" + id.ToString()) as GameObject;
         }
-        GameObject horse1 = Instantiate(fbx, transform.position, Quaternion.identity) as GameObject;
+        GameObject horse1 = Instantiate(fbx, transform.position, Quaternion.identity);
         horse1.transform.parent = roleRoot;
         horse1.transform.localRotation = Quaternion.identity;
         horse = horse1.transform;
@@ -149,7 +149,7 @@ public class PlayerExtend : ElementViewComponent<Player>
     {
         if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
         {
-            petS = Instantiate(LoadAssetsBundle.instance.GetAssets("2" + id.ToString()) as GameObject, transform.position, Quaternion.identity) as GameObject;
+            petS = Instantiate(LoadAssetsBundle.instance.GetAssets("2" + id.ToString()) as GameObject, transform.position, Quaternion.identity);
 
         }
         else
@@ -208,7 +208,7 @@ public class PlayerExtend : ElementViewComponent<Player>
         if (prop == null)
         {
             Context.MoveModel.MoveState = PlayerMoveModel.State.AttackBoss;
-            GameObject item = Instantiate(propList[_itemId]) as GameObject;
+            GameObject item = Instantiate(propList[_itemId]);
             item.transform.SetParent(rightHand);
             item.transform.localPosition = Vector3.zero;
             prop = item.transform;

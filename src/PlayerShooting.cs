@@ -101,7 +101,7 @@ public class PlayerShooting : ElementViewComponent<Player>
                 if(beShotEnemy !=null)
                 {
                     beShotEnemy.BeShot();
-                    GameObject effect = Instantiate(shootingEffects, hit.point, Quaternion.identity) as GameObject;
+                    GameObject effect = Instantiate(shootingEffects, hit.point, Quaternion.identity);
                     if (effect != null)
                     {
                         Destroy(effect, 0.3f);

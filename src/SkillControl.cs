@@ -121,7 +121,7 @@ public class SkillControl : MonoBehaviour {
                         if ((m_last_pet_time -= Time.deltaTime) <= 0)
                         {
                             MonoSingleton<UIManager>.Instance.GetUI<UIInGame>("UI_InGame").ShowLablePetPrompt("宠物技能触发");
-                            var effect = Instantiate(pet_skill_effcet, transform.forward * 5 + transform.position + transform.up * 4, Quaternion.identity) as GameObject;
+                            var effect = Instantiate(pet_skill_effcet, transform.forward * 5 + transform.position + transform.up * 4, Quaternion.identity);
                             if (effect != null)
                             {
                                 m_pet_f = true;
@@ -147,7 +147,7 @@ public class SkillControl : MonoBehaviour {
                         if ((m_last_pet_time -= Time.deltaTime) <= 0)
                         {
                             MonoSingleton<UIManager>.Instance.GetUI<UIInGame>("UI_InGame").ShowLablePetPrompt("宠物技能触发");
-                            var effect = Instantiate(pet_skill_effcet, transform.forward * 5 + transform.position + transform.up * 4, Quaternion.identity) as GameObject;
+                            var effect = Instantiate(pet_skill_effcet, transform.forward * 5 + transform.position + transform.up * 4, Quaternion.identity);
                             if (effect != null)
                             {
                                 m_pet_f = true;
