@@ -37,7 +37,7 @@ public class ArrPlayer : MonoBehaviour {
 				                     transform.position,transform.rotation);	
 		}else{
 			List<int> listType = new List<int>();
-			List<int> tempList = ActorInfoManager.instance.getActorListByType(1);
+			List<int> tempList = ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER);
 			foreach (var item in tempList) {
 				listType.Add(item);
 			}
@@ -61,7 +61,7 @@ public class ArrPlayer : MonoBehaviour {
             else
             {
 				int tempC = 0;
-				foreach (var item in ActorInfoManager.instance.getActorListByType(1)) {
+				foreach (var item in ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER)) {
 					if(ActorInfoManager.instance.getActorInfo(item).getLevel() != 5){
 						if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
 							tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2+""+item) as GameObject,

@@ -54,7 +54,7 @@ public class NoviceGuideControl : IMissionControl
                 ui_guide.SetLabel("手指向右拖拽，控制人物向右移动躲避障碍物", true);
                 isTrigger = false;
                 ui_guide.SetVisible(true);
-                ui_guide.ArrowGuide(2);
+                ui_guide.ArrowGuide(ArrowGuide.ArrowRight);
                 Umeng.Analytics.Event("1002");
 
             }
@@ -120,7 +120,7 @@ public class NoviceGuideControl : IMissionControl
 
 
                 ui_guide.SetVisible(true);
-                ui_guide.ArrowGuide(2);
+                ui_guide.ArrowGuide(ArrowGuide.ArrowRight);
                 Umeng.Analytics.Event("1006");
             }
         }

@@ -47,7 +47,7 @@ public class PlayerExtend : ElementViewComponent<Player>
             }
         }
 
-        List<int> list = ActorInfoManager.instance.getActorListByType(1);//装载UI角色
+        List<int> list = ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER);//装载UI角色
         foreach (int i in list)
         {
             if (LoadAssetsBundle.instance.GetLoadAssetsFlag())

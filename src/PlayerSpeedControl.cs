@@ -47,7 +47,7 @@ public class PlayerSpeedControl : ElementViewComponent<Player>
 
     float GetSpeed(float distance)
     {
-        if ((int)MonoSingleton<UIManager>.Instance.m_Game_Type==0 || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
+        if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_INFINITE || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
         {
             if (distance > _nextDistanceToBoostSpeed)
             {
@@ -90,7 +90,7 @@ public class PlayerSpeedControl : ElementViewComponent<Player>
             _nextDistanceToBoostSpeed = float.PositiveInfinity;
         }
 
-        if ((int)MonoSingleton<UIManager>.Instance.m_Game_Type == 0 || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
+        if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_INFINITE || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
         {
             _currentSpeed = GameConfig.Player_SpeedShifts[_currentSegmentIndex];
         }else{
