@@ -50,8 +50,8 @@ public class AnimCameraControl : MonoBehaviour {
 		cam.SetActive(true);
 	}
 	
-	public void exitingAnim(string _name){
-		anim.Play(_name);
+	public void exitingAnim(string clipName){
+		anim.Play(clipName);
 	}
 	
 	public void exiting()
@@ -78,11 +78,11 @@ public class AnimCameraControl : MonoBehaviour {
 	/// <param name="player">Player.</param>
 	private IEnumerator ChangePlayerState(Player player,GameObject obj){
 		
-		FlyItemModle fm = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-		if(fm != null && fm.gun1 && fm.gun2 )
+		FlyItemModle flyItemModel = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+		if(flyItemModel != null && flyItemModel.gun1 && flyItemModel.gun2 )
 		{
-			fm.gun1.SetActive(true);
-			fm.gun2.SetActive(true);
+			flyItemModel.gun1.SetActive(true);
+			flyItemModel.gun2.SetActive(true);
 		}
 
 		player.LevelModel.StopAllSkills();

@@ -36,21 +36,21 @@ public class ArrPlayer : MonoBehaviour {
 				tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2"+Account.instance.getCurrentPlayerId()),
 				                     transform.position,transform.rotation);	
 		}else{
-			List<int> listType = new List<int>();
-			List<int> tempList = ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER);
-			foreach (var item in tempList) {
-				listType.Add(item);
+			List<int> unownedPlayers = new List<int>();
+			List<int> allPlayers = ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER);
+			foreach (var item in allPlayers) {
+				unownedPlayers.Add(item);
 			}
-			List<int> ownerList = Account.instance.getOwnerPlayers();
-			foreach (var item in ownerList) {
-				if(tempList.Contains(item)){
-					listType.Remove(item);
+			List<int> ownedPlayers = Account.instance.getOwnerPlayers();
+			foreach (var item in ownedPlayers) {
+				if(allPlayers.Contains(item)){
+					unownedPlayers.Remove(item);
 				}
 			}
-            if (listType.Count > 0)
+            if (unownedPlayers.Count > 0)
             {
-                int tempR = Random.Range(0, listType.Count);
-                ArrId = listType[tempR];
+                int index = Random.Range(0, unownedPlayers.Count);
+                ArrId = unownedPlayers[index];
                 if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
                     tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2 + "" + ArrId) as GameObject,
                                          transform.position, transform.rotation);
@@ -60,7 +60,7 @@ public class ArrPlayer : MonoBehaviour {
             }
             else
             {
-				int tempC = 0;
+				int pickedCount = 0;
 				foreach (var item in ActorInfoManager.instance.getActorListByType((int)ACTOR_TYPE.ACTOR_PLAYER)) {
 					if(ActorInfoManager.instance.getActorInfo(item).getLevel() != 5){
 						if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
@@ -70,11 +70,11 @@ public class ArrPlayer : MonoBehaviour {
 							tempgo = Instantiate(Resources.Load<GameObject>("UIPlayerModel/2"+item),
 							                     transform.position,transform.rotation);
 						ArrId = item;
-						tempC++;
+						pickedCount++;
 						break;
 					}
 				}
-				if(tempC == 0){
+				if(pickedCount == 0){
 					if(LoadAssetsBundle.instance.GetLoadAssetsFlag())
 						tempgo = Instantiate(LoadAssetsBundle.instance.GetAssets(2+""+ArrId) as GameObject,
 						                     transform.position,transform.rotation);

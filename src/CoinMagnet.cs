@@ -15,12 +15,12 @@ public class CoinMagnet : MonoBehaviour {
     /// </summary>
     void Update()
     {
-        float dis = Vector3.Distance(transform.position, MissionManager.instance.inGame.Player.transform.position);
+        float distance = Vector3.Distance(transform.position, MissionManager.instance.inGame.Player.transform.position);
         Player player = MissionManager.instance.inGame.Player;
         ItemDef itemdef = ItemDefManager.instance.getDef(1);
         ActorInfo info = Account.instance.getCurrentPlayer();
 
-        if (transform.gameObject.activeSelf && dis < 1.5f && !player.IsDead && info != null && itemdef != null)
+        if (transform.gameObject.activeSelf && distance < 1.5f && !player.IsDead && info != null && itemdef != null)
         {
             AudioManager.instance.OnGetProp();
 

@@ -27,9 +27,9 @@ public class NoviceGuideControl : IMissionControl
             ui_guide = UIManager.Instance.GetUI<UI_Guide>("UI_Guide");
 
          
-        float dis = MissionManager.instance.inGame.Player.LevelModel.Distance;
+        float distance = MissionManager.instance.inGame.Player.LevelModel.Distance;
       
-        if (dis >= 80 && dis <= 90)
+        if (distance >= 80 && distance <= 90)
         {
             if (!isTrigger)
             {
@@ -44,7 +44,7 @@ public class NoviceGuideControl : IMissionControl
 
             }
         }
-        else if (dis >= 140 && dis <= 150)
+        else if (distance >= 140 && distance <= 150)
         {
             if (isTrigger)
             {
@@ -59,7 +59,7 @@ public class NoviceGuideControl : IMissionControl
 
             }
         }
-        else if (dis >= 205 && dis <= 215)
+        else if (distance >= 205 && distance <= 215)
         {
             if (!isTrigger)
             {
@@ -77,7 +77,7 @@ public class NoviceGuideControl : IMissionControl
 
             }
         }
-        else if (dis >= 240 && dis <= 250)
+        else if (distance >= 240 && distance <= 250)
         {
             if (isTrigger)
             {
@@ -93,7 +93,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1004");
             }
         }
-        else if (dis >= 285 && dis <= 295)
+        else if (distance >= 285 && distance <= 295)
         {
             if (!isTrigger)
             {
@@ -108,7 +108,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1005");
             }
         }
-        else if (dis >= 330 && dis <= 340)
+        else if (distance >= 330 && distance <= 340)
         {
             if (isTrigger)
             {
@@ -124,7 +124,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1006");
             }
         }
-        else if (dis >= 420 && dis <= 440)
+        else if (distance >= 420 && distance <= 440)
         {
             if (!isTrigger)
             {
@@ -139,7 +139,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1007");
             }
         }
-        else if (dis >= 665 && dis <= 675)
+        else if (distance >= 665 && distance <= 675)
         {
             if (isTrigger)
             {
@@ -152,7 +152,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1008");
             }
         }
-        else if (dis >= 960 && dis <= 970)
+        else if (distance >= 960 && distance <= 970)
         {
             if (!isTrigger)
             {
@@ -166,7 +166,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1009");
             }
         }
-        else if (dis >= 1100 && dis <= 1140)
+        else if (distance >= 1100 && distance <= 1140)
         {
             if (isTrigger)
             {
@@ -179,7 +179,7 @@ public class NoviceGuideControl : IMissionControl
                 Umeng.Analytics.Event("1010");
             }
         }
-        else if (dis >= 1160 && dis <= 1170)
+        else if (distance >= 1160 && distance <= 1170)
         {
             if (!isTrigger)
             {
@@ -189,9 +189,9 @@ public class NoviceGuideControl : IMissionControl
         }
     }
 
-    IEnumerator SetLabelVisibel(float _t)
+    IEnumerator SetLabelVisible(float seconds)
     {
-        yield return new WaitForSeconds(_t);
+        yield return new WaitForSeconds(seconds);
 
         while (MissionManager.m_pause)
         {

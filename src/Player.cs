@@ -39,9 +39,9 @@ public class Player : SceneElement {
     private bool relive_state;
 
     public Vector3 m_player_dead_position;
-    public void SetBackMonster(BackwardMonster mon)
+    public void SetBackMonster(BackwardMonster monster)
     {
-        backmonster = mon;
+        backmonster = monster;
     }
     public bool getReliveState() {
         return relive_state;
@@ -175,8 +175,8 @@ public class Player : SceneElement {
     }
     
     public System.Collections.IEnumerator scintillationEffect() {
-        Material _material = GetComponentInChildren<SkinnedMeshRenderer>().materials[0];
-        if (_material != null) {
+        Material material = GetComponentInChildren<SkinnedMeshRenderer>().materials[0];
+        if (material != null) {
             GetComponentInChildren<SkinnedMeshRenderer>().materials[0].color = new Color(1, 1, 1, 0.5f);
             yield return new WaitForSeconds(0.2f);
             GetComponentInChildren<SkinnedMeshRenderer>().materials[0].color = new Color(1, 1, 1, 1);

@@ -56,9 +56,9 @@ public class PlayerAnim : ElementViewComponent<Player> {
 
 	}
 
-    public void AssignAnim(Animation ani)
+    public void AssignAnim(Animation anim)
     {
-        _anim = ani;
+        _anim = anim;
     }
 	void Awake() {
 		_anim = animation;

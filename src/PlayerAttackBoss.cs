@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class PlayerAttackBoss : MonoBehaviour
 {
-    private GameObject obj;
+    private GameObject target;
     Transform _trans;
     bool isAttack = false;
     private float distanceToTarget;
     float speed = 50;
-    float angelmodu = 30;
-    int damge = 1;
+    float arcAngle = 30;
+    int damage = 1;
 
     public PlayerAttackBoss() {
     }
@@ -27,48 +27,48 @@ public class PlayerAttackBoss : MonoBehaviour
     }
     void Translate()
     {
-        if (obj != null)
+        if (target != null)
         {
-            if (transform.position.z - obj.transform.position.z > 5)
+            if (transform.position.z - target.transform.position.z > 5)
             {
 
                 if (distanceToTarget <= 0f)
-                    distanceToTarget = Vector3.Distance(transform.position, obj.transform.position);
+                    distanceToTarget = Vector3.Distance(transform.position, target.transform.position);
 
-                Vector3 targetPos = obj.transform.position;
+                Vector3 targetPos = target.transform.position;
 
                 transform.LookAt(targetPos);
 
                 float normalizedPosition = Mathf.Min(1.0f, Vector3.Distance(transform.position, targetPos) / distanceToTarget);
-                var angle = normalizedPosition * angelmodu;
+                var angle = normalizedPosition * arcAngle;
                 transform.rotation = transform.rotation * Quaternion.Euler(Mathf.Clamp(-angle, -42.0f, 42.0f), 0, 0);
-                float distance = Vector3.Distance(transform.position, obj.transform.position);
+                float distance = Vector3.Distance(transform.position, target.transform.position);
                 _trans.Translate(Vector3.forward * Mathf.Min(speed * Time.deltaTime, distance));
             }
             else
             {
-                obj.GetComponent<BossMoveCtrl>().UnderAttack(damge);
+                target.GetComponent<BossMoveCtrl>().UnderAttack(damage);
                 isAttack = false;
                 Global.HideOrAppear(_trans, false);
             }
         }
     }
     //玩家攻击boss
-    public void PlayerAttack(int da)
+    public void PlayerAttack(int amount)
     {
         isAttack = true;
-        damge = da;
+        damage = amount;
         distanceToTarget = 0f; // measured again from where this attack starts
     }
     public void SetTarget(GameObject go=null)
     {
         if (go != null)
         {
-            obj = go;
+            target = go;
         }
         else
         {
-            obj = GameObject.FindGameObjectWithTag("Boss");
+            target = GameObject.FindGameObjectWithTag("Boss");
         }
     }
 }

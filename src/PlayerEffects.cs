@@ -160,9 +160,9 @@ public class PlayerEffects : ElementViewComponent<Player>
 		_strikeEffect.name = StrikeEffectName;
 	}
 
-	public void setReliveEffect(bool flag)
+	public void setReliveEffect(bool visible)
 	{
-		relive_effect.SetActive(flag);
+		relive_effect.SetActive(visible);
 	}
 
 	public void setWallEiffVisible(bool value)
@@ -180,7 +180,7 @@ public class PlayerEffects : ElementViewComponent<Player>
 		flyEiff.SetActive(value);
 	}
 
-    public void SetCoinEiff(bool _value) {
-        _coinEiff_f = _value;
+    public void SetCoinEiff(bool value) {
+        _coinEiff_f = value;
     }
 }

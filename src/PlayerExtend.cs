@@ -29,14 +29,14 @@ public class PlayerExtend : ElementViewComponent<Player>
     public List<GameObject> roleFBX=new List<GameObject>();//存储角色UI的prefab
     public Transform startExtureRoad;//建路点1
     public Transform endExtureRoad;
-    private GameObject petS;//游戏内部展示的宠物prefab
+    private GameObject petInstance;//游戏内部展示的宠物prefab
 
     private void Start()
     {
-        Mission m = MissionManager.instance.getCurrentMissionInfo();//根据当前任务显示终点
-        if (m != null)
+        Mission mission = MissionManager.instance.getCurrentMissionInfo();//根据当前任务显示终点
+        if (mission != null)
         {
-            switch (m.startAndEndAnimType)
+            switch (mission.startAndEndAnimType)
             {
                 case 1:
                     finish = endAnim1;
@@ -63,33 +63,33 @@ public class PlayerExtend : ElementViewComponent<Player>
         ActorInfo roleInfo = Account.instance.getCurrentPlayer();//根据切换角色显示模型
         winFinish =finish;
         GameObject model = null;
-        bool flag = true;
+        bool useDefault = true;
         for (int i = 0; i < roleFBX.Count; i++)
         {
             if (roleFBX[i].name == "2" + roleInfo.Id().ToString())
             {
-                flag = false;
+                useDefault = false;
                 model = roleFBX[i];
                 break;
             }
         }
-        if (flag)
+        if (useDefault)
         {
             model = roleFBX[1];
         }
-        GameObject role1 = Instantiate(model, transform.position, Quaternion.identity);
-        role1.transform.parent = roleRoot;
+        GameObject roleModel = Instantiate(model, transform.position, Quaternion.identity);
+        roleModel.transform.parent = roleRoot;
 
-        SkinnedMeshRenderer[] meshRender = role1.GetComponentsInChildren<SkinnedMeshRenderer>();  //角色特效
-        for (int j = 0; j < meshRender.Length; j++)
+        SkinnedMeshRenderer[] meshRenderers = roleModel.GetComponentsInChildren<SkinnedMeshRenderer>();  //角色特效
+        for (int j = 0; j < meshRenderers.Length; j++)
         {
-            meshRender[j].gameObject.layer = 8;
+            meshRenderers[j].gameObject.layer = 8;
         }
 
 
-        role = role1.transform;
-        rightHand = role1.GetComponent<Role>().point;
-        roleRoot.GetComponent<PlayerAnim>().AssignAnim(role1.animation);
+        role = roleModel.transform;
+        rightHand = roleModel.GetComponent<Role>().point;
+        roleRoot.GetComponent<PlayerAnim>().AssignAnim(roleModel.animation);
     }
 
 
@@ -116,13 +116,13 @@ public class PlayerExtend : ElementViewComponent<Player>
         {
             fbx = Resources.Load("UIPlayerModel/2" + id.ToString()) as GameObject;
         }
-        GameObject horse1 = Instantiate(fbx, transform.position, Quaternion.identity);
-        horse1.transform.parent = roleRoot;
-        horse1.transform.localRotation = Quaternion.identity;
-        horse = horse1.transform;
+        GameObject horseModel = Instantiate(fbx, transform.position, Quaternion.identity);
+        horseModel.transform.parent = roleRoot;
+        horseModel.transform.localRotation = Quaternion.identity;
+        horse = horseModel.transform;
 
-        roleRoot.GetComponent<PlayerAnim>().AssignAnim(horse1.animation);
-        role.parent = horse1.GetComponent<Horse>().point;
+        roleRoot.GetComponent<PlayerAnim>().AssignAnim(horseModel.animation);
+        role.parent = horseModel.GetComponent<Horse>().point;
         role.localRotation = Quaternion.identity;
         role.localPosition = Vector3.zero;
 
@@ -149,15 +149,15 @@ public class PlayerExtend : ElementViewComponent<Player>
     {
         if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
         {
-            petS = Instantiate(LoadAssetsBundle.instance.GetAssets("2" + id.ToString()) as GameObject, transform.position, Quaternion.identity);
+            petInstance = Instantiate(LoadAssetsBundle.instance.GetAssets("2" + id.ToString()) as GameObject, transform.position, Quaternion.identity);
 
         }
         else
         {
-            petS = Instantiate(Resources.Load("UIPlayerModel/2" + id.ToString()), transform.position, Quaternion.identity) as GameObject;
+            petInstance = Instantiate(Resources.Load("UIPlayerModel/2" + id.ToString()), transform.position, Quaternion.identity) as GameObject;
 
         }
-        petS.GetComponent<Pet>().target = roleRoot;
+        petInstance.GetComponent<Pet>().target = roleRoot;
     }
 
     /// <summary>
@@ -165,9 +165,9 @@ public class PlayerExtend : ElementViewComponent<Player>
     /// </summary>
     public void PetDispear()
     {
-        if (petS != null)
+        if (petInstance != null)
         {
-            petS.SetActive(false);
+            petInstance.SetActive(false);
         }
     }
 
@@ -176,9 +176,9 @@ public class PlayerExtend : ElementViewComponent<Player>
     /// </summary>
     public void PetShow()
     {
-        if (petS != null)
+        if (petInstance != null)
         {
-            petS.SetActive(true);
+            petInstance.SetActive(true);
         }
     }
     /// <summary>
@@ -202,13 +202,13 @@ public class PlayerExtend : ElementViewComponent<Player>
     /// <summary>
     /// 角色攻击boss变身逻辑
     /// </summary>
-    /// <param name="_itemId"></param>
-    public void SetAttackBossItem(int _itemId)
+    /// <param name="itemId"></param>
+    public void SetAttackBossItem(int itemId)
     {
         if (prop == null)
         {
             Context.MoveModel.MoveState = PlayerMoveModel.State.AttackBoss;
-            GameObject item = Instantiate(propList[_itemId]);
+            GameObject item = Instantiate(propList[itemId]);
             item.transform.SetParent(rightHand);
             item.transform.localPosition = Vector3.zero;
             prop = item.transform;

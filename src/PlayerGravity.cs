@@ -161,7 +161,7 @@ public class PlayerGravity : ElementViewComponent<Player>
 	public float getGravity() {
 		return _gravity;
 	}
-	public void setGravity(float _value) {
-		_gravity = _value;
+	public void setGravity(float value) {
+		_gravity = value;
 	}
 }

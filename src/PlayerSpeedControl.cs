@@ -57,9 +57,9 @@ public class PlayerSpeedControl : ElementViewComponent<Player>
         return _currentSpeed;
     }
 
-    public void Acceleration(float _speed = 0) {
+    public void Acceleration(float speed = 0) {
         speed_change_f = true;
-        _moveModel.CurrentForwardSpeed = _speed;
+        _moveModel.CurrentForwardSpeed = speed;
         StartCoroutine(PlayerAccelerationEnd());
     }
 
@@ -68,8 +68,8 @@ public class PlayerSpeedControl : ElementViewComponent<Player>
        speed_change_f = false;
     }
 
-    public void setSpeedChange(bool _value) {
-        speed_change_f = _value ;
+    public void setSpeedChange(bool value) {
+        speed_change_f = value ;
     }
     public bool getSpeedChange() {
         return speed_change_f ;

@@ -171,11 +171,11 @@ public class PlayerShotState : SKState<Player>
         _context.MoveModel.CurrentForwardSpeed = 10;
         MonoSingleton<UIManager>.Instance.GetUI<UIInGame>("UI_InGame").HideSkill();
         _context.Views.GetView<PlayerAnim>()._anim.Play("shootrun");
-        var fm = _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-        if (fm != null && fm.gun1 != null && fm.gun2 != null)
+        var flyItemModel = _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+        if (flyItemModel != null && flyItemModel.gun1 != null && flyItemModel.gun2 != null)
         {
-            fm.gun1.SetActive(true);
-            fm.gun2.SetActive(true);
+            flyItemModel.gun1.SetActive(true);
+            flyItemModel.gun2.SetActive(true);
         }
 
     }
@@ -192,11 +192,11 @@ public class PlayerShotState : SKState<Player>
         _context.Views.GetView<PlayerExtend>().PetShow();
         _context.Views.GetView<PlayerShooting>().Deactivate();
 
-        var fm = _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-        if (fm != null && fm.gun1 && fm.gun2)
+        var flyItemModel = _context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+        if (flyItemModel != null && flyItemModel.gun1 && flyItemModel.gun2)
         {
-            fm.gun1.SetActive(false);
-            fm.gun2.SetActive(false);
+            flyItemModel.gun1.SetActive(false);
+            flyItemModel.gun2.SetActive(false);
         }
     }
 }

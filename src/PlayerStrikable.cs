@@ -47,8 +47,8 @@ public abstract class PlayerStrikable : PlayerTriggerable {
 
     protected abstract void DoStrikeByPlayer(Player player);
 
-    void StrikeByPlayer(Player player, Vector3 strikePoistion) {
-        player.ExecStrike(strikePoistion);
+    void StrikeByPlayer(Player player, Vector3 strikePosition) {
+        player.ExecStrike(strikePosition);
         DoStrikeByPlayer(player);
     }
 }
