@@ -85,9 +85,9 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
 
 		this.setMode(CAMERA_MODE.SPRINT);
 	}
-	protected void setMode(CAMERA_MODE _mode)
+	protected void setMode(CAMERA_MODE mode)
 	{
-		m_mode = _mode;
+		m_mode = mode;
 	}
 
     [SerializeField]
@@ -152,7 +152,7 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
 
     private Vector3 _currentLookAtPosition;
 
-    private bool onTopPlatfrom;
+    private bool onTopPlatform;
 
    
     protected override void OnInit()
@@ -173,13 +173,13 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
 
 	public void SetShotModle()
 	{
-		this._distanceToTarget = 4;
-		this._normalWatchHeight = 3.1f;
-		this._rightDistance = 0;
-		this._watchBackDistance = -1f;
-		this._yawAngle = -55f;
-		this._pitchAngle = -12;
-		this._bendCameraWhenSlide = false;
+		_distanceToTarget = 4;
+		_normalWatchHeight = 3.1f;
+		_rightDistance = 0;
+		_watchBackDistance = -1f;
+		_yawAngle = -55f;
+		_pitchAngle = -12;
+		_bendCameraWhenSlide = false;
 		this.setMode(CAMERA_MODE.SHOT);
 	}
 
@@ -227,17 +227,17 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
             _currentLookAtPosition = Vector3.Lerp(_currentLookAtPosition, _currentLookAtPosition + rightTrans, Time.fixedDeltaTime * _followDampingRight * 10f);
             _currentWatchHeight = Mathf.Lerp(_currentWatchHeight, frameWatchHeight, Time.fixedDeltaTime * 5f);
             _currentRightDistance = Mathf.Lerp(_currentRightDistance, _rightDistance, Time.fixedDeltaTime * 5f);
-            float currentposition_y =  _currentWatchHeight ;
+            float lookAtHeight =  _currentWatchHeight ;
             if (_player.MoveModel.MoveState != PlayerMoveModel.State.Jump && _player.MoveModel.MoveState != PlayerMoveModel.State.Slide)
             {
-                currentposition_y = _playerTransform.position.y + _currentWatchHeight;                
+                lookAtHeight = _playerTransform.position.y + _currentWatchHeight;                
             }
             else
             {
-                currentposition_y = currentposition_y + (-154.86f * _player.Views.GetView<PlayerRun>().GetUndergroundCount()) + (-24.288f * _player.Views.GetView<PlayerRun>().GetInCaveCount());
-                if (onTopPlatfrom)
+                lookAtHeight = lookAtHeight + (-154.86f * _player.Views.GetView<PlayerRun>().GetUndergroundCount()) + (-24.288f * _player.Views.GetView<PlayerRun>().GetInCaveCount());
+                if (onTopPlatform)
                 {
-						currentposition_y = currentposition_y + 5f;
+						lookAtHeight = lookAtHeight + 5f;
                 }
             }
             if (_player.MoveModel.MoveState == PlayerMoveModel.State.BigJump
@@ -248,11 +248,11 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
                 || Account.instance.getCurentHorse() != null
                 ) 
             {
-                _currentLookAtPosition.y = currentposition_y;
+                _currentLookAtPosition.y = lookAtHeight;
             }
             else
             { 
-				_currentLookAtPosition.y = Mathf.Lerp(_currentLookAtPosition.y, currentposition_y, Time.fixedDeltaTime * 5f);
+				_currentLookAtPosition.y = Mathf.Lerp(_currentLookAtPosition.y, lookAtHeight, Time.fixedDeltaTime * 5f);
             }
             _currentLookAtPosition.x = _playerTransform.position.x + _currentRightDistance;
             _currentYawAngle = Mathf.Lerp(_currentYawAngle, _yawAngle, Time.fixedDeltaTime * 5f);
@@ -277,10 +277,10 @@ public class CameraFollowPlayer : ElementViewComponent<PlayerCamera>
     }
 
 	public void SetOnTopPlatfrom(bool value) {
-		onTopPlatfrom = value;
+		onTopPlatform = value;
 	}
 
 	public bool GetOnTopPlatfrom() {
-		return onTopPlatfrom;
+		return onTopPlatform;
 	}
 }

@@ -21,7 +21,7 @@ public class LeftWall : MonoBehaviour
 
 	public void canOnWall()
 	{
-		bool judge = false;
+		bool canGetOnWall = false;
 		if(ui_guide==null)
 		{
 			ui_guide = MonoSingleton<UIManager>.Instance.GetUI<UI_Guide>("UI_Guide");
@@ -35,39 +35,39 @@ public class LeftWall : MonoBehaviour
 			{
 				if(Mathf.Abs(dot)<=7)
 				{
-					judge = true;
+					canGetOnWall = true;
 				}
 			}
 			else if(player.MoveModel.CurrentForwardSpeed <= 30)
 			{
 				if(Mathf.Abs(dot)<=8)
 				{
-					judge = true;
+					canGetOnWall = true;
 				}
 			}
 			else if(player.MoveModel.CurrentForwardSpeed <= 35)
 			{
 				if(Mathf.Abs(dot)<=9)
 				{
-					judge = true;
+					canGetOnWall = true;
 				}
 			}
 			else if(player.MoveModel.CurrentForwardSpeed <= 40)
 			{
 				if(Mathf.Abs(dot)<=10)
 				{
-					judge = true;
+					canGetOnWall = true;
 				}
 			}
 			else
 			{
 				if(Mathf.Abs(dot)<=10)
 				{
-					judge = true;
+					canGetOnWall = true;
 				}
 			}
 
-			if(judge)
+			if(canGetOnWall)
 			{
 				if (player.MoveModel.TargetLane == ObjectLocation.Right)
 				{

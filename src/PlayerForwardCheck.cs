@@ -19,7 +19,7 @@ public class PlayerForwardCheck : ElementViewComponent<Player>
     private Vector3[] _nearMissCheckPositions;
     private bool _strikeForward;
     public bool WillCollide { get; private set; }
-	private bool _ObstacleOrStrikable;
+	private bool _obstacleOrStrikable;
     public bool CanWalkOver(float distance, Vector3 checkOffset, ObjectLocation lane, out RaycastHit hit)
     {
         var offsetToCurrentLane = _moveModel.CurrentLowerPlatform.GetOffsetToCurrentLaneSegment(lane, _transform.position);
@@ -137,7 +137,7 @@ public class PlayerForwardCheck : ElementViewComponent<Player>
             _nearMissPassedTime = 0f;
             WillCollide = true;
 
-			_ObstacleOrStrikable = Vector3.Dot(hit.normal, Vector3.up) < 0.7f;
+			_obstacleOrStrikable = Vector3.Dot(hit.normal, Vector3.up) < 0.7f;
 				
         }
         else
@@ -148,7 +148,7 @@ public class PlayerForwardCheck : ElementViewComponent<Player>
                 if (_nearMissPassedTime >= 0.1f)
                 {
                     _willCollideTransform = null;
-                    if (!_strikeForward && _ObstacleOrStrikable)
+                    if (!_strikeForward && _obstacleOrStrikable)
                     {
                         Context.LevelModel.PlusNearMiss();
                     }

@@ -138,9 +138,9 @@ public class PlayerLevelModel
         {
             if (value != _integerDistance)
             {
-                var tmp = _integerDistance;
+                var oldDistance = _integerDistance;
                 _integerDistance = value;
-                OnIntDistanceChange(tmp, value);
+                OnIntDistanceChange(oldDistance, value);
             }
         }
     }
@@ -160,9 +160,9 @@ public class PlayerLevelModel
         {
             if (value != _score)
             {
-                var tmp = _score;
+                var oldScore = _score;
                 _score = value;
-                OnScoreChagne(tmp,_score);
+                OnScoreChagne(oldScore,_score);
             }
         }
     }
@@ -176,9 +176,9 @@ public class PlayerLevelModel
         {
             if (_coinCount != value)
             {
-                var tmp = _coinCount;
+                var oldCount = _coinCount;
                 _coinCount = value;
-                OnCoinCountChange(tmp, value);
+                OnCoinCountChange(oldCount, value);
             }
         }
     }
@@ -374,25 +374,25 @@ public class PlayerLevelModel
         WeaponSkill.Start(10f);
     }
 
-    public void StartInvincible(float _time)
+    public void StartInvincible(float seconds)
     {
-        InvincibleSkill.Start(_time * (Account.instance.getAttr(7) + 1));
+        InvincibleSkill.Start(seconds * (Account.instance.getAttr(7) + 1));
     }
 
-    public void StartAbsorbingWithCoinMagnet(float _time)
+    public void StartAbsorbingWithCoinMagnet(float seconds)
     {
-        CoinMagnetSkill.Start(_time * (Account.instance.getAttr(3) + 1));
+        CoinMagnetSkill.Start(seconds * (Account.instance.getAttr(3) + 1));
     }
 
-    public void StartCoinMultiplier(float _time)
+    public void StartCoinMultiplier(float seconds)
     {
-        CoinMultiplierSkill.Start((_time * (1 + Account.instance.getAttr(5))));
+        CoinMultiplierSkill.Start((seconds * (1 + Account.instance.getAttr(5))));
         UpdateCurrentCoinMultiplier();
     }
 
-    public void StartSpecialProtection(float _time)
+    public void StartSpecialProtection(float seconds)
     {
-        SpecialProtection.Start(_time * (1 + Account.instance.getAttr(4)));
+        SpecialProtection.Start(seconds * (1 + Account.instance.getAttr(4)));
     }
 
     public void StopSpecialProtection()
@@ -438,11 +438,11 @@ public class PlayerLevelModel
         }
     }
 
-    private void PlusComboScore(int oldCombo,int NewCombo)
+    private void PlusComboScore(int oldCombo,int newCombo)
     {
-        if (NewCombo > 0)
+        if (newCombo > 0)
         {
-            Score += 80 * (NewCombo - oldCombo);
+            Score += 80 * (newCombo - oldCombo);
         }
     }
 

@@ -212,7 +212,7 @@ public partial class PlayerParabolaDetector : DisposableObject
         for (int i = 0; i < number; i++)
         {
             //dynamically create triangle
-			PlayerParabolaDetector.CapturedDataEntry parent = i <= 0 ? null : _holder[i - 1];
+			CapturedDataEntry parent = i <= 0 ? null : _holder[i - 1];
 
             var entry = new CapturedDataEntry(parent);
             _holder.Add(entry);
@@ -231,7 +231,7 @@ public partial class PlayerParabolaDetector : DisposableObject
                 index = _holder.Count - 1;
             }
             entry.SetTriangle(_triangles, index);
-            _triangles.AddRange(PlayerParabolaDetector.CapturedDataEntry.Triangles);
+            _triangles.AddRange(CapturedDataEntry.Triangles);
         }
     }
     #endregion

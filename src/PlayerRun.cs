@@ -36,7 +36,7 @@ public class PlayerRun : ElementViewComponent<Player>
 
     private bool canVerticalMove = true;
 
-    private Vector3 tartgetPosition;    
+    private Vector3 targetPosition;    
 
     public bool InputEnabled { get; set; }
 	public bool ChangeLaneEnabled { get; set; }
@@ -115,7 +115,7 @@ public class PlayerRun : ElementViewComponent<Player>
     private bool start_run_wall = false;
     private bool isOnTheWall = false;
     private float toWallSpeed = 0.0f;
-    public void SetReverse(bool b) { isReverse = b; }
+    public void SetReverse(bool reverse) { isReverse = reverse; }
     private bool isReverse = false;
 	private void StopSlide()
 	{
@@ -207,7 +207,7 @@ public class PlayerRun : ElementViewComponent<Player>
         _levelModel.CoinMagnetSkill.OnStop -= UpdateMagnetModle;
     }
 
-    public bool _changeToRightLane { get; private set; }
+    public bool ChangeToRightLane { get; private set; }
 
 	private IEnumerator StopSlideInSeconds()
 	{
@@ -237,31 +237,31 @@ public class PlayerRun : ElementViewComponent<Player>
 		_characterController.center = Vector3.up * _characterController.height / 2f;
 	}
 
-    public void setFlyHeight(float _value)
+    public void setFlyHeight(float value)
     {
-        m_fly_height = _value;
+        m_fly_height = value;
     }
 
-    public void setFlyWithIteam(bool _value)
+    public void setFlyWithIteam(bool value)
     {
-        fly_with_iteam_f = _value;
+        fly_with_iteam_f = value;
     }
 
-    public void setFlyDistance(float _distance)
+    public void setFlyDistance(float distance)
     {
-        m_fly_distance = _distance;
+        m_fly_distance = distance;
     }
 
     private void FlyWithItem()
     {
-        ItemDef _temp_info = ItemDefManager.instance.getDef(7);
-        if (_temp_info != null && _moveModel.MoveState == PlayerMoveModel.State.FlyWithIteam)
+        ItemDef itemDef = ItemDefManager.instance.getDef(7);
+        if (itemDef != null && _moveModel.MoveState == PlayerMoveModel.State.FlyWithIteam)
         {
 			
             if(fly_with_iteam_f == true)
             {
                 Context.Views.GetView<PlayerSpeedControl>().setSpeedChange(true);
-				Context.MoveModel.CurrentForwardSpeed = Context.MoveModel.CurrentForwardSpeed * _temp_info.m_acceleration;
+				Context.MoveModel.CurrentForwardSpeed = Context.MoveModel.CurrentForwardSpeed * itemDef.m_acceleration;
 				_playerGravity.setGravity(0);
                 fly_with_iteam_f = false;
                 Context.Views.GetView<PlayerEffects>().setFlyEiffVisible(true);
@@ -273,7 +273,7 @@ public class PlayerRun : ElementViewComponent<Player>
             {
 				Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>().m_modle.SetActive(false);
                 Context.Views.GetView<PlayerEffects>().setFlyEiffVisible(false);
-                m_fly_distance = _temp_info.m_duration_distance;
+                m_fly_distance = itemDef.m_duration_distance;
 				Context.Views.GetView<PlayerSpeedControl>().setSpeedChange(false);
                 Context.StateMachine.changeState<PlayerRunState>();
                 _moveModel.MoveState = PlayerMoveModel.State.Glide;
@@ -317,9 +317,9 @@ public class PlayerRun : ElementViewComponent<Player>
                     else
                     {
 
-                        Context.transform.position = Vector3.Lerp(Context.transform.position, tartgetPosition, Time.fixedDeltaTime * toWallSpeed);
+                        Context.transform.position = Vector3.Lerp(Context.transform.position, targetPosition, Time.fixedDeltaTime * toWallSpeed);
 
-                        if(Vector3.Distance(tartgetPosition, Context.transform.position) <= 0.6f)
+                        if(Vector3.Distance(targetPosition, Context.transform.position) <= 0.6f)
                         {
                             start_run_wall = true;
                         }
@@ -382,7 +382,7 @@ public class PlayerRun : ElementViewComponent<Player>
 	private IEnumerator StartForceForward()
 	{
 		yield return new WaitForSeconds(0.5f);
-		ForceForwad();
+		ForceForward();
     }
 
     private IEnumerator StopForceForward()
@@ -437,7 +437,7 @@ public class PlayerRun : ElementViewComponent<Player>
 		novice = value;
 	}
 
-	private void OnLandGround(float obj)
+	private void OnLandGround(float landVelocity)
 	{
         if (!_moveModel.IsSliding && !Context.StateMachine.IsInState<PlayerShotState>())
 		{
@@ -541,7 +541,7 @@ public class PlayerRun : ElementViewComponent<Player>
         {
             
             _changeLaneTriggerTime = Time.time;
-			_changeToRightLane = false;
+			ChangeToRightLane = false;
         }
         else 
         {
@@ -580,7 +580,7 @@ public class PlayerRun : ElementViewComponent<Player>
             AudioManager.instance.OnLaneChange(_moveModel.TargetLane, false, false);
             _moveModel.MoveState = PlayerMoveModel.State.GoToLane;
             ChangeLaneEnabled = true;
-            tartgetPosition = Context.transform.position + Context.transform.right * 2.0f - Context.transform.up * 3.0f;
+            targetPosition = Context.transform.position + Context.transform.right * 2.0f - Context.transform.up * 3.0f;
 
 
             _moveModel.OnRunWallToLane.Invoke();
@@ -589,9 +589,9 @@ public class PlayerRun : ElementViewComponent<Player>
         }
     }
 
-    public void setTargetPosition(Vector3 _pos)
+    public void setTargetPosition(Vector3 position)
     {
-        tartgetPosition = _pos;
+        targetPosition = position;
     }
 
     private void OnMoveRightTrigger()
@@ -610,7 +610,7 @@ public class PlayerRun : ElementViewComponent<Player>
         if (right_wall_trigger == false)
         {
             _changeLaneTriggerTime = Time.time;
-            _changeToRightLane = true;
+            ChangeToRightLane = true;
         }
         
         else
@@ -655,7 +655,7 @@ public class PlayerRun : ElementViewComponent<Player>
                 ChangeLaneEnabled = true;
 
             _moveModel.MoveState = PlayerMoveModel.State.GoToLane;
-            tartgetPosition = Context.transform.position - Context.transform.right * 2.0f - Context.transform.up * 3.0f;
+            targetPosition = Context.transform.position - Context.transform.right * 2.0f - Context.transform.up * 3.0f;
             AudioManager.instance.OnLaneChange(_moveModel.TargetLane, false, false);
 
             _moveModel.OnRunWallToLane.Invoke();
@@ -737,14 +737,14 @@ public class PlayerRun : ElementViewComponent<Player>
 
     private void HandleForceForward()
     {
-        Vector3 lanEpsilon = _moveModel.GetCurrentLaneOffset(_transform.position);
-        if (!_moveModel.IsSliding && !_playerForwardCheck.WillCollide && lanEpsilon.sqrMagnitude <= 0.01f)
+        Vector3 laneOffset = _moveModel.GetCurrentLaneOffset(_transform.position);
+        if (!_moveModel.IsSliding && !_playerForwardCheck.WillCollide && laneOffset.sqrMagnitude <= 0.01f)
             _moveModel.IsForceForward = false;
     }
 
-    public void SetVerticalMove(bool _value)
+    public void SetVerticalMove(bool value)
     {
-        canVerticalMove = _value;
+        canVerticalMove = value;
     }
 
 	private void HandleHorizontalMove()
@@ -785,18 +785,18 @@ public class PlayerRun : ElementViewComponent<Player>
             _moveModel.SetToCenterLane();
 
         }
-        Vector3 targetOffest = _moveModel.GetCurrentLaneOffset(_transform.position);
+        Vector3 targetOffset = _moveModel.GetCurrentLaneOffset(_transform.position);
 
 
-        float f = targetOffest.magnitude;
+        float offsetLength = targetOffset.magnitude;
 
-        if (f > 0.45f)
+        if (offsetLength > 0.45f)
         {
-            velocity += targetOffest.normalized * (ChangeLaneEnabled ? _changeLaneSpeed : 5f);
+            velocity += targetOffset.normalized * (ChangeLaneEnabled ? _changeLaneSpeed : 5f);
         }
-        else if (f > 7.5e-05f)
+        else if (offsetLength > 7.5e-05f)
         {
-            velocity += targetOffest.normalized * (f) * 3;
+            velocity += targetOffset.normalized * (offsetLength) * 3;
         }
 
         _moveModel.Velocity = new Vector3(velocity.x, _moveModel.Velocity.y, velocity.z);
@@ -813,7 +813,7 @@ public class PlayerRun : ElementViewComponent<Player>
 		if (!_moveModel.IsStriking && (_changeLaneTriggerTime + _changeLanePressEpsilon > Time.time))
 		{
 			_changeLaneTriggerTime = 0;
-            if (_changeToRightLane)
+            if (ChangeToRightLane)
             {
                 
                 if(isReverse)
@@ -847,7 +847,7 @@ public class PlayerRun : ElementViewComponent<Player>
             : _moveModel.CurrentForwardSpeed + 20;
 	}
 
-    private bool ForceForwad()
+    private bool ForceForward()
     {
         return false;
     }

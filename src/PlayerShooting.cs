@@ -78,14 +78,14 @@ public class PlayerShooting : ElementViewComponent<Player>
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             Shoot = true;
             AudioManager.instance.PlayShot();
-            FlyItemModle items = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-            if (items != null && items.gun1Efi != null)
+            FlyItemModle flyItemModel = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+            if (flyItemModel != null && flyItemModel.gun1Efi != null)
             {
-                items.gun1Efi.SetActive(true);
+                flyItemModel.gun1Efi.SetActive(true);
             }
-            if (items != null && items.gun2Efi != null)
+            if (flyItemModel != null && flyItemModel.gun2Efi != null)
             {
-                items.gun2Efi.SetActive(true);
+                flyItemModel.gun2Efi.SetActive(true);
             }
             StartCoroutine(GunEfi());
             if (PlayerPrefs.GetInt("oneshot", 0) == 0)
@@ -115,14 +115,14 @@ public class PlayerShooting : ElementViewComponent<Player>
     IEnumerator GunEfi()
     {
         yield return new WaitForSeconds(0.2f);
-        FlyItemModle items = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-        if (items != null && items.gun1Efi != null)
+        FlyItemModle flyItemModel = Context.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+        if (flyItemModel != null && flyItemModel.gun1Efi != null)
         {
-            items.gun1Efi.SetActive(false);
+            flyItemModel.gun1Efi.SetActive(false);
         }
-        if (items != null && items.gun2Efi != null)
+        if (flyItemModel != null && flyItemModel.gun2Efi != null)
         {
-            items.gun2Efi.SetActive(false);
+            flyItemModel.gun2Efi.SetActive(false);
         }
     }
 

@@ -13,7 +13,7 @@ public class SkillControl : MonoBehaviour {
     private Player player;
     private bool m_priority;
     private ActorInfo horse;
-    private ActorInfo _player;
+    private ActorInfo playerInfo;
     private ActorInfo pet;
     [SerializeField]
     private GameObject pet_skill_effcet;
@@ -52,11 +52,11 @@ public class SkillControl : MonoBehaviour {
     void Start() {
         player = MissionManager.instance.inGame.Player;
         horse = Account.instance.getCurentHorse();
-        _player = Account.instance.getCurrentPlayer();
+        playerInfo = Account.instance.getCurrentPlayer();
         pet = Account.instance.getCurrentPet();
 
-        if (_player != null) {
-            _player_relive_count = _player.getAttr(PetAttrindex.Attr_attendance);
+        if (playerInfo != null) {
+            _player_relive_count = playerInfo.getAttr(PetAttrindex.Attr_attendance);
         }
         if (horse != null) { 
             _horse_relive_count = horse.getAttr(PetAttrindex.Attr_attendance);
@@ -74,7 +74,7 @@ public class SkillControl : MonoBehaviour {
                     skillInGameStart();
                 }
                 skillInGame();
-                if (_player != null && _player.getHP() <= 0)
+                if (playerInfo != null && playerInfo.getHP() <= 0)
                 {
                     skillInDead();
                 }
@@ -252,11 +252,11 @@ public class SkillControl : MonoBehaviour {
                     break;
             }
         }
-         if (_player != null)
+         if (playerInfo != null)
         {
-            if (_player != null)
+            if (playerInfo != null)
             {
-                switch (_player.getSkillType())
+                switch (playerInfo.getSkillType())
                 {
                     case 0:
                         //player Revive
@@ -275,12 +275,12 @@ public class SkillControl : MonoBehaviour {
             }
         }
     }
-    private void sprint(float _time) {
-        player.LevelModel.StartInvincible(_time);
-        StartCoroutine(refresh(_time));
+    private void sprint(float seconds) {
+        player.LevelModel.StartInvincible(seconds);
+        StartCoroutine(refresh(seconds));
     
     }
-    private void relive(float _time){
+    private void relive(float seconds){
         if (horse != null)
         {
             if (horse.getSkillType() == 3101)
@@ -289,12 +289,12 @@ public class SkillControl : MonoBehaviour {
                 MissionManager.instance.inGame.Player.Views.GetView<PlayerGravity>().setGravity(0);
             }
         }
-        sprint(_time);
+        sprint(seconds);
     }
 
-    private IEnumerator refresh(float _time)
+    private IEnumerator refresh(float seconds)
     {
-        yield return new WaitForSeconds(_time);
+        yield return new WaitForSeconds(seconds);
         player.Views.GetView<PlayerSpeedControl>().setSpeedChange(false);
         player.Views.GetView<PlayerExtend>().HorseDispear();
         player.Views.GetView<PlayerGravity>().setGravity(40);
