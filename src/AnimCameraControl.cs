@@ -35,7 +35,7 @@ public class AnimCameraControl : MonoBehaviour {
 		Transform player = MissionManager.instance.inGame.Player.transform;
 		transform.position = player.position;
 		transform.localRotation = Quaternion.identity;
-		followCamera.gameObject.SetActive(false);
+		followCamera.SetActive(false);
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		cam.SetActive(true);
 		anim.Play ("RoleGamesAnimation");
@@ -46,12 +46,12 @@ public class AnimCameraControl : MonoBehaviour {
 		canMove = false;
 		transform.position = MissionManager.instance.inGame.Player.transform.position;
 		transform.localRotation = Quaternion.identity;
-		followCamera.gameObject.SetActive(false);
+		followCamera.SetActive(false);
 		cam.SetActive(true);
 	}
 	
-	public void exitingAnim(string _name){
-		anim.Play(_name);
+	public void exitingAnim(string clipName){
+		anim.Play(clipName);
 	}
 	
 	public void exiting()
@@ -78,11 +78,11 @@ public class AnimCameraControl : MonoBehaviour {
 	/// <param name="player">Player.</param>
 	private IEnumerator ChangePlayerState(Player player,GameObject obj){
 		
-		FlyItemModle fm = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
-		if(fm != null && fm.gun1 && fm.gun2 )
+		FlyItemModle flyItemModel = player.Views.GetView<PlayerAnim>().GetComponentInChildren<FlyItemModle>();
+		if(flyItemModel != null && flyItemModel.gun1 && flyItemModel.gun2 )
 		{
-			fm.gun1.SetActive(true);
-			fm.gun2.SetActive(true);
+			flyItemModel.gun1.SetActive(true);
+			flyItemModel.gun2.SetActive(true);
 		}
 
 		player.LevelModel.StopAllSkills();
