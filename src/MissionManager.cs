@@ -27,30 +27,30 @@ public class MissionManager : MonoBehaviour
         set;
     }
 
-    private XMLParser parser1;
-    private XMLNodeList list1;
-    private XMLNode node1;
+    private XMLParser missionParser;
+    private XMLNodeList missionList;
+    private XMLNode missionNode;
 
-    private XMLParser parser2;
-    private XMLNodeList list2;
-    private XMLNode node2;
+    private XMLParser missionBuildParser;
+    private XMLNodeList missionBuildList;
+    private XMLNode missionBuildNode;
 
-    private XMLParser parser4;
-    private XMLNodeList list4;
-    private XMLNode node4;
+    private XMLParser endlessParser;
+    private XMLNodeList endlessList;
+    private XMLNode endlessNode;
 
     /// <summary>
     /// 生成终点线
     /// </summary>
-    /// <param name="_param"></param>
-    public void showFinishMark(float _param)
+    /// <param name="distance"></param>
+    public void showFinishMark(float distance)
     {
         if (instanceTheFinishMarks != null)
         {
             GameObject.Destroy(instanceTheFinishMarks);
             instanceTheFinishMarks = null;
         }
-        instanceTheFinishMarks = GameObject.Instantiate(theFinishMarks, inGame.Player.gameObject.transform.TransformPoint(0, 0, _param), Quaternion.Euler(0, 90, 0)) as GameObject;
+        instanceTheFinishMarks = GameObject.Instantiate(theFinishMarks, inGame.Player.gameObject.transform.TransformPoint(0, 0, distance), Quaternion.Euler(0, 90, 0));
         instanceTheFinishMarks.transform.position = new Vector3(instanceTheFinishMarks.transform.position.x, -10, instanceTheFinishMarks.transform.position.z);
     }
 
@@ -58,12 +58,12 @@ public class MissionManager : MonoBehaviour
 
     public bool CreatTransitionPlatform()
     {
-        int num = int.Parse(node4.GetValue("root>0>@type_size"));
+        int typeCount = int.Parse(endlessNode.GetValue("root>0>@type_size"));
 
-        int n = UnityEngine.Random.Range(0, num);
+        int nextType = UnityEngine.Random.Range(0, typeCount);
 
 
-        if (transitionType == n)
+        if (transitionType == nextType)
         {
             creatTransitionPlatformState = false;
             return false;
@@ -71,12 +71,12 @@ public class MissionManager : MonoBehaviour
         else
         {
             LevelChunk chunk = new LevelChunk();
-            chunk.Platform.ComponentID = node4.GetValue("root>0>mission>" + transitionType.ToString() + ">@platform");
-            chunk.Scene.ComponentID = node4.GetValue("root>0>mission>" + transitionType.ToString() + ">@scene");
+            chunk.Platform.ComponentID = endlessNode.GetValue("root>0>mission>" + transitionType.ToString() + ">@platform");
+            chunk.Scene.ComponentID = endlessNode.GetValue("root>0>mission>" + transitionType.ToString() + ">@scene");
 
-            chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + node4.GetValue("root>0>mission>" + transitionType.ToString() + ">@style"));
+            chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + endlessNode.GetValue("root>0>mission>" + transitionType.ToString() + ">@style"));
             m_mission.levelChunk.Add(chunk);
-            transitionType = n;
+            transitionType = nextType;
             creatTransitionPlatformState = true;
             return true;
         }
@@ -95,8 +95,8 @@ public class MissionManager : MonoBehaviour
                 {
                     AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                     AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                    bool flag = jo.Call<bool>("exitVisibel");
-                    if (flag)
+                    bool exitVisible = jo.Call<bool>("exitVisibel");
+                    if (exitVisible)
                     {
                         Pay.instance.ExitGame();
                     }
@@ -178,17 +178,17 @@ public class MissionManager : MonoBehaviour
         m_mission.initial();
         m_mission.m_Speed = 25;
         m_mission.startAndEndAnimType = 2;
-        list2 = node2.GetNodeList("root>0>levelchunks>" + 0.ToString() + ">levelchunk");
+        missionBuildList = missionBuildNode.GetNodeList("root>0>levelchunks>" + 0.ToString() + ">levelchunk");
         m_mission.levelChunk.Clear();
 
-        for (int i = 0; i < list2.Count; i++)
+        for (int i = 0; i < missionBuildList.Count; i++)
         {
             LevelChunk chunk = new LevelChunk();
-            chunk.Platform.ComponentID = node2.GetValue("root>0>levelchunks>0>levelchunk>" + i + ">@platform");
-            chunk.Scene.ComponentID = node2.GetValue("root>0>levelchunks>0>levelchunk>" + i + ">@scence");
-            if (node2.GetValue("root>0>levelchunks>" + 0.ToString() + ">levelchunk>" + i + ">@style") != "0")
+            chunk.Platform.ComponentID = missionBuildNode.GetValue("root>0>levelchunks>0>levelchunk>" + i + ">@platform");
+            chunk.Scene.ComponentID = missionBuildNode.GetValue("root>0>levelchunks>0>levelchunk>" + i + ">@scence");
+            if (missionBuildNode.GetValue("root>0>levelchunks>" + 0.ToString() + ">levelchunk>" + i + ">@style") != "0")
             {
-                chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + node2.GetValue("root>0>levelchunks>" + 0.ToString() + ">levelchunk>" + i + ">@style"));
+                chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + missionBuildNode.GetValue("root>0>levelchunks>" + 0.ToString() + ">levelchunk>" + i + ">@style"));
             }
             m_mission.levelChunk.Add(chunk);
         }
@@ -197,13 +197,13 @@ public class MissionManager : MonoBehaviour
 
     void CreatMission()
     {
-        int num = UnityEngine.Random.Range(0, node4.GetNodeList("root>0>mission>" + transitionType.ToString() + ">levelchunks").Count);
-        string str = "root>0>mission>" + transitionType.ToString() + ">levelchunks>" + num.ToString() + ">levelchunk";
-        list4 = node4.GetNodeList(str);
+        int chunkListIndex = UnityEngine.Random.Range(0, endlessNode.GetNodeList("root>0>mission>" + transitionType.ToString() + ">levelchunks").Count);
+        string path = "root>0>mission>" + transitionType.ToString() + ">levelchunks>" + chunkListIndex.ToString() + ">levelchunk";
+        endlessList = endlessNode.GetNodeList(path);
 
-        for (int i = 0; i < list4.Count; i++)
+        for (int i = 0; i < endlessList.Count; i++)
         {
-            var currNode = (XMLNode)list4[i];
+            var currNode = (XMLNode)endlessList[i];
             LevelChunk chunk = new LevelChunk();
             chunk.Platform.ComponentID = currNode.GetValue("@platform");
             chunk.Scene.ComponentID = currNode.GetValue("@scene");
@@ -237,49 +237,49 @@ public class MissionManager : MonoBehaviour
 
         currentPrize = FirstPrizes();
         elsePrize = ElsePrizes(5);
-        if (m_current_mission_id != id || _isReplay == true)
+        if (m_current_mission_id != id || _isReplay)
         {
             m_current_mission_id = id;
             m_mission.initial();
-            m_mission.m_name = node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">@name");
-            m_mission.m_Speed = float.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">@speed"));
-            m_mission.startAndEndAnimType = int.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">@show_style"));
+            m_mission.m_name = missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">@name");
+            m_mission.m_Speed = float.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">@speed"));
+            m_mission.startAndEndAnimType = int.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">@show_style"));
             int traditionCount = 0;
 
             //如果为0 则不显示，默认值为 0.
-            if (node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@type") != "0")
+            if (missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@type") != "0")
             {
-                MissionControlType type = (MissionControlType)(int.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@type")));
-                float value = float.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@value"));
-                string str = node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@tip");
-                m_mission.setMasterTraditionTypeValueTip(type, (int)value, str);
+                MissionControlType type = (MissionControlType)(int.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@type")));
+                float value = float.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@value"));
+                string tip = missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>master>0>@tip");
+                m_mission.setMasterTraditionTypeValueTip(type, (int)value, tip);
                 m_mission.setTraditionType(traditionCount++, TRADITION_TYPE.TRADITION_MASTER);
             }
-            if (node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@type") != "0")
+            if (missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@type") != "0")
             {
-                MissionControlType type = (MissionControlType)(int.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@type")));
-                float value = float.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@value"));
-                string str = node1.GetValue("root>0>mission> " + (id - 1).ToString() + ">traditions>0>left>0>@tip");
-                m_mission.setLeftTraditionTypeValueTip(type, (int)value, str);
+                MissionControlType type = (MissionControlType)(int.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@type")));
+                float value = float.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>left>0>@value"));
+                string tip = missionNode.GetValue("root>0>mission> " + (id - 1).ToString() + ">traditions>0>left>0>@tip");
+                m_mission.setLeftTraditionTypeValueTip(type, (int)value, tip);
                 m_mission.setTraditionType(traditionCount++, TRADITION_TYPE.TRADITION_LEFT);
             }
-            if (node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@type") != "0")
+            if (missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@type") != "0")
             {
-                MissionControlType type = (MissionControlType)(int.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@type")));
-                float value = float.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@value"));
-                string str = node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@tip");
-                m_mission.setBottomTraditionTypeValueTip(type, (int)value, str);
+                MissionControlType type = (MissionControlType)(int.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@type")));
+                float value = float.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@value"));
+                string tip = missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>bottom>0>@tip");
+                m_mission.setBottomTraditionTypeValueTip(type, (int)value, tip);
                 m_mission.setTraditionType(traditionCount++, TRADITION_TYPE.TRADITION_BOTTOM);
             }
-            if (node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@type") != "0")
+            if (missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@type") != "0")
             {
-                MissionControlType type = (MissionControlType)(int.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@type")));
-                float value = float.Parse(node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@value"));
-                string str = node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@tip");
-                m_mission.setTopTraditionTypeValueTip(type, (int)value, str);
+                MissionControlType type = (MissionControlType)(int.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@type")));
+                float value = float.Parse(missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@value"));
+                string tip = missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">traditions>0>top>0>@tip");
+                m_mission.setTopTraditionTypeValueTip(type, (int)value, tip);
                 m_mission.setTraditionType(traditionCount++, TRADITION_TYPE.TRADITION_TOP);
 
-                string[] debriStrs = node1.GetValue("root>0>mission>" + (id - 1).ToString() + ">@debris").Split(new char[] { '#' });
+                string[] debriStrs = missionNode.GetValue("root>0>mission>" + (id - 1).ToString() + ">@debris").Split(new char[] { '#' });
                 foreach (string s in debriStrs)
                 {
                     if (Account.instance.getMapList().Contains(int.Parse(s)))
@@ -290,17 +290,17 @@ public class MissionManager : MonoBehaviour
             }
 
             // reset level chunk. 
-            list2 = node2.GetNodeList("root>0>levelchunks>" + id.ToString() + ">levelchunk");
+            missionBuildList = missionBuildNode.GetNodeList("root>0>levelchunks>" + id.ToString() + ">levelchunk");
             m_mission.levelChunk.Clear();
 
-            for (int i = 0; i < list2.Count; i++)
+            for (int i = 0; i < missionBuildList.Count; i++)
             {
                 LevelChunk chunk = new LevelChunk();
-                chunk.Platform.ComponentID = node2.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@platform");
-                chunk.Scene.ComponentID = node2.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@scence");
-                if (node2.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@style") != "0")
+                chunk.Platform.ComponentID = missionBuildNode.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@platform");
+                chunk.Scene.ComponentID = missionBuildNode.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@scence");
+                if (missionBuildNode.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@style") != "0")
                 {
-                    chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + node2.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@style"));
+                    chunk.Style = Resources.Load<PlatformUnitsStyle>("Styles/" + missionBuildNode.GetValue("root>0>levelchunks>" + id.ToString() + ">levelchunk>" + i + ">@style"));
                 }
                 m_mission.levelChunk.Add(chunk);
             }
@@ -316,7 +316,7 @@ public class MissionManager : MonoBehaviour
     /// <summary>
     /// 任务指令
     /// </summary>
-    protected IMissionControl[] m_mission_controls = new IMissionControl[13];
+    protected IMissionControl[] m_mission_controls = new IMissionControl[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
     public static bool m_pause = false;
 
@@ -367,7 +367,7 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     protected void initialMissionControl()
     {
-        for (int i = 0; i < 13; ++i)
+        for (int i = 0; i < (int)MissionControlType.MISSION_CONTROL_TYPE_SIZE; ++i)
         {
             switch (i)
             {
@@ -403,18 +403,18 @@ public class MissionManager : MonoBehaviour
             _instance = this;
         }
         creatTransitionPlatformState = false;
-        var s1 = Resources.Load("mission").ToString();
-        parser1 = new XMLParser();
-        node1 = parser1.Parse(s1);
+        var missionText = Resources.Load("mission").ToString();
+        missionParser = new XMLParser();
+        missionNode = missionParser.Parse(missionText);
 
 
-        var s2 = Resources.Load("missionbuild").ToString();
-        parser2 = new XMLParser();
-        node2 = parser2.Parse(s2);
+        var missionBuildText = Resources.Load("missionbuild").ToString();
+        missionBuildParser = new XMLParser();
+        missionBuildNode = missionBuildParser.Parse(missionBuildText);
 
-        var s4 = Resources.Load("endless").ToString();
-        parser4 = new XMLParser();
-        node4 = parser4.Parse(s4);
+        var endlessText = Resources.Load("endless").ToString();
+        endlessParser = new XMLParser();
+        endlessNode = endlessParser.Parse(endlessText);
 
 
         m_mission = Resources.Load<Mission>("MissionDef");
@@ -436,17 +436,17 @@ public class MissionManager : MonoBehaviour
         parserLottery = new XMLParser();
         nodeLottery = parserLottery.Parse(str);
         listLottery = nodeLottery.GetNodeList("lotteryroot>0>lottery");
-        int num = UnityEngine.Random.Range(1, 10000);
+        int roll = UnityEngine.Random.Range(1, 10000);
         for (int i = 0; i < listLottery.Count; i++)
         {
-            if (int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability")) > num)
+            if (int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability")) > roll)
             {
                 lottery.Id = nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@id");
                 lottery.Ran = UnityEngine.Random.Range(int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@min")), int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@max")) + 1);
                 return lottery;
             }
             else
-                num = num - int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability"));
+                roll = roll - int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability"));
         }
 
 
@@ -454,7 +454,7 @@ public class MissionManager : MonoBehaviour
     }
 
 
-    List<LotteryInfo> ElsePrizes(int m_num)
+    List<LotteryInfo> ElsePrizes(int count)
     {
         List<LotteryInfo> elseGifts = new List<LotteryInfo>();
 
@@ -462,19 +462,19 @@ public class MissionManager : MonoBehaviour
         var parserLottery = new XMLParser();
         var nodeLottery = parserLottery.Parse(str);
         var listLottery = nodeLottery.GetNodeList("lotteryroot>0>lottery");
-        for (int j = 0; j < m_num; j++)
+        for (int j = 0; j < count; j++)
         {
 
-            int num = UnityEngine.Random.Range(1, 10000);
+            int roll = UnityEngine.Random.Range(1, 10000);
             for (int i = 0; i < listLottery.Count; i++)
             {
-                if (int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability")) > num)
+                if (int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability")) > roll)
                 {
                     elseGifts.Add(new LotteryInfo(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@id"), UnityEngine.Random.Range(int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@min")), int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@max")) + 1)));
                     break;
                 }
                 else
-                    num = num - int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability"));
+                    roll = roll - int.Parse(nodeLottery.GetValue("lotteryroot>0>lottery>" + i + ">@probability"));
             }
         }
         return elseGifts;
