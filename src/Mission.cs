@@ -17,22 +17,22 @@ public class Mission : MonoBehaviour
     private TRADITION_TYPE[] m_tradition_type = new TRADITION_TYPE[3];
 
     protected MissionControlType m_master_tradition;
-    protected int[] m_master_tradition_value = new int[13];
-    protected string[] m_master_tradition_tip = new string[13];
+    protected int[] m_master_tradition_value = new int[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
+    protected string[] m_master_tradition_tip = new string[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
     protected MissionControlType m_left_tradition;
-    protected int[] m_left_tradition_value = new int[13];
-    protected string[] m_left_tradition_tip = new string[13];
+    protected int[] m_left_tradition_value = new int[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
+    protected string[] m_left_tradition_tip = new string[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
     protected MissionControlType m_bottom_tradition;
-    protected int[] m_bottom_tradition_value = new int[13];
-    protected string[] m_bottom_tradition_tip = new string[13];
+    protected int[] m_bottom_tradition_value = new int[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
+    protected string[] m_bottom_tradition_tip = new string[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
     protected MissionControlType m_top_tradition;
-    protected int[] m_top_tradition_value = new int[13];
-    protected string[] m_top_tradition_tip = new string[13];
+    protected int[] m_top_tradition_value = new int[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
+    protected string[] m_top_tradition_tip = new string[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
-    protected float[] m_current_value = new float[13];
+    protected float[] m_current_value = new float[(int)MissionControlType.MISSION_CONTROL_TYPE_SIZE];
 
     public void setCurrentValue(MissionControlType _type, float _value)
     {
@@ -228,7 +228,7 @@ public class Mission : MonoBehaviour
         m_bottom_tradition = MissionControlType.MISSION_CONTROL_UNKNOW;
         m_top_tradition = MissionControlType.MISSION_CONTROL_UNKNOW;
 
-        for (int i = 0; i < 13; i++)
+        for (int i = 0; i < (int)MissionControlType.MISSION_CONTROL_TYPE_SIZE; i++)
         {
             m_current_value[i] = 0.0f;
             m_master_tradition_value[i] = 0;
