@@ -348,25 +348,25 @@ public class LoadAssetsBundle : MonoBehaviour
 	            switch (component.Type)
 	            {
 	                case ObjectType.Platform:
-	                    if (!ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup.Group.Contains(component))
+	                    if (!LevelComponentGroups.Instance.PlatformGroup.Group.Contains(component))
 	                    {
-	                        ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup.Group.Add(component);
+	                        LevelComponentGroups.Instance.PlatformGroup.Group.Add(component);
 
 	                        platformGroupDirty = true;
 	                    }
 	                    break;
 	                case ObjectType.Scene:
-	                    if (!ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup.Group.Contains(component))
+	                    if (!LevelComponentGroups.Instance.SceneGroup.Group.Contains(component))
 	                    {
-	                        ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup.Group.Add(component);
+	                        LevelComponentGroups.Instance.SceneGroup.Group.Add(component);
 
 	                        sceneGroupDirty = true;
 	                    }
 	                    break;
                     case ObjectType.FunctionalUnit:
-	                    if (!ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup.Group.Contains(component))
+	                    if (!LevelComponentGroups.Instance.FunctionalUnitGroup.Group.Contains(component))
 	                    {
-	                        ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup.Group.Add(component);
+	                        LevelComponentGroups.Instance.FunctionalUnitGroup.Group.Add(component);
 
 	                        functionalUnitGroupDirty = true;
 	                    }
@@ -378,29 +378,29 @@ public class LoadAssetsBundle : MonoBehaviour
 //初始化LevelComponentGroups中Group成员，把components中的平台，场景，功能单元分别打包放入对应的群体中方便创建.
 	    if (platformGroupDirty)
 	    {
-	        ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup.RefreshDictionary();
+	        LevelComponentGroups.Instance.PlatformGroup.RefreshDictionary();
 
-	        UpdateGroupStaticColliders(ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup);
-	        UpdateComponentID(ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup);
-	        UpdatePoolSizes(ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup,
+	        UpdateGroupStaticColliders(LevelComponentGroups.Instance.PlatformGroup);
+	        UpdateComponentID(LevelComponentGroups.Instance.PlatformGroup);
+	        UpdatePoolSizes(LevelComponentGroups.Instance.PlatformGroup,
 	            CalculateMaxConcurrentPlatformCount());
 	    }
 	    if (sceneGroupDirty)
 	    {
-	        ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup.RefreshDictionary();
+	        LevelComponentGroups.Instance.SceneGroup.RefreshDictionary();
 
-	        UpdateGroupStaticColliders(ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup);
-	        UpdateComponentID(ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup);
-	        UpdatePoolSizes(ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup,
+	        UpdateGroupStaticColliders(LevelComponentGroups.Instance.SceneGroup);
+	        UpdateComponentID(LevelComponentGroups.Instance.SceneGroup);
+	        UpdatePoolSizes(LevelComponentGroups.Instance.SceneGroup,
 	            CalculateMaxConcurrentPlatformCount());
 	    }
 	    if (functionalUnitGroupDirty)
 	    {
-	        ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup.RefreshDictionary();
+	        LevelComponentGroups.Instance.FunctionalUnitGroup.RefreshDictionary();
 
-	        UpdateGroupStaticColliders(ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup);
-	        UpdateComponentID(ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup);
-	        UpdatePoolSizes(ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup,
+	        UpdateGroupStaticColliders(LevelComponentGroups.Instance.FunctionalUnitGroup);
+	        UpdateComponentID(LevelComponentGroups.Instance.FunctionalUnitGroup);
+	        UpdatePoolSizes(LevelComponentGroups.Instance.FunctionalUnitGroup,
 	            CalculateMaxConcurrentPlatformCount());
 	    }
 

@@ -19,7 +19,7 @@ public class LoginScene : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		MonoSingleton<UmengAnalytics>.Instance.inital();
+		UmengAnalytics.Instance.inital();
 		float ratio = ( float )Screen.width/( float )Screen.height;
 		// A ratio below 1 means a narrower screen. For 720×1440, 0.5 / 0.5625 ≈ 0.889, so
 		// orthographicSize grows by about 12.5% and the view keeps its width.

@@ -53,7 +53,7 @@ public class MissionDistanceControl : IMissionControl
             if (mission.getMasterTraditionValue(MissionControlType.MISSION_CONTROL_DISTANCE) - mission.getCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE) <= 50.0f && !isTrigger
                 && Account.instance.getCurentHorse() != null && Account.instance.getCurentHorse().getName() == "飞行器")
             {
-                MonoSingleton<UIManager>.Instance.GetUI<UIInGame>("UI_InGame").skillFlyButton.gameObject.SetActive(false);
+                UIManager.Instance.GetUI<UIInGame>("UI_InGame").skillFlyButton.gameObject.SetActive(false);
 				MissionManager.instance.inGame.Player.GetComponent<SkillControl>().StopSkill();
                 isTrigger = true;
             }
