@@ -8,9 +8,9 @@ public class InfiniteLevelModel
 	public InfiniteLevelModel()
 	{
         _typeToComponents = new Dictionary<int, List<LevelComponent>>();
-        _typeToComponents.Add((int)ObjectType.Platform, ScriptableSingleton<LevelComponentGroups>.Instance.PlatformGroup.Group);
-        _typeToComponents.Add((int)ObjectType.Scene, ScriptableSingleton<LevelComponentGroups>.Instance.SceneGroup.Group);
-        _typeToComponents.Add((int)ObjectType.FunctionalUnit, ScriptableSingleton<LevelComponentGroups>.Instance.FunctionalUnitGroup.Group);
+        _typeToComponents.Add((int)ObjectType.Platform, LevelComponentGroups.Instance.PlatformGroup.Group);
+        _typeToComponents.Add((int)ObjectType.Scene, LevelComponentGroups.Instance.SceneGroup.Group);
+        _typeToComponents.Add((int)ObjectType.FunctionalUnit, LevelComponentGroups.Instance.FunctionalUnitGroup.Group);
         
 
         _totalNumOfComponent = new Dictionary<string, int>();
@@ -162,7 +162,7 @@ public class InfiniteLevelModel
     //-----------------------------
     public bool TryGetUnitsStyle(LevelElement platformElement)
     {
-        Platform targetPlatform = ScriptableSingleton<LevelComponentGroups>.Instance.GetPlatformComponent(platformElement.ComponentID).GetComponent<Platform>();
+        Platform targetPlatform = LevelComponentGroups.Instance.GetPlatformComponent(platformElement.ComponentID).GetComponent<Platform>();
         RefreshStyleCandidates(targetPlatform);
         List<PlatformUnitsStyle> styleCandidates = _styleCandidates;
         if (styleCandidates == null)
@@ -173,10 +173,9 @@ public class InfiniteLevelModel
         for (int i = 0; i < styleCandidates.Count; i++)
         {
             bool canSpawn = styleCandidates[i] != null && styleCandidates[i].CanSpawn(this);
-            float probability = 0.0f;
 
             LevelDifficulty difficulty = _difficultyControl.GetCurrentDifficulty(TotalDistance);
-            probability = styleCandidates[i].GetProbability(difficulty);
+            float probability = styleCandidates[i].GetProbability(difficulty);
             if (canSpawn && probability > 0.0f)
             {
                 _styleElements.Add(styleCandidates[i]);
@@ -206,7 +205,7 @@ public class InfiniteLevelModel
 
     public bool TryGetSceneElement(LevelElement platformElement)
     {
-        LevelComponent platformComponent = ScriptableSingleton<LevelComponentGroups>.Instance.GetPlatformComponent(platformElement.ComponentID);
+        LevelComponent platformComponent = LevelComponentGroups.Instance.GetPlatformComponent(platformElement.ComponentID);
         if (TryGetComponentID(ObjectType.Scene, _typeToComponents[(int)ObjectType.Scene], platformComponent, out _newSceneElement.ComponentID))
         {
             _newSceneElement.Position = platformElement.Position;
@@ -220,23 +219,23 @@ public class InfiniteLevelModel
     public bool TryGetPlatformElement()
     {
         Vector3 outerDir = CurrentTopPlatform.GetOuterDirection();
-        Fennerel.InfiniteRunner.Environment currentEnvironment = ScriptableSingleton<EnvironmentGroup>.Instance.GetEnvironmentByType(CurrentEnvironmentType);
-        List<LevelComponent> PlatformElements = null;
+        Fennerel.InfiniteRunner.Environment currentEnvironment = EnvironmentGroup.Instance.GetEnvironmentByType(CurrentEnvironmentType);
+        List<LevelComponent> platformElements = null;
 
         // trasition between diff env
         if (CurrentEnvironmentDistance > UnityEngine.Random.Range(currentEnvironment.MinDistance, currentEnvironment.MaxDistance) && !IsInBossMode)
         {
             int transIndex = UnityEngine.Random.Range(0, 100) % currentEnvironment.Transitions.Count;
-            PlatformElements = ScriptableSingleton<EnvironmentGroup>.Instance.GetPlatformsByTransition(currentEnvironment.Transitions[transIndex]);
+            platformElements = EnvironmentGroup.Instance.GetPlatformsByTransition(currentEnvironment.Transitions[transIndex]);
             _environmentTransited = currentEnvironment.Transitions[transIndex];
         }
         else
         {
             _environmentTransited = null;
-            PlatformElements = ScriptableSingleton<EnvironmentGroup>.Instance.GetPlatformsByEnvironment(currentEnvironment);
+            platformElements = EnvironmentGroup.Instance.GetPlatformsByEnvironment(currentEnvironment);
         }
 
-        if (!TryGetComponentID(ObjectType.Platform, PlatformElements, CurrentTopPlatform, out _newPlatformElement.ComponentID))
+        if (!TryGetComponentID(ObjectType.Platform, platformElements, CurrentTopPlatform, out _newPlatformElement.ComponentID))
         {
             _environmentTransited = null;
             _newPlatformElement.ComponentID = currentEnvironment.DefaultPlatform.LevelComponent.ID;
@@ -244,7 +243,7 @@ public class InfiniteLevelModel
 
         _newPlatformElement.Rotation = Quaternion.LookRotation(outerDir);
         _newPlatformElement.Position = CurrentTopPlatform.OuterPoint.position
-            - _newPlatformElement.Rotation * ScriptableSingleton<LevelComponentGroups>.Instance.GetPlatformComponent(_newPlatformElement.ComponentID)
+            - _newPlatformElement.Rotation * LevelComponentGroups.Instance.GetPlatformComponent(_newPlatformElement.ComponentID)
                                              .GetComponent<Platform>().InnerPoint.localPosition;
 
         // transition between different environments
@@ -254,15 +253,15 @@ public class InfiniteLevelModel
             CurrentEnvironmentDistance = 0.0f;
 
             _numOfEnviromentTransition++;
-            Fennerel.InfiniteRunner.Environment newenvironment = ScriptableSingleton<EnvironmentGroup>.Instance.GetEnvironmentByType(CurrentEnvironmentType);
+            Fennerel.InfiniteRunner.Environment newEnvironment = EnvironmentGroup.Instance.GetEnvironmentByType(CurrentEnvironmentType);
 
-            IsInBossMode = _numOfEnviromentTransition > 0 && _numOfEnviromentTransition % 3 == 0 &&  newenvironment.Bosses.Count > 0;
+            IsInBossMode = _numOfEnviromentTransition > 0 && _numOfEnviromentTransition % 3 == 0 &&  newEnvironment.Bosses.Count > 0;
             if(IsInBossMode)
             {
                 Mission mission = MissionManager.instance.getCurrentMissionInfo();
                 if(mission != null)
                 {
-                    List<BossConfig> bosses = newenvironment.Bosses;
+                    List<BossConfig> bosses = newEnvironment.Bosses;
                     CurrentBoss = bosses[mission.m_current_boss_index];
                 }
                 else
@@ -275,11 +274,11 @@ public class InfiniteLevelModel
         return true;
     }
 
-    public void setCurrentBoss(int _current_boss_index)
+    public void setCurrentBoss(int bossIndex)
     {
-        Fennerel.InfiniteRunner.Environment newenvironment = ScriptableSingleton<EnvironmentGroup>.Instance.GetEnvironmentByType(CurrentEnvironmentType);
-        List<BossConfig> bosses = newenvironment.Bosses;
-        CurrentBoss = bosses[_current_boss_index];
+        Fennerel.InfiniteRunner.Environment newEnvironment = EnvironmentGroup.Instance.GetEnvironmentByType(CurrentEnvironmentType);
+        List<BossConfig> bosses = newEnvironment.Bosses;
+        CurrentBoss = bosses[bossIndex];
     }
 
     public int GetSpecificComponentIndex(string componentID)
@@ -434,24 +433,24 @@ public class InfiniteLevelModel
 
         for (int i = 0; i < platform.Styles.Count; i++)
         {
-            bool commond = true;
+            bool isCandidate = true;
 
             int index = GetSpecificStyleIndex(platform.Styles[i].ID);
 
             if (index > 0 && _totalNumOfStyles - index < 1)
             {
-                commond = false;
+                isCandidate = false;
             }
             // general mode
             else if (!IsInBossMode) 
             {
-                commond = !platform.Styles[i].BossMode;
+                isCandidate = !platform.Styles[i].BossMode;
             }
 
             // boss mode prepare stage
             else if (CurrentTopBossStyle == null) 
             {
-                commond = platform.Styles[i].BossMode;
+                isCandidate = platform.Styles[i].BossMode;
             }
 
             // boss mode boss stage 
@@ -460,14 +459,14 @@ public class InfiniteLevelModel
                 index = GetSpecificStyleIndex(CurrentTopBossStyle.ID);
                 if(_totalNumOfStyles - index < 1)
                 {
-                    commond = !platform.Styles[i].BossMode;
+                    isCandidate = !platform.Styles[i].BossMode;
                 }
                 else
                 {
-                    commond = platform.Styles[i].BossMode;
+                    isCandidate = platform.Styles[i].BossMode;
                 }
             }
-            if (commond)
+            if (isCandidate)
             {
                 _styleCandidates.Add(platform.Styles[i]);
             }
