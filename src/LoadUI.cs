@@ -3,12 +3,12 @@ using System.Collections;
 
 public class LoadUI : MonoBehaviour {
 
-    AsyncOperation async2;
+    AsyncOperation uiSceneLoad;
 
     IEnumerator loadUIScene()
     {
-        async2 = Application.LoadLevelAdditiveAsync("UIInGame");
-        yield return async2;
+        uiSceneLoad = Application.LoadLevelAdditiveAsync("UIInGame");
+        yield return uiSceneLoad;
     }
 
 	// Use this for initialization

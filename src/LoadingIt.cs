@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 public class LoadingIt : MonoBehaviour {
-    AsyncOperation async1;
-    AsyncOperation async2;
+    AsyncOperation missionSceneLoad;
+    AsyncOperation uiSceneLoad;
 
     int displayProgress = 0;
     int toProgress = 0;
@@ -14,21 +14,21 @@ public class LoadingIt : MonoBehaviour {
     void Start() {
         StartCoroutine(loadScene());
         StartCoroutine(loadUIScene());
-        Object.FindObjectOfType<UIClody>().GetComponent<UIClody>().Open();
+        Object.FindObjectOfType<UIClody>().Open();
     }
 
     IEnumerator loadUIScene()
     {
-        async2 = Application.LoadLevelAdditiveAsync("UIInGame");
-        yield return async2;    
+        uiSceneLoad = Application.LoadLevelAdditiveAsync("UIInGame");
+        yield return uiSceneLoad;    
     }
 
     IEnumerator loadScene() {
-        async1 = Application.LoadLevelAdditiveAsync("MissionGame");
-        async1.allowSceneActivation = false;
-        while (async1.progress < 0.9f)
+        missionSceneLoad = Application.LoadLevelAdditiveAsync("MissionGame");
+        missionSceneLoad.allowSceneActivation = false;
+        while (missionSceneLoad.progress < 0.9f)
         {
-            toProgress = (int)(async1.progress * 100);
+            toProgress = (int)(missionSceneLoad.progress * 100);
             while (displayProgress < toProgress)
             {
                 ++displayProgress;
@@ -45,15 +45,15 @@ public class LoadingIt : MonoBehaviour {
 
             pro.value = displayProgress / 100.0f;
 
-            if (displayProgress >= 87 && !async1.allowSceneActivation)
+            if (displayProgress >= 87 && !missionSceneLoad.allowSceneActivation)
             {
-                async1.allowSceneActivation = true;
+                missionSceneLoad.allowSceneActivation = true;
                 Time.timeScale = 0;
             }
             if (displayProgress == 98 || displayProgress == 99)
             {
-                MonoSingleton<UIManager>.Instance.GetUI<LoadingScenes>("UI_Loading").m_Button_Enter.gameObject.SetActive(true);
-                MonoSingleton<UIManager>.Instance.GetUI<LoadingScenes>("UI_Loading").Label_PointAnyWhere.gameObject.SetActive(true);
+                UIManager.Instance.GetUI<LoadingScenes>("UI_Loading").m_Button_Enter.gameObject.SetActive(true);
+                UIManager.Instance.GetUI<LoadingScenes>("UI_Loading").Label_PointAnyWhere.gameObject.SetActive(true);
             }
 
             yield return new WaitForEndOfFrame();
@@ -62,7 +62,7 @@ public class LoadingIt : MonoBehaviour {
 
     public void EnterGame()
     {
-        if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_MAINMODE ||              MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
+        if (UIManager.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_MAINMODE ||              UIManager.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
         {
             MissionManager.instance.inGame.StartGame();
         }
