@@ -32,33 +32,33 @@ public class PowerUpSpawnPoint : MonoBehaviour {
 	
 	void OnDisable()
 	{
-		if (!MonoSingleton<EffectManager>.IsQuiting && _currentPowerupObject != null)
+		if (!EffectManager.IsQuiting && _currentPowerupObject != null)
 		{
-			MonoSingleton<EffectManager>.Instance.FreeObject(_currentPowerupObject.name, _currentPowerupObject);
+			EffectManager.Instance.FreeObject(_currentPowerupObject.name, _currentPowerupObject);
 			_currentPowerupObject = null;
 		}
 	}
 	
 	void OnBecomeActive(InfiniteLevel infiniteLevel)
 	{
-		InfiniteLevelModel infinitLevelModel = infiniteLevel.Model;
+		InfiniteLevelModel levelModel = infiniteLevel.Model;
 		
-		float totalDistance = infinitLevelModel.TotalDistance;
+		float totalDistance = levelModel.TotalDistance;
 		// Spawns when none has been placed yet (value 0) or when the run has gone more than
 		// _seperationDistance since the last one. Example: with a gap of 200 and the last at 300,
 		// a spawn happens at 550 but not at 450.
-		if (infinitLevelModel.LastPowerUpSpawnDistance == 0.0f || totalDistance - infinitLevelModel.LastPowerUpSpawnDistance > _seperationDistance)
+		if (levelModel.LastPowerUpSpawnDistance == 0.0f || totalDistance - levelModel.LastPowerUpSpawnDistance > _seperationDistance)
 		{
 			if (_powerups.Count > 0)
 			{
 				// Picks an entry with a 0–99 roll modulo the list size. The object is renamed to
 				// its key so that FreeObject returns it under that same key.
 				int powerupIndex = (UnityEngine.Random.Range(0, 100) % _powerups.Count);
-                _currentPowerupObject = MonoSingleton<EffectManager>.Instance.CreateObject(_powerups[powerupIndex]);
+                _currentPowerupObject = EffectManager.Instance.CreateObject(_powerups[powerupIndex]);
                 _currentPowerupObject.transform.position = _transform.position;
                 _currentPowerupObject.transform.rotation = _transform.rotation;
                 _currentPowerupObject.name = _powerups[powerupIndex];
-				infinitLevelModel.LastPowerUpSpawnDistance = totalDistance;
+				levelModel.LastPowerUpSpawnDistance = totalDistance;
 			}
 		}
 	}
