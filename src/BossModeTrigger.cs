@@ -12,21 +12,17 @@ public class BossModeTrigger : PlayerTriggerable
 
 	private BossMoveCtrl bossCtrl;
 
-	public BossModeTrigger()
-		:base()
-	{}
-
 	protected override void OnPlayerEnterTrigger(Player player)
 	{
 		if(!appeared)
 		{
-			this.appeared = true;
-			GameObject obj = Instantiate(bossObj, Vector3.zero, Quaternion.identity) as GameObject;
-			if(this.bossCtrl == null)
+			appeared = true;
+			GameObject boss = Instantiate(bossObj, Vector3.zero, Quaternion.identity);
+			if(bossCtrl == null)
 			{
-				this.bossCtrl = obj.GetComponent<BossMoveCtrl>();
+				bossCtrl = boss.GetComponent<BossMoveCtrl>();
 			}
-			this.bossCtrl.BossShow();
+			bossCtrl.BossShow();
 		}
 	}
 }

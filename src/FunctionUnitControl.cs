@@ -33,8 +33,8 @@ public class FunctionUnitControl : MonoBehaviour {
 		{
 			if(m_pet.getSkillType()==2301)
 			{
-				GameObject inst = Instantiate(m_coin,this.transform.position,Quaternion.identity) as GameObject;
-				if(inst!=null)
+				GameObject coin = Instantiate(m_coin,this.transform.position,Quaternion.identity);
+				if(coin!=null)
 					gameObject.SetActive(false);
 			}
 			else if(m_pet.getSkillType()==2302)

@@ -5,8 +5,6 @@ public class TurnTrigger : PlayerTriggerable {
     [SerializeField]
     bool _turnRight;
 
-    public TurnTrigger () { }
-
     protected override void OnPlayerEnterTrigger (Player player) {
         player.MoveModel.Turn(_turnRight);
     }
