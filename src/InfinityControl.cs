@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class InfinityControl : IMissionControl
 {
-    float dis;
+    float lastSpeedUpDistance;
 	private float _time;
 
 	public void initial()
 	{
-        dis = 0;
+        lastSpeedUpDistance = 0;
 		_time = -25f;
 	}
 
@@ -29,10 +29,10 @@ public class InfinityControl : IMissionControl
 				}
             }
 
-            if( (float)mission.getCurrentValue( MissionControlType.MISSION_CONTROL_DISTANCE ) - dis >= 1000 && mission.m_Speed < 50f)
+            if( mission.getCurrentValue( MissionControlType.MISSION_CONTROL_DISTANCE ) - lastSpeedUpDistance >= 1000 && mission.m_Speed < 50f)
             {
                 mission.m_Speed += 0.5f;
-                dis += 1000;
+                lastSpeedUpDistance += 1000;
             }
 
 			if (MissionManager.instance.inGame.Player.respawn_yes_or_no_f) {

@@ -24,8 +24,7 @@ public class MissionChaseItemControl : IMissionControl
             {
                 mission.setCurrentValue(MissionControlType.MISSION_CONTROL_TIME, mission.getCurrentValue(MissionControlType.MISSION_CONTROL_TIME) + Time.deltaTime);
 
-                float currentDistance = mission.getCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE);
-                currentDistance = MissionManager.instance.inGame.Player.LevelModel.Distance;
+                float currentDistance = MissionManager.instance.inGame.Player.LevelModel.Distance;
                 mission.setCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE, currentDistance);
             }
 
