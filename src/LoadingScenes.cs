@@ -45,8 +45,8 @@ public class LoadingScenes : UIScene
        var loadText = Resources.Load("LoadingText");
        var allText = loadText.ToString();
         var array = allText.Split('*');
-       var iRan = Random.Range(0, array.Length);
-       return array[iRan].Trim();
+       var index = Random.Range(0, array.Length);
+       return array[index].Trim();
     }
 
 }

@@ -65,7 +65,7 @@ public class MissionLevel : InfiniteLevel {
     /// Keeps spawning chunks while no turn platform is pending. It stops once NeedSpawnComponent
     /// reports that the top platform is far enough ahead of the player.
     /// </summary>
-    void TrySpawnMissionCompents(Vector3 playerPosition)
+    void TrySpawnMissionComponents(Vector3 playerPosition)
     {
         Mission currentMission = MissionManager.instance.getCurrentMissionInfo();
 
@@ -177,7 +177,7 @@ public class MissionLevel : InfiniteLevel {
 		_currentMoveDirection = playerMoveDirection;
 
 		// Spawning runs before removal on every update.
-		TrySpawnMissionCompents(playerPosition);
+		TrySpawnMissionComponents(playerPosition);
 		TryRemoveMissionComponents(playerPosition);
     }
     public void ResetIndex()

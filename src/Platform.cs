@@ -120,11 +120,11 @@ public class Platform : MonoBehaviour
             position.y = 0.0f;
             while (index < _bezierPoints.Count - 2)
             {
-                Vector3 which = _currentCurvePoint,
+                Vector3 currentCurve = _currentCurvePoint,
                         nextCurve = _nextCurvePoint,
                         nextNextCurve = _nextNextCurvePoint;
-                which.y = nextCurve.y = nextNextCurve.y = 0.0f;
-                if (Vector3.Dot(position - nextCurve, which - nextCurve) < Vector3.Dot(position - nextCurve, nextNextCurve - nextCurve))
+                currentCurve.y = nextCurve.y = nextNextCurve.y = 0.0f;
+                if (Vector3.Dot(position - nextCurve, currentCurve - nextCurve) < Vector3.Dot(position - nextCurve, nextNextCurve - nextCurve))
                     SetCurrentCurvePointIndex(++index);
                 else
                     break;

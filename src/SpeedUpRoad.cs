@@ -32,10 +32,10 @@ public class SpeedUpRoad : MonoBehaviour {
 
     IEnumerator SpeedUpTime()
     {
-        float _speed = MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed;
+        float speedAtStart = MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed;
         MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().speedUp = true;
         yield return new WaitForSeconds(3f);
-        if (_speed!=MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed)
+        if (speedAtStart!=MissionManager.instance.inGame.Player.MoveModel.CurrentForwardSpeed)
         {
             MissionManager.instance.inGame.Player.Views.GetView<PlayerEffects>().setSpeedEiffVisible(false);
         }
