@@ -18,19 +18,19 @@ public class BossMoveCtrl : MonoBehaviour
     Transform warningPlaneTrans;//警示面板
     GameObject bossEffect;//吼叫特效
     public GameObject bossShowEffect;//现身特效
-    UnityEngine.Object bossAttckObj;//boss出来的攻击对象
+    UnityEngine.Object bossAttackObj;//boss出来的攻击对象
     public GameObject helpObj1;//辅助物体1
     public GameObject helpObj2;//辅助物体2
     public GameObject helpObj3;//辅助物体3
 
     //声明变量
-    List<GameObject> list_AttckObjs = new List<GameObject>();//boss发出的攻击集合
+    List<GameObject> list_AttackObjs = new List<GameObject>();//boss发出的攻击集合
     public List<GameObject> list_helpObj = new List<GameObject>();//boss辅助物体
 
     int helpObjIndex1 = 0;
     int helpObjIndex2 = 0;
     int helpObjIndex3 = 0;
-    int attObjindex = 0;//攻击对象索引
+    int attackObjIndex = 0;//攻击对象索引
     float timer = 0;
 
     BossData m_bossdata;//boss参数 
@@ -40,10 +40,10 @@ public class BossMoveCtrl : MonoBehaviour
     int attackIndex = 0;//攻击轮数
     BossState m_bossState = BossState.NONE;//boss状态
     UI_Guide ui_guide;//引导界面
-    bool bossFristAttack = false;//第一次出现
-    bool bossFristHeavyAttack = false;//第一次出现范围伤害
-    bool fristUseSkill01 = false;
-    bool fristUseSkill02 = false;
+    bool bossFirstAttack = false;//第一次出现
+    bool bossFirstHeavyAttack = false;//第一次出现范围伤害
+    bool firstUseSkill01 = false;
+    bool firstUseSkill02 = false;
     //声明向量
     Vector3 moveDir = Vector3.zero;
     Vector3 temp = new Vector3();
@@ -262,7 +262,7 @@ public class BossMoveCtrl : MonoBehaviour
         else if (m_bossState != BossState.HeavyAttack && m_bossState != BossState.QTE)
         {
             ChangeBossState(BossState.Attack);
-            StartCoroutine(AttckByObstacle());// 由小怪物进行攻击
+            StartCoroutine(AttackByObstacle());// 由小怪物进行攻击
         }
     }
 
@@ -270,7 +270,7 @@ public class BossMoveCtrl : MonoBehaviour
     /// 小怪物攻击-障碍物
     /// </summary>
     /// <returns></returns>
-    IEnumerator AttckByObstacle()
+    IEnumerator AttackByObstacle()
     {
         isCanMove = true;
         CrossAnimation(m_bossAniName.Attack);
@@ -302,7 +302,7 @@ public class BossMoveCtrl : MonoBehaviour
             //显示黄色警示画面
             warningPlaneTrans.localPosition = new Vector3(obsPos.x, 0.24f, 65);
             warningPlaneTrans.localScale = new Vector3(0.2f, 1, 9);//x,z为长宽
-            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && !bossFristAttack)
+            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && !bossFirstAttack)
             {
                 MissionManager.m_pause = true;
                 ui_guide.SetVisible(true);
@@ -326,7 +326,7 @@ public class BossMoveCtrl : MonoBehaviour
                     ui_guide.SetLabel("手指向右拖拽，控制人物向右移动躲避怪物", true);
                     ui_guide.ArrowGuide(2);
                 }
-                bossFristAttack = true;
+                bossFirstAttack = true;
             }
             yield return new WaitForSeconds(0.5f);
             while (MissionManager.m_pause)
@@ -336,14 +336,14 @@ public class BossMoveCtrl : MonoBehaviour
 
             //将预警取消掉，显示攻击物体
             Global.HideOrAppear(warningPlaneTrans, false);
-            list_AttckObjs[attObjindex].SetActive(true);
+            list_AttackObjs[attackObjIndex].SetActive(true);
 
-            list_AttckObjs[attObjindex].transform.localPosition = obsPos;
-            attObjindex++;
+            list_AttackObjs[attackObjIndex].transform.localPosition = obsPos;
+            attackObjIndex++;
             //小怪物攻击对象超过集合，循环利用
-            if (attObjindex > list_AttckObjs.Count - 1)
+            if (attackObjIndex > list_AttackObjs.Count - 1)
             {
-                attObjindex = 0;
+                attackObjIndex = 0;
             }
             yield return new WaitForSeconds(0.2f);
             while (MissionManager.m_pause)
@@ -360,28 +360,28 @@ public class BossMoveCtrl : MonoBehaviour
         }
         //小怪的攻击轮数+1
         attackIndex++;
-        if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFristAttack&& !fristUseSkill01)
+        if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFirstAttack&& !firstUseSkill01)
         {
             MissionManager.m_pause = true;
             ui_guide.SetVisible(true);
             ui_guide.SetLabel("传说中可以克制僵尸的黑驴蹄子，可以对boss造成伤害，无使用次数限制", true);
             ui_guide.GuideButton(3);
             MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().useBossSkill01 = true;
-            fristUseSkill01 = true;
+            firstUseSkill01 = true;
             Umeng.Analytics.Event("1402");
         }
         //当小怪物的攻击轮数大于他的数组长度时，进入预备状态，然后进入下一个状态——范围攻击
         if (attackIndex >= normalAttack.Length)
         {
             attackIndex = 0;
-            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFristAttack && fristUseSkill01 & !fristUseSkill02)
+            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFirstAttack && firstUseSkill01 & !firstUseSkill02)
             {
                 MissionManager.m_pause = true;
                 ui_guide.SetVisible(true);
                 ui_guide.SetLabel("摸金校尉的象征，具有辟邪之效。数量稀少，可以对boss造成大量伤害", true);
                 ui_guide.GuideButton(4);
                 MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().useBossSkill02 = true;
-                fristUseSkill02 = true;
+                firstUseSkill02 = true;
                 Umeng.Analytics.Event("1403");
             }
             while (MissionManager.m_pause)
@@ -395,7 +395,7 @@ public class BossMoveCtrl : MonoBehaviour
             }
             bossSpeedMult = 1.5f;
             
-            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFristAttack && fristUseSkill01 && fristUseSkill02)
+            if (PlayerPrefs.GetInt("fristBossAttack", 0) == 0 && bossFirstAttack && firstUseSkill01 && firstUseSkill02)
             {
                 MissionManager.m_pause = true;
                 ui_guide.SetVisible(true);
@@ -414,7 +414,7 @@ public class BossMoveCtrl : MonoBehaviour
     /// <returns></returns>
     IEnumerator AttackByQTE()
     {
-        bool QTEsuccess = false;
+        bool qteSuccess = false;
         //播放镜头震动效果
         bossCam.BossQTE();
         //停止移动
@@ -434,19 +434,19 @@ public class BossMoveCtrl : MonoBehaviour
         {
             if (scr_player.IsDead)
             {
-                QTEsuccess = false;
+                qteSuccess = false;
                 break;
             }
             _trans.position = Vector3.Lerp(_trans.position, player_trans.position, Time.deltaTime);
             if (MonoSingleton<UI_bosBat_QTE>.Instance.allClean || MonoSingleton<UI_bosBat_Slider>.Instance.bingo)
             {
-                QTEsuccess = true;
+                qteSuccess = true;
                 MonoSingleton<UI_bosBat_QTE>.Instance.allClean = MonoSingleton<UI_bosBat_Slider>.Instance.bingo = false;
                 break;
             }
             if (!_anim.IsPlaying(m_bossAniName.Spring))
             {
-                QTEsuccess = false;
+                qteSuccess = false;
                 break;
             }
             timer += Time.deltaTime;
@@ -455,7 +455,7 @@ public class BossMoveCtrl : MonoBehaviour
         MonoSingleton<UI_bosBat_QTE>.Instance.HideQTE();
         MonoSingleton<UI_bosBat_Slider>.Instance.TimeOut();
         MissionManager.m_pause = false;
-        if (QTEsuccess)
+        if (qteSuccess)
         {
             //玩家挣脱成功，播放落下动画
             CrossAnimation(m_bossAniName.SpringBack, 1f, m_bossAniName.Idle);
@@ -495,7 +495,7 @@ public class BossMoveCtrl : MonoBehaviour
             warningPlaneTrans.localScale = Vector3.one;
             warningPlaneTrans.localPosition = new Vector3(randomLane * 4, 0, 15.5f);
             //第一次出现范围BOSS伤害
-            if (PlayerPrefs.GetInt("SceondBossAttack", 0) == 0 && !bossFristHeavyAttack)
+            if (PlayerPrefs.GetInt("SceondBossAttack", 0) == 0 && !bossFirstHeavyAttack)
             {
                 MissionManager.m_pause = true;
                 MissionManager.instance.inGame.Player.Views.GetView<PlayerRun>().setNovice(true);
@@ -523,7 +523,7 @@ public class BossMoveCtrl : MonoBehaviour
                     PlayerPrefs.SetInt("SceondBossAttack", 1);
                 }
                 Umeng.Analytics.Event("1404");
-                bossFristHeavyAttack = true;
+                bossFirstHeavyAttack = true;
             }
             while (attackTimer > 0)
             {
@@ -594,7 +594,7 @@ public class BossMoveCtrl : MonoBehaviour
 
     IEnumerator IE_BossShow()
     {
-        InitDate();
+        InitData();
         MissionManager.m_pause = true;
         SetBossCam(true);
         bossCam.SetTarget(_trans);
@@ -632,21 +632,21 @@ public class BossMoveCtrl : MonoBehaviour
         MonoSingleton<UIManager>.Instance.GetUI<UIInGame>("UI_InGame").SetBoss(this);
     }
 
-    void InitDate()
+    void InitData()
     {
         MaxHp = m_bossdata.HP;
         normalAttack = new int[m_bossdata.AttackTimers];
 
-        int HeavyAttackCount = m_bossdata.AttackCounts - m_bossdata.AttackTimers;
+        int heavyAttackCount = m_bossdata.AttackCounts - m_bossdata.AttackTimers;
         //分配攻击方式
-        for (int i = 0; i < HeavyAttackCount; i++)
+        for (int i = 0; i < heavyAttackCount; i++)
         {
             while (true)
             {
-                int att = UnityEngine.Random.Range(0, normalAttack.Length);
-                if (normalAttack[att] !=2)
+                int slot = UnityEngine.Random.Range(0, normalAttack.Length);
+                if (normalAttack[slot] !=2)
                 {
-                    normalAttack[att] = 2;
+                    normalAttack[slot] = 2;
                     break;
                 }
             }
@@ -679,9 +679,9 @@ public class BossMoveCtrl : MonoBehaviour
     /// 跨越播放动画
     /// </summary>
     /// <param name="animName"></param>
-    /// <param name="_needAnimName"></param>
+    /// <param name="queuedAnimName"></param>
     /// <param name="speed"></param>
-    void CrossAnimation(string animName, float speed = 1, string _needAnimName = null)
+    void CrossAnimation(string animName, float speed = 1, string queuedAnimName = null)
     {
         if (_anim.GetClip(animName) == null)
         {
@@ -690,9 +690,9 @@ public class BossMoveCtrl : MonoBehaviour
         _anim.Play(animName);
         _anim[animName].speed = speed;
         currentAnimationName = animName;
-        if (_needAnimName != null)
+        if (queuedAnimName != null)
         {
-            _anim.PlayQueued(_needAnimName);
+            _anim.PlayQueued(queuedAnimName);
         }
     }
     #region 数据
@@ -710,17 +710,17 @@ public class BossMoveCtrl : MonoBehaviour
             go.transform.parent = _trans;
             if (m_bossdata.ID == 3)
             {
-                Material mateirl = (Material)Resources.Load(@"Materials/MR_Monster_05");
-                Renderer[] rs = go.GetComponentsInChildren<Renderer>();
-                for (int i = 0; i < rs.Length; i++)
+                Material material = (Material)Resources.Load(@"Materials/MR_Monster_05");
+                Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
+                for (int i = 0; i < renderers.Length; i++)
                 {
-                    rs[i].material = mateirl;
+                    renderers[i].material = material;
                 }
             }
             //获得自带动画组件
             _anim = go.GetComponentInChildren<Animation>();
             //创建boss攻击对象
-            CreatBossAttackObj(true);
+            CreateBossAttackObj(true);
             //整个BossObject都在缓冲区加载，为了后续生成方便，此时设置visible为false
             Global.HideOrAppear(_trans, false);
         }
@@ -728,37 +728,37 @@ public class BossMoveCtrl : MonoBehaviour
     /// <summary>
     /// 创建Boss攻击对象
     /// </summary>
-    void CreatBossAttackObj(bool isCreate = true)
+    void CreateBossAttackObj(bool isCreate = true)
     {
         if (isCreate)
         {
-            list_AttckObjs.Clear();
-            GameObject BossAttachObjs = new GameObject("BossAttObj");
-            bossAttckObj = Resources.Load(path+"childe");
+            list_AttackObjs.Clear();
+            GameObject bossAttackObjs = new GameObject("BossAttObj");
+            bossAttackObj = Resources.Load(path+"childe");
             for (int i = 0; i < 10; i++)
             {
-                GameObject go1 = (GameObject)Instantiate(bossAttckObj);
-                GameObject go2;
+                GameObject attackObj = (GameObject)Instantiate(bossAttackObj);
+                GameObject helpObj;
                 if (i < 4)
                 {
-                    go2 = (GameObject)Instantiate(helpObj1);
+                    helpObj = Instantiate(helpObj1);
                 }
                 else if(i>=4 && i < 7)
                 {
-                    go2 = (GameObject)Instantiate(helpObj2);
+                    helpObj = Instantiate(helpObj2);
                 }
                 else
                 {
-                    go2 = (GameObject)Instantiate(helpObj3);
+                    helpObj = Instantiate(helpObj3);
                 }
-                go1.transform.parent = BossAttachObjs.transform;
-                go2.transform.parent = BossAttachObjs.transform;
-                go1.SetActive(false);
-                go1.GetComponent<BossChildAttack>().Speed = m_bossdata.ChildeSpeed;//设置速度
-                go2.GetComponent<PlayerAttackBoss>().SetTarget(gameObject);
-                list_AttckObjs.Add(go1);
-                list_helpObj.Add(go2);
-                Global.HideOrAppear(go2.transform, false);
+                attackObj.transform.parent = bossAttackObjs.transform;
+                helpObj.transform.parent = bossAttackObjs.transform;
+                attackObj.SetActive(false);
+                attackObj.GetComponent<BossChildAttack>().Speed = m_bossdata.ChildeSpeed;//设置速度
+                helpObj.GetComponent<PlayerAttackBoss>().SetTarget(gameObject);
+                list_AttackObjs.Add(attackObj);
+                list_helpObj.Add(helpObj);
+                Global.HideOrAppear(helpObj.transform, false);
             }
         }
     }
@@ -782,8 +782,8 @@ public class BossMoveCtrl : MonoBehaviour
             {
                 XMLNode node = (XMLNode)bossList[i];
                 //boss 关卡
-                string bmission = node.GetValue("@mission");
-                if (bmission.Equals(mission))
+                string bossMission = node.GetValue("@mission");
+                if (bossMission.Equals(mission))
                 {
                     m_bossdata.ID = int.Parse(node.GetValue("@id"));
                     m_bossdata.HP = int.Parse(node.GetValue("@hp"));
