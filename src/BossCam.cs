@@ -12,7 +12,7 @@ public class BossCam : MonoBehaviour
 
     Vector3 runPos = new Vector3(-6f, 7, 20);
     Vector3 shakeAngle;
-    Vector3 vecTemp = new Vector3(12f, 165.59f, 0);             
+    Vector3 runEulerAngles = new Vector3(12f, 165.59f, 0);             
     private void Awake()
     {
         _trans = transform;
@@ -24,10 +24,10 @@ public class BossCam : MonoBehaviour
     {
         if (isRun)
         {
-            Vector3 p = runPos;
-            p.z = target.position.z + runPos.z;
-            _trans.position = Vector3.Lerp(_trans.position, p, 2 / Vector3.Distance(_trans.position, p));
-            _trans.localEulerAngles = vecTemp;
+            Vector3 runTarget = runPos;
+            runTarget.z = target.position.z + runPos.z;
+            _trans.position = Vector3.Lerp(_trans.position, runTarget, 2 / Vector3.Distance(_trans.position, runTarget));
+            _trans.localEulerAngles = runEulerAngles;
         }
     }
     public void SetTarget(Transform tr)

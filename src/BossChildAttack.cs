@@ -53,7 +53,7 @@ public class BossChildAttack : MonoBehaviour
             }
             else
             {
-                Vector3 dir = (_trans.position - m_target_postion).normalized;
+                Vector3 dir = (_trans.position - m_target_position).normalized;
                 _trans.forward = Vector3.Cross(_trans.right, dir).normalized;
                 _trans.position = _trans.position + _trans.forward * speed * Time.deltaTime;
                 if (Mathf.Abs(Vector3.Distance(_trans.position, MissionManager.instance.inGame.Player.transform.position)) < 5)
@@ -82,12 +82,7 @@ public class BossChildAttack : MonoBehaviour
         {
             if ( MissionManager.instance.getCurrentMissionInfo().getMasterTraditionType() == MissionControlType.MISSION_CONTROL_BOSS)
             {
-                Player player = null;
-
-                if (player == null)
-                {
-                    player = col.GetComponent<Player>();
-                }
+                Player player = col.GetComponent<Player>();
                 player.TryKill();
                 this.gameObject.SetActive(false);
             }
@@ -121,13 +116,13 @@ public class BossChildAttack : MonoBehaviour
         }
     }
 
-    private Vector3 m_target_postion;//挡弹簧的目标位置
+    private Vector3 m_target_position;//挡弹簧的目标位置
     /// <summary>
     /// 设置挡弹簧的目标位置
     /// </summary>
-    /// <param name="_pos"></param>
-    public void setTargetPosition(Vector3 _pos)
+    /// <param name="position"></param>
+    public void setTargetPosition(Vector3 position)
     {
-        m_target_postion = _pos;
+        m_target_position = position;
     }
 }
