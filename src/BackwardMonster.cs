@@ -18,11 +18,11 @@ public class BackwardMonster : MonoBehaviour {
 	private Transform _trans;
 	private Animation _ani;
 
-	Vector3 temp;
+	Vector3 followPos;
 	void Update(){
 		if(_player == null){
 			_player = MissionManager.instance.inGame.Player;
-		    _player.GetComponent<Player>().SetBackMonster(this);
+		    _player.SetBackMonster(this);
 		}
 		if(!MissionManager.m_pause)
 		{
@@ -51,16 +51,16 @@ public class BackwardMonster : MonoBehaviour {
 	}
 
 	private IEnumerator IE_Monsterfollow(){
-		float dis = 7.5f;
-		float timer = 2;
-		while(dis<10){
-			temp = _player.transform.position - _player.transform.forward*dis;
-			temp.y = 0.5f;
-			_trans.position = temp;
-			if(timer>0){
-				timer-= Time.deltaTime;
+		float distance = 7.5f;
+		float delay = 2;
+		while(distance<10){
+			followPos = _player.transform.position - _player.transform.forward*distance;
+			followPos.y = 0.5f;
+			_trans.position = followPos;
+			if(delay>0){
+				delay-= Time.deltaTime;
 			}else{
-				dis += Time.deltaTime;
+				distance += Time.deltaTime;
 			}
 			yield return null;
 		}

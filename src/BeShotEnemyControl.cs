@@ -96,7 +96,7 @@ public class BeShotEnemyControl : MonoBehaviour
 					}
 					if(_anim["attack"].normalizedTime >= 0.4f && !attack)
 					{
-						_weapon = Instantiate(weapon) as GameObject;
+						_weapon = Instantiate(weapon);
 						_weapon.transform.position = weaponTransform.position;
 						weaponTransform.gameObject.SetActive(false);
 						

@@ -15,9 +15,9 @@ public class ChaseAI : MonoBehaviour
 	private float _forwardSpeed;
 	private bool _pause;
 	private CharacterController _characterController;
-	private float _timer;
-	private float speedChangeDistance;
-	private bool isAccelertion = false;
+	private float laneChangeInterval;
+	private float speedChangeInterval;
+	private bool isAcceleration = false;
 	private bool changeLane = false;
 	private float targetX;
     public CHASE_ITEM_MOVE_STATE MoveState;
@@ -27,9 +27,9 @@ public class ChaseAI : MonoBehaviour
 		_player = MissionManager.instance.inGame.Player;
 		_transform = transform;
 		_characterController = GetComponent<CharacterController>();
-		_timer = timer;
+		laneChangeInterval = timer;
 		_forwardSpeed = MissionManager.instance.getCurrentMissionInfo().m_Speed;
-		speedChangeDistance = _speedChangeDistance;
+		speedChangeInterval = _speedChangeDistance;
 		MoveState = CHASE_ITEM_MOVE_STATE.RUN;
     }
 
@@ -42,7 +42,7 @@ public class ChaseAI : MonoBehaviour
             if (_speedChangeDistance <= 0)
             {
                 ForwardSpeedChange();
-                _speedChangeDistance = speedChangeDistance;
+                _speedChangeDistance = speedChangeInterval;
             }
             //方法用于控制小怪物往前移动
             MoveForward();
@@ -83,7 +83,7 @@ public class ChaseAI : MonoBehaviour
 	*速度变更
 	*/
 	private void ForwardSpeedChange(){
-		if(isAccelertion){
+		if(isAcceleration){
 			return;
 		}
 		if(Distance () < -125f){
@@ -140,7 +140,7 @@ public class ChaseAI : MonoBehaviour
 					targetX = 0f;
 				}
 			}
-			timer = _timer;
+			timer = laneChangeInterval;
 		}
     }
     #region 对外接口
@@ -158,7 +158,7 @@ public class ChaseAI : MonoBehaviour
      */
     public void SetAccelertion(bool value)
     {
-        isAccelertion = value;
+        isAcceleration = value;
     }
 
     #endregion

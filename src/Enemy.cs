@@ -32,7 +32,7 @@ public class Enemy : PlayerStrikable
 		_boxCollider.enabled = true;
 	}
 
-	private System.Collections.IEnumerator DelayedDisable()
+	private IEnumerator DelayedDisable()
 	{
 		yield return new WaitForSeconds(1.0f);
 		gameObject.SetActive(false);

@@ -9,19 +9,19 @@ public class ProjectileEnemy : PlayerDistanceTrigger {
     [SerializeField]
     float _projectileLifetime = 5.0f;
 
-    Enemy _enmey;
+    Enemy _enemy;
 
     protected override void Awake () {
         base.Awake();
-        _enmey = GetComponent<Enemy>();
+        _enemy = GetComponent<Enemy>();
     }
 
     protected override void EnableFunction () {
-        _enmey.enabled = true;
+        _enemy.enabled = true;
     }
 
     protected override void DisableFunction () {
-        _enmey.enabled = false;
+        _enemy.enabled = false;
     }
 
     protected override void OnPlayerEnter(Player player) {

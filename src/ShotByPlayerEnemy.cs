@@ -87,7 +87,7 @@ public class ShotByPlayerEnemy : MonoBehaviour {
                 StartCoroutine(AnimAndStateControl());
             }
 
-            EfiControl();
+            EffectControl();
             if(beShotCount >= maxBeShotCount && !playAnim) {
                 StopAllCoroutines();
                 int escape = UnityEngine.Random.Range(1, 3);
@@ -126,7 +126,7 @@ public class ShotByPlayerEnemy : MonoBehaviour {
     /// <summary>
     /// 对光特效的生命周期管理。
     /// </summary>
-    private void EfiControl() {
+    private void EffectControl() {
         if(animState == AnimState.Move) {
             movePar.SetActive(true);
         }
