@@ -3,14 +3,14 @@ using UnityEngine;
 public class Fall : MonoBehaviour {
 
 
-	private MeshRenderer uv;
+	private MeshRenderer _renderer;
 	// Use this for initialization
 	void Start () {
-		uv = this.GetComponent<MeshRenderer>();
+		_renderer = this.GetComponent<MeshRenderer>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		uv.material.mainTextureOffset += new Vector2(0,1)*Time.deltaTime;
+		_renderer.material.mainTextureOffset += new Vector2(0,1)*Time.deltaTime;
 	}
 }

@@ -20,9 +20,9 @@ public class LightShrill : MonoBehaviour {
             period = 0f;
 
             float v_x = Random.Range(-valueX, valueX);
-		    float v_y = Random.Range(-valueY, valueY); ;
-	        float v_z = Random.Range(-valueZ, valueZ); ;
-            float light = Random.Range(lightMIN, lightMAX); ;
+		    float v_y = Random.Range(-valueY, valueY);
+	        float v_z = Random.Range(-valueZ, valueZ);
+            float light = Random.Range(lightMIN, lightMAX);
 
             Vector3 position =  new Vector3(v_x, v_y, v_z);
               

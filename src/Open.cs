@@ -36,9 +36,8 @@ public class Open : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        int layer = 1 << LayerMask.NameToLayer("ClayPlatform");
-        LayerMask layerMask = (LayerMask) layer;
-        if (Physics.Raycast(gameObject.transform.position, Vector3.up, out hit, 10000f, layerMask.value))
+        int layerMask = 1 << LayerMask.NameToLayer("ClayPlatform");
+        if (Physics.Raycast(gameObject.transform.position, Vector3.up, out hit, 10000f, layerMask))
         {
         gameObject.transform.parent = hit.collider.gameObject.transform;
         gameObject.transform.localPosition = new Vector3(0, gameObject.transform.localPosition.y, 1f);

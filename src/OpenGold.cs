@@ -31,22 +31,22 @@ public class OpenGold : MonoBehaviour {
 
     public void HiddenShow()
     {
-        ActorInfo roleType = Account.instance.getCurrentPlayer();
+        ActorInfo actor = Account.instance.getCurrentPlayer();
 
         GameObject rolePrefab = null;
         if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
         {
-            rolePrefab = LoadAssetsBundle.instance.GetAssets("2" + roleType.Id()) as GameObject;
+            rolePrefab = LoadAssetsBundle.instance.GetAssets("2" + actor.Id()) as GameObject;
         }
         else
         {
-            rolePrefab = Resources.Load<GameObject>("UIPlayerModel/2" + roleType.Id());
+            rolePrefab = Resources.Load<GameObject>("UIPlayerModel/2" + actor.Id());
         }
 
-        GameObject role = Instantiate(rolePrefab, transform.position, Quaternion.identity) as GameObject;
-		Animation thisrole = role.GetComponent<Animation>();
-		if(thisrole != null){
-			thisrole.Play("run");
+        GameObject role = Instantiate(rolePrefab, transform.position, Quaternion.identity);
+		Animation roleAnimation = role.GetComponent<Animation>();
+		if(roleAnimation != null){
+			roleAnimation.Play("run");
 		}
 
         // SetParent keeps the world position, so the model stays where it was spawned rather than

@@ -143,11 +143,11 @@ public class StartCaculate : MonoBehaviour {
 	protected int GetStarNum(out int missIndex)
 	{
 		//获得关卡的下标
-		string s = gameObject.name[gameObject.name.Length - 3].ToString() + gameObject.name[gameObject.name.Length - 2].ToString() + gameObject.name[gameObject.name.Length - 1].ToString();
+		string indexText = gameObject.name[gameObject.name.Length - 3].ToString() + gameObject.name[gameObject.name.Length - 2].ToString() + gameObject.name[gameObject.name.Length - 1].ToString();
 		// The index is parsed by Misc.toInt from the last three characters of the name, so the
 		// name must be at least three characters long.
-		missIndex = Misc.toInt(s);
-		return Account.instance.getMissionStar(Misc.toInt(s));
+		missIndex = Misc.toInt(indexText);
+		return Account.instance.getMissionStar(Misc.toInt(indexText));
 	}
 
 	/// <summary>
@@ -156,8 +156,8 @@ public class StartCaculate : MonoBehaviour {
 	protected int GetStarNum()
 	{
 		//获得关卡的下标
-		string s = gameObject.name[gameObject.name.Length - 3].ToString() + gameObject.name[gameObject.name.Length - 2].ToString() + gameObject.name[gameObject.name.Length - 1].ToString();
-		return Account.instance.getMissionStar(Misc.toInt(s));
+		string indexText = gameObject.name[gameObject.name.Length - 3].ToString() + gameObject.name[gameObject.name.Length - 2].ToString() + gameObject.name[gameObject.name.Length - 1].ToString();
+		return Account.instance.getMissionStar(Misc.toInt(indexText));
 	}
 
 	/// <summary>
@@ -203,10 +203,10 @@ public class StartCaculate : MonoBehaviour {
 			if(missIndex < 10)
 			{
 				//检查前一关的星星数，如果是零那么背景设置成置灰，且不能进入游戏，反之开启进入游戏功能
-				int starsNum_2 = Account.instance.getMissionStar(missIndex-1);
+				int previousStars = Account.instance.getMissionStar(missIndex-1);
 				// With no stars on the previous level, the door gets the grey sprite, loses its
 				// collider so it can't be clicked, and drops its glow.
-				if(starsNum_2 == 0)
+				if(previousStars == 0)
 				{
 					background.spriteName = "door03";
 					collider.enabled = false;
@@ -219,7 +219,7 @@ public class StartCaculate : MonoBehaviour {
 				// The glow marks the next door to play: this one unstarred after a starred one, or
 				// door 9 already starred while door 10 has none and the total is below 25, e.g. 20
 				// stars total.
-				if((starsCount == 0 && starsNum_2 != 0) || (missIndex == 9 && starsCount != 0 && Account.instance.getMissionStar(missIndex+1) == 0 && Account.instance.getStarCount()<25))
+				if((starsCount == 0 && previousStars != 0) || (missIndex == 9 && starsCount != 0 && Account.instance.getMissionStar(missIndex+1) == 0 && Account.instance.getStarCount()<25))
 				{
 					_texture.SetActive(true);
 				}
@@ -243,8 +243,8 @@ public class StartCaculate : MonoBehaviour {
 				}
 
 				//检查前一关的星星数，如果是零那么背景设置成置灰，且不能进入游戏，反之开启进入游戏功能
-				int starsNum_2 = Account.instance.getMissionStar(missIndex-1);
-				if(starsNum_2 == 0)
+				int previousStars = Account.instance.getMissionStar(missIndex-1);
+				if(previousStars == 0)
 				{
 					background.spriteName = "door03";
 					collider.enabled = false;
@@ -252,7 +252,7 @@ public class StartCaculate : MonoBehaviour {
 				
 				//检查前一关的星星数和此关的星星数，如果前一关的星星数不为0此关为0，则显示光
 				int starsCount = Account.instance.getMissionStar(missIndex);
-				if(starsCount == 0 && starsNum_2 != 0)
+				if(starsCount == 0 && previousStars != 0)
 				{
 					_texture.SetActive(true);
 				}
@@ -297,7 +297,7 @@ public class StartCaculate : MonoBehaviour {
 		//倒计时轮循
 		if(label_countTime != null && label_countTime.gameObject.activeSelf)
 		{
-			string hour_ = "";
+			string countdown = "";
 			// Counts down to the next local midnight; at 13:45:20 this gives 10, 14 and 39, shown
 			// as "10:14:39" with each part padded to two digits.
 			int hour = 24 - 1 - DateTime.Now.Hour;
@@ -305,29 +305,29 @@ public class StartCaculate : MonoBehaviour {
 			int second = 60 - 1 - DateTime.Now.Second;
 			if(hour < 10)
 			{
-				hour_ = "0" + hour + ":";
+				countdown = "0" + hour + ":";
 			}
 			else
 			{
-				hour_ = hour + ":";
+				countdown = hour + ":";
 			}
 			if(minute < 10)
 			{
-				hour_ = hour_ + "0" + minute + ":";
+				countdown = countdown + "0" + minute + ":";
 			}
 			else
 			{
-				hour_ = hour_ + minute + ":";
+				countdown = countdown + minute + ":";
 			}
 			if(second < 10)
 			{
-				hour_ = hour_ + "0" + second;
+				countdown = countdown + "0" + second;
 			}
 			else
 			{
-				hour_ = hour_ + second;
+				countdown = countdown + second;
 			}
-			label_countTime.text = hour_;
+			label_countTime.text = countdown;
 		}
 
 		// The dialog may be created after Start, so it is fetched again each frame until found.

@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class UV2709 : MonoBehaviour
 {
-    MeshRenderer uv;
+    MeshRenderer _renderer;
 
-    float speed = 1f;
-    bool _colo;
+    float alpha = 1f;
+    bool _rising;
     // Start is called before the first frame update
    
 
     private void Start()
     {     
-        uv = this.GetComponent<MeshRenderer>();
+        _renderer = this.GetComponent<MeshRenderer>();
     }
 
     // Update is called once per frame
@@ -22,29 +22,29 @@ public class UV2709 : MonoBehaviour
 
 
 
-        if (speed <= 0f)
+        if (alpha <= 0f)
         {
-            _colo = true;
+            _rising = true;
         }
 
-        if (speed >= 1f)
+        if (alpha >= 1f)
         {
-            _colo = false;
+            _rising = false;
         }
 
-        if (_colo==true)
+        if (_rising==true)
         {
 
-            speed += 8f * Time.deltaTime;
+            alpha += 8f * Time.deltaTime;
         }
 
-        if (_colo==false)
+        if (_rising==false)
         {
-            speed -= 8f * Time.deltaTime;
+            alpha -= 8f * Time.deltaTime;
         }
-        uv.material.color = new Color(1, 0, 0,  speed);
+        _renderer.material.color = new Color(1, 0, 0,  alpha);
 
-        uv.material.mainTextureOffset += new Vector2(0f, 1f * Time.deltaTime);
+        _renderer.material.mainTextureOffset += new Vector2(0f, 1f * Time.deltaTime);
 
 
     }

@@ -7,7 +7,7 @@ public class effect_00anim : MonoBehaviour
 
     float alpha;
 
-    bool direction;
+    bool fading;
 
     public float speed = 1f;
 
@@ -25,15 +25,15 @@ public class effect_00anim : MonoBehaviour
 
         if (alpha >= 1)
         {
-            direction = true;
+            fading = true;
           
         }
         if (alpha <= 0)
         {
-            direction = false;
+            fading = false;
         }
 
-        if (direction==true)
+        if (fading==true)
         {
             alpha -= speed * Time.deltaTime;
         }
