@@ -46,7 +46,7 @@ public class BossMoveCtrl : MonoBehaviour
     bool firstUseSkill02 = false;
     //声明向量
     Vector3 moveDir = Vector3.zero;
-    Vector3 temp = new Vector3();
+    Vector3 clampedPos = new Vector3();
 
     string currentAnimationName = string.Empty;//当前播放动画
 
@@ -134,15 +134,15 @@ public class BossMoveCtrl : MonoBehaviour
         _trans.position += moveDir;
         if (Vector3.Distance(_trans.position, player_trans.position) > 70)
         {
-            temp = Vector3.zero;
-            temp.z = player_trans.position.z - 70;
-            _trans.position = temp;
+            clampedPos = Vector3.zero;
+            clampedPos.z = player_trans.position.z - 70;
+            _trans.position = clampedPos;
         }
         if (_trans.position.z - player_trans.position.z > -15)
         {
-            temp = Vector3.zero;
-            temp.z = player_trans.position.z - 15;
-            _trans.position = temp;
+            clampedPos = Vector3.zero;
+            clampedPos.z = player_trans.position.z - 15;
+            _trans.position = clampedPos;
         }
     }
 
@@ -152,14 +152,14 @@ public class BossMoveCtrl : MonoBehaviour
     /// <param name="damage"></param>
     public void PlayerItemAttack(int damage, int index)
     {
-        GameObject go;
+        GameObject helpObj;
         if (index == 0)
         {
             if (helpObjIndex1 >= 3)
             {
                 helpObjIndex1 = 0;
             }
-            go = list_helpObj[helpObjIndex1];
+            helpObj = list_helpObj[helpObjIndex1];
             helpObjIndex1++;
         }
         else if(index == 1){
@@ -167,7 +167,7 @@ public class BossMoveCtrl : MonoBehaviour
             {
                 helpObjIndex2 = 0;
             }
-            go = list_helpObj[helpObjIndex2 + 4];
+            helpObj = list_helpObj[helpObjIndex2 + 4];
             helpObjIndex2++;
         }
         else{
@@ -175,11 +175,11 @@ public class BossMoveCtrl : MonoBehaviour
             {
                 helpObjIndex3 = 0;
             }
-            go = list_helpObj[helpObjIndex3 + 7];
+            helpObj = list_helpObj[helpObjIndex3 + 7];
             helpObjIndex3++;
         }
-        go.transform.position = player_trans.position;
-        go.GetComponent<PlayerAttackBoss>().PlayerAttack(damage);
+        helpObj.transform.position = player_trans.position;
+        helpObj.GetComponent<PlayerAttackBoss>().PlayerAttack(damage);
 
     }
     /// <summary>
@@ -706,19 +706,19 @@ public class BossMoveCtrl : MonoBehaviour
         {
             //实例化boss,创建模型即可
             path = @"BossModel/Mod_Monster_0" + m_bossdata.ID;
-            GameObject go = (GameObject)Instantiate(Resources.Load(path));
-            go.transform.parent = _trans;
+            GameObject bossModel = (GameObject)Instantiate(Resources.Load(path));
+            bossModel.transform.parent = _trans;
             if (m_bossdata.ID == 3)
             {
                 Material material = (Material)Resources.Load(@"Materials/MR_Monster_05");
-                Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
+                Renderer[] renderers = bossModel.GetComponentsInChildren<Renderer>();
                 for (int i = 0; i < renderers.Length; i++)
                 {
                     renderers[i].material = material;
                 }
             }
             //获得自带动画组件
-            _anim = go.GetComponentInChildren<Animation>();
+            _anim = bossModel.GetComponentInChildren<Animation>();
             //创建boss攻击对象
             CreateBossAttackObj(true);
             //整个BossObject都在缓冲区加载，为了后续生成方便，此时设置visible为false
