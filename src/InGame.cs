@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 
 public class InGame : SceneElement
 {
-	private NoviceGuideControl control = new NoviceGuideControl();
+	private NoviceGuideControl noviceGuide = new NoviceGuideControl();
 	[Inject]
 	public Player Player { get; private set; }
 
@@ -86,7 +86,7 @@ public class InGame : SceneElement
 	{
 		MissionLevel.SpawnMissionStartups();
 		Player.MoveModel.OnTurn += OnPlayerTurn;
-		Player.MoveModel.OnDead += OnPayerDead;
+		Player.MoveModel.OnDead += OnPlayerDead;
 
 		StartCoroutine(UpdateLevel());
 	}
@@ -95,7 +95,7 @@ public class InGame : SceneElement
 	{
 		if (Player != null && Player.MoveModel != null) {
 			Player.MoveModel.OnTurn -= OnPlayerTurn;
-			Player.MoveModel.OnDead -= OnPayerDead;
+			Player.MoveModel.OnDead -= OnPlayerDead;
 		}
 	}
 
@@ -109,7 +109,7 @@ public class InGame : SceneElement
 		{
 			if (Account.instance.getIsFristPlay ())
 			{
-				control.GameControl ();
+				noviceGuide.GameControl ();
 			}
 			else if(flameAppear != null || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_THEME || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
 			{
@@ -185,7 +185,7 @@ public class InGame : SceneElement
 		MissionLevel.Turn(turnRight);
 	}
 	
-	private void OnPayerDead()
+	private void OnPlayerDead()
 	{
 		MissionManager.m_pause = true;
 		Player.Views.GetView<PlayerEffects>().setSpeedEiffVisible(false);

@@ -25,19 +25,19 @@ public class InGameCountDown : Fennerel.ElementViewComponent<InGame>
 		var number1          = Time.realtimeSinceStartup + 3f;
 		while (Time.realtimeSinceStartup < countDownEndTime)
 		{
-			if (Time.realtimeSinceStartup <= (number3))
+			if (Time.realtimeSinceStartup <= number3)
 			{
 				_countDownNumber[2].SetActive(true);
 				_countDownNumber[1].SetActive(false);
 				_countDownNumber[0].SetActive(false);
 			}
-			if (Time.realtimeSinceStartup <= (number2) && Time.realtimeSinceStartup > (number3) )
+			if (Time.realtimeSinceStartup <= number2 && Time.realtimeSinceStartup > number3)
 			{
 				_countDownNumber[2].SetActive(false);
 				_countDownNumber[1].SetActive(true);
 				_countDownNumber[0].SetActive(false);
 			}
-			if (Time.realtimeSinceStartup <= (number1) && Time.realtimeSinceStartup > (number2) )
+			if (Time.realtimeSinceStartup <= number1 && Time.realtimeSinceStartup > number2)
 			{
 				_countDownNumber[2].SetActive(false);
 				_countDownNumber[1].SetActive(false);
