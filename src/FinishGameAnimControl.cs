@@ -45,8 +45,8 @@ public class FinishGameAnimControl : MonoBehaviour {
             shadow.gameObject.SetActive(false);   
         }
 
-        if (goToLucky2 != null)
-            goToLucky2.gameObject.SetActive(false);
+        if (finishAnimUI != null)
+            finishAnimUI.gameObject.SetActive(false);
         Animation anim = this.GetComponent<Animation>();
         if (anim!=null)
         {
@@ -55,15 +55,15 @@ public class FinishGameAnimControl : MonoBehaviour {
         this.gameObject.SetActive(false);
     }
 
-    private UI_FinishAnim goToLucky2;
+    private UI_FinishAnim finishAnimUI;
 
     // Use this for initialization
     void Start () {
-	    goToLucky2 = MonoSingleton<UIManager>.Instance.GetUI<UI_FinishAnim>("UI_FinishAnim");
-        if (goToLucky2 != null)
+	    finishAnimUI = MonoSingleton<UIManager>.Instance.GetUI<UI_FinishAnim>("UI_FinishAnim");
+        if (finishAnimUI != null)
         {
-            goToLucky2.SetVisible(true);
-            goToLucky2.btn_finishAnim.OnMouseClick = AnimFinish2;
+            finishAnimUI.SetVisible(true);
+            finishAnimUI.btn_finishAnim.OnMouseClick = AnimFinish2;
         }
     }
 

@@ -17,7 +17,7 @@ public class FlameAppear : MonoBehaviour {
     /// <summary>
     /// GoToInGame clears this flag, so the z check in Update can start the game only once.
     /// </summary>
-    bool seal = true;
+    bool waitingForStart = true;
     public bool isActive;
     int count;
     public bool loadLevel;
@@ -43,7 +43,7 @@ public class FlameAppear : MonoBehaviour {
         {
             rolePrefab = Resources.Load<GameObject>("UIPlayerModel/2" + roleType.Id());
         }
-            role = Instantiate(rolePrefab, roleRoot.position, Quaternion.identity) as GameObject;
+            role = Instantiate(rolePrefab, roleRoot.position, Quaternion.identity);
             role.transform.parent = roleRoot;
         role.animation.Play("run");
 
@@ -93,7 +93,7 @@ public class FlameAppear : MonoBehaviour {
                 }
             }
         }
-        if (seal)
+        if (waitingForStart)
         {
             if (roleRoot.position.z > 0)
             {
@@ -108,7 +108,7 @@ public class FlameAppear : MonoBehaviour {
     }
     public void GoToInGame()
     {
-        seal = false;
+        waitingForStart = false;
         cameraMain.SetActive(true);
         localCamera.SetActive(false);
         inGame.StartGame();
