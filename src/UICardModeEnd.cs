@@ -9,7 +9,7 @@ public class UICardModeEnd : UIScene
     private UISceneWidget btn_prize;//抽奖
 
     private Mission    m_mission;
-	UISlider Cardslider;
+	UISlider cardSlider;
     private AsyncOperation async = null;
     protected override void Awake()
     {
@@ -17,7 +17,7 @@ public class UICardModeEnd : UIScene
         lab_cardCounts = Global.FindChild<UILabel>(transform, "Label_cardCount");
         btn_prize = Global.FindChild<UISceneWidget>(transform, "Button_Prize");
         btn_prize.OnMouseClick = OnPrizeClick;
-		Cardslider=Global.FindChild<UISlider>(transform, "slider");
+		cardSlider=Global.FindChild<UISlider>(transform, "slider");
         
     }
     public void CradCounts()
@@ -25,7 +25,7 @@ public class UICardModeEnd : UIScene
 		
 		label_titleCounts.text=MissionManager.instance.inGame.Player.LevelModel.RechargeableCard.ToString()+"元";
 		lab_cardCounts.text=MissionManager.instance.inGame.Player.LevelModel.RechargeableCard.ToString()+"元";
-		Cardslider.value=MissionManager.instance.inGame.Player.LevelModel.RechargeableCard*0.01f;
+		cardSlider.value=MissionManager.instance.inGame.Player.LevelModel.RechargeableCard*0.01f;
     }
     private void OnCloseClick(UISceneWidget sceneWidgetevent)
     {

@@ -72,7 +72,7 @@ public class UIFail : UIScene
 	{
 		AudioManager.instance.Fail();
 		m_mission = MissionManager.instance.getCurrentMissionInfo();
-		actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().GetComponent<ArrPlayer>().ArrId);
+		actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().ArrId);
 		up_info = actor.getUpgradeInfo(actor.getLevel() + 1);
 		
 		CheckLevelUpCost();
@@ -317,11 +317,11 @@ public class UIFail : UIScene
 
 	protected void Upgrade(int _id, int _lv = -1, bool _cost = true)
 	{
-		ActorInfo a = ActorInfoManager.instance.getActorInfo(_id);
-		if(a != null)
+		ActorInfo info = ActorInfoManager.instance.getActorInfo(_id);
+		if(info != null)
 		{
-			int r = a.upgrade(_lv, false);
-			switch(r)
+			int state = info.upgrade(_lv, false);
+			switch(state)
 			{
 			case -1:
 				MonoSingleton<UIManager>.Instance.SetVisible("UI_CheckBuy" ,true);

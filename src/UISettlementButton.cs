@@ -157,7 +157,7 @@ public class UISettlementButton : UIScene
 
         GetComponentInParent<UICamera>().enabled = false;
 
-        FindObjectOfType<UIClody>().GetComponent<UIClody>().Close();
+        FindObjectOfType<UIClody>().Close();
         Camera.main.gameObject.GetComponent<FlyCamera>().lookDown = true;
 
         MonoSingleton<UIManager>.Instance.SetVisible( "UI_Settlement_Button", false );
@@ -189,18 +189,17 @@ public class UISettlementButton : UIScene
     }
     private void AddVIP() { Account.instance.addVip_level(1); }
 
-	private void MissionName(int i){
-		int temp_i = i/10;
-		if(temp_i > 0){
+	private void MissionName(int missionId){
+		if(missionId/10 > 0){
 			missionLableSpr[1].gameObject.SetActive(true);
-			missionLableSpr[1].spriteName = (i/10).ToString();
-			missionLableSpr[0].spriteName = (i%10).ToString();
+			missionLableSpr[1].spriteName = (missionId/10).ToString();
+			missionLableSpr[0].spriteName = (missionId%10).ToString();
 			missionLableSpr[0].transform.localPosition = new Vector3(20,296,0);
 			missionLableSpr[1].transform.localPosition = new Vector3(-30,296,0);
 		}
 		else{
 			missionLableSpr[1].gameObject.SetActive(false);
-			missionLableSpr[0].spriteName = i.ToString();
+			missionLableSpr[0].spriteName = missionId.ToString();
 			missionLableSpr[0].transform.localPosition = new Vector3(0,296,0);
 		}
 	}

@@ -115,7 +115,7 @@ public class UISuccess : UIScene
     {
         AudioManager.instance.Victory();
         m_mission = MissionManager.instance.getCurrentMissionInfo();
-        actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().GetComponent<ArrPlayer>().ArrId);
+        actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().ArrId);
 
         up_info = actor.getUpgradeInfo(actor.getLevel() + 1);
 
@@ -198,19 +198,19 @@ public class UISuccess : UIScene
         MonoSingleton<UIManager>.Instance.ReflashData();
         Umeng.GA.FinishLevel(MissionManager.instance.getCurrentMissionId().ToString());
 
-        string s = "第" + MissionManager.instance.getCurrentMissionId().ToString() + "关";
-        Dictionary<string, string> Starmap = new Dictionary<string, string>();
-        Starmap[s] = MissionManager.instance.getCurrentMissionInfo().getInGameStarNum().ToString();
-        string StarNum = string.Empty;
+        string levelName = "第" + MissionManager.instance.getCurrentMissionId().ToString() + "关";
+        Dictionary<string, string> starMap = new Dictionary<string, string>();
+        starMap[levelName] = MissionManager.instance.getCurrentMissionInfo().getInGameStarNum().ToString();
+        string starEvent = string.Empty;
         if (MissionManager.instance.getCurrentMissionId().ToString().Length > 1)
         {
-            StarNum = "Star" + MissionManager.instance.getCurrentMissionId().ToString().Substring(0, 1);
+            starEvent = "Star" + MissionManager.instance.getCurrentMissionId().ToString().Substring(0, 1);
         }
         else
         {
-            StarNum = "Star0";
+            starEvent = "Star0";
         }
-        Umeng.Analytics.Event(StarNum,Starmap);
+        Umeng.Analytics.Event(starEvent,starMap);
 
     }
 
@@ -308,7 +308,6 @@ public class UISuccess : UIScene
     }
     private void ButtonNoviceCloseOnClick(UISceneWidget obj)
     {
-        Mission mss = MissionManager.instance.getCurrentMissionInfo();
         AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
         StartCoroutine(EnterLoginScene());
         if (Sprite_Hand.enabled)
@@ -319,8 +318,6 @@ public class UISuccess : UIScene
     #region 继续按钮方法
     protected void ButtonCloseOnClick(UISceneWidget eventObj)
     {
-
-        Mission mss = MissionManager.instance.getCurrentMissionInfo();
 
         AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
         StartCoroutine(EnterMissionGame());

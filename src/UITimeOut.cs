@@ -41,7 +41,7 @@ public class UITimeOut : UIScene
 		m_Button_Back = GetWidget("Button_Back");
 		if (m_Button_Back != null)
 		{
-			m_Button_Back.OnMouseClick = ButtonButtonBackOnClick;
+			m_Button_Back.OnMouseClick = ButtonBackOnClick;
 		}
 		m_Button_Close = GetWidget("Button_Close");
 		if (m_Button_Close != null)
@@ -68,7 +68,7 @@ public class UITimeOut : UIScene
 		lab_boxEndless = Global.FindChild<UILabel>(transform, "Label_boxEndless");
 		missionLableTitle = Global.FindChild<UILabel>(transform, "MissionLabel_Title");
 	}
-	void ButtonButtonBackOnClick(UISceneWidget eventObj)
+	void ButtonBackOnClick(UISceneWidget eventObj)
 	{
 		AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
 		StartCoroutine(EnterMissionGame());
@@ -165,10 +165,10 @@ public class UITimeOut : UIScene
 	{
 		Mission mission = MissionManager.instance.getCurrentMissionInfo();
 
-		string sting = mission.getTraditionTip(mission.getTradition(traditionTip));
-		if (sting.Equals(string.Empty))
-			return sting;
-		switch (sting.Substring(0, 1))
+		string tip = mission.getTraditionTip(mission.getTradition(traditionTip));
+		if (tip.Equals(string.Empty))
+			return tip;
+		switch (tip.Substring(0, 1))
 		{
 			case "A":
 				Global.FindChild<UISprite>(go_Tradition.transform, "Sprite_Icon").spriteName = "Ui_Fight_Icom_Gold";
@@ -198,7 +198,7 @@ public class UITimeOut : UIScene
 				Global.FindChild<UISprite>(go_Tradition.transform, "Sprite_Icon").spriteName = "Ui_Fight_Icom_Chip";
 				break;
 		}
-		return sting.Substring(1);
+		return tip.Substring(1);
 	}
 
 	void ButtonContinueOnClick(UISceneWidget eventObj)
