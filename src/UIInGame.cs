@@ -6,7 +6,7 @@ public class UIInGame : UIScene
 {
 
     private bool isShowDis = false;
-    private int tempdis = 0;
+    private int shownDistance = 0;
     Mission m_mission;
 
 
@@ -57,7 +57,7 @@ public class UIInGame : UIScene
     /// </summary>
     GameObject mainCondition;
     GameObject cardCondition;
-    UILabel cradCounts;//卡牌数目
+    UILabel label_cardCount;//卡牌数目
     UISlider cardSlider;
 
     GameObject conditionGO;
@@ -119,7 +119,7 @@ public class UIInGame : UIScene
 
         cardCondition = Global.FindChild(transform, "CradCondition");
         cardSlider = cardCondition.GetComponent<UISlider>();
-        cradCounts = Global.FindChild<UILabel>(transform, "Label_CardCount");
+        label_cardCount = Global.FindChild<UILabel>(transform, "Label_CardCount");
         m_Sprite_Dis.gameObject.SetActive(false);
 
         InvokeRepeating("ProgressCtrl", 0.1F, 0.2F);
@@ -466,11 +466,11 @@ public class UIInGame : UIScene
     }
 
 
-    IEnumerator IE_SkillCoolDown(UISprite spr, float timer, bool flg)
+    IEnumerator IE_SkillCoolDown(UISprite spr, float duration, bool skillActive)
     {
-        float speed = 1F / timer;
+        float speed = 1F / duration;
         spr.fillAmount = 1F;
-        while (flg && Account.instance.getCurrentPlayer().getHP() > 0)
+        while (skillActive && Account.instance.getCurrentPlayer().getHP() > 0)
         {
             if (!MissionManager.m_pause)
                 spr.fillAmount -= speed * Time.deltaTime;
@@ -709,19 +709,19 @@ public class UIInGame : UIScene
 
         if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
         {
-            cradCounts.text = MissionManager.instance.inGame.Player.LevelModel.RechargeableCard.ToString();
+            label_cardCount.text = MissionManager.instance.inGame.Player.LevelModel.RechargeableCard.ToString();
             cardSlider.value = MissionManager.instance.inGame.Player.LevelModel.RechargeableCard / 100f;
 
         }
-        if (m_mission.getCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE) - tempdis > 1000 && isShowDis == false)
+        if (m_mission.getCurrentValue(MissionControlType.MISSION_CONTROL_DISTANCE) - shownDistance > 1000 && isShowDis == false)
         {
             if (MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CONTINUE || MonoSingleton<UIManager>.Instance.m_Game_Type == GAME_MODE_TYPE.GAME_MODE_CARDMODE)
             {
-                tempdis += 1000;
+                shownDistance += 1000;
                 isShowDis = true;
                 m_Label_Dis.gameObject.SetActive(true);
                 m_Sprite_Dis.gameObject.SetActive(true);
-                m_Label_Dis.text = "已经跑了" + tempdis.ToString() + "米";
+                m_Label_Dis.text = "已经跑了" + shownDistance.ToString() + "米";
                 StartCoroutine(ShowDis());
             }
         }
@@ -777,8 +777,8 @@ public class UIInGame : UIScene
             if (m_mission.getBottomTraditionType() != MissionControlType.MISSION_CONTROL_NONE)
             {
                 m_Progress_Bottom.value = m_mission.getBottomUIValue();
-                MissionControlType tp = m_mission.getBottomTraditionType();
-                int seconds = (int)(m_mission.getBottomTraditionValue(tp) - m_mission.getCurrentValue(tp)) + 1;
+                MissionControlType bottomType = m_mission.getBottomTraditionType();
+                int seconds = (int)(m_mission.getBottomTraditionValue(bottomType) - m_mission.getCurrentValue(bottomType)) + 1;
                 seconds = seconds < 0 ? 0 : seconds;
                 m_Label_Progress_bar.text = "当前时间还剩" + seconds.ToString() + "秒";
             }

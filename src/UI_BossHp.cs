@@ -47,8 +47,8 @@ public class UI_BossHp: MonoSingleton<UI_BossHp> {
         foreGround2.width = foreGround.width;
     }
 
-    public void Hide(bool b) {
-        Global.HideOrAppear(_trans, b);
-        show = b;
+    public void Hide(bool visible) {
+        Global.HideOrAppear(_trans, visible);
+        show = visible;
     }
 }

@@ -35,9 +35,9 @@ public class UI_bosBat_Slider : MonoSingleton<UI_bosBat_Slider> {
 
     IEnumerator Move () {
         while(!touch) {
-            Vector3 moveDir = trans_thumb.localPosition;
-            moveDir.x += MoveDir() * speed;
-            trans_thumb.localPosition = moveDir;
+            Vector3 thumbPos = trans_thumb.localPosition;
+            thumbPos.x += MoveDir() * speed;
+            trans_thumb.localPosition = thumbPos;
             if(Input.GetMouseButtonDown(0)) {
                 Check();
                 break;
