@@ -16,10 +16,10 @@ public class UISuccess : UIScene
     {
         base.Start();
 
-        Label_Goal = Global.FindChild<UILabel>(base.gameObject.transform, "Label_Goal");
-        Label_Goal_Add = Global.FindChild<UILabel>(base.gameObject.transform, "Label_Goal_Add");
-        Label_Gold = Global.FindChild<UILabel>(base.gameObject.transform, "Label_Gold");
-        Label_Gold_Add = Global.FindChild<UILabel>(base.gameObject.transform, "Label_Gold_Add");
+        Label_Goal = Global.FindChild<UILabel>(transform, "Label_Goal");
+        Label_Goal_Add = Global.FindChild<UILabel>(transform, "Label_Goal_Add");
+        Label_Gold = Global.FindChild<UILabel>(transform, "Label_Gold");
+        Label_Gold_Add = Global.FindChild<UILabel>(transform, "Label_Gold_Add");
 
         m_Button_Replay = GetWidget("Button_Replay");
         if (m_Button_Replay != null)
@@ -81,13 +81,13 @@ public class UISuccess : UIScene
         objTicket = Global.FindChild(transform, "Sprite_Ticket");
         if (objTicket != null)
         {
-            objTicket.GetComponent<TweenAlpha>().AddOnFinished(new EventDelegate.Callback(SetNoviceVisibel));
+            objTicket.GetComponent<TweenAlpha>().AddOnFinished(SetNoviceVisibel);
             objTicket.SetActive(false);
         }
 
-        go_Tradition01 = Global.FindChild(base.transform, "MainTask");
-        go_Tradition02 = Global.FindChild(base.transform, "BranchTask01");
-        go_Tradition03 = Global.FindChild(base.transform, "BranchTask02");
+        go_Tradition01 = Global.FindChild(transform, "MainTask");
+        go_Tradition02 = Global.FindChild(transform, "BranchTask01");
+        go_Tradition03 = Global.FindChild(transform, "BranchTask02");
     }
 
     private void SetNoviceVisibel()
@@ -178,16 +178,16 @@ public class UISuccess : UIScene
             Label_Gold_Add.gameObject.SetActive(false);
         }
 
-        Label_Gold_Add.text = ((int)(MissionManager.instance.inGame.Player.LevelModel.coinCount() * (Account.instance.getAttr(2)))).ToString();
+        Label_Gold_Add.text = ((int)(MissionManager.instance.inGame.Player.LevelModel.coinCount() * Account.instance.getAttr(2))).ToString();
 
-        m_Lights[0] = Global.FindChild(base.gameObject.transform, "Sprite_Light_01");
-        m_Lights[1] = Global.FindChild(base.gameObject.transform, "Sprite_Light_02");
-        m_Lights[2] = Global.FindChild(base.gameObject.transform, "Sprite_Light_03");
+        m_Lights[0] = Global.FindChild(transform, "Sprite_Light_01");
+        m_Lights[1] = Global.FindChild(transform, "Sprite_Light_02");
+        m_Lights[2] = Global.FindChild(transform, "Sprite_Light_03");
 
         lightCount = MissionManager.instance.getCurrentMissionInfo().getInGameStarNum();
-        Sprite_Tradition01_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition01_Bool");
-        Sprite_Tradition02_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition02_Bool");
-        Sprite_Tradition03_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition03_Bool");
+        Sprite_Tradition01_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition01_Bool");
+        Sprite_Tradition02_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition02_Bool");
+        Sprite_Tradition03_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition03_Bool");
 
         for (int i = 0; i < 3; i++)
         {
@@ -458,7 +458,7 @@ public class UISuccess : UIScene
     private void LevleUp()
     {
         AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.UPGRADEANDBUY);
-        this.Upgrade(actor.Id(), 1, true);
+        Upgrade(actor.Id(), 1);
         skillDef.Clear();
         m_Button_LevelUp.collider.enabled = false;
         if (!actor.skill1.Equals(string.Empty))
@@ -483,13 +483,13 @@ public class UISuccess : UIScene
         switch (ActorInfoManager.instance.getActorInfo(MonoSingleton<ActorManager>.Instance.currentId).getLevel())
         {
             case 3:
-                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 40d);
+                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 40);
                 break;
             case 4:
-                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 60d);
+                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 60);
                 break;
             case 5:
-                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 80d);
+                Umeng.GA.Buy("升级角色" + MonoSingleton<ActorManager>.Instance.currentId.ToString(), 1, 80);
 
                 break;
 
@@ -510,22 +510,22 @@ public class UISuccess : UIScene
         if (Account.instance.getIsFristPlay())
         {
             StartCoroutine(LodingIndex());
-            Global.HideOrAppear(base.transform.parent, false);
+            Global.HideOrAppear(transform.parent, false);
             Account.instance.setIsFristPlay(0);
             Account.instance.setM_save_f(true);
             return;
         }
         m_mission = MissionManager.instance.getCurrentMissionInfo();
 
-        m_Label_Condition01 = Global.FindChild<UILabel>(base.transform, "Label_Condition01");
-        m_Label_Condition02 = Global.FindChild<UILabel>(base.transform, "Label_Condition02");
-        m_Label_Condition03 = Global.FindChild<UILabel>(base.transform, "Label_Condition03");
-        Sprite_Tradition01_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition01_Bool");
-        Sprite_Tradition02_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition02_Bool");
-        Sprite_Tradition03_Bool = Global.FindChild<UISprite>(base.transform, "Sprite_Tradition03_Bool");
-        go_Tradition01 = Global.FindChild(base.transform, "MainTask");
-        go_Tradition02 = Global.FindChild(base.transform, "BranchTask01");
-        go_Tradition03 = Global.FindChild(base.transform, "BranchTask02");
+        m_Label_Condition01 = Global.FindChild<UILabel>(transform, "Label_Condition01");
+        m_Label_Condition02 = Global.FindChild<UILabel>(transform, "Label_Condition02");
+        m_Label_Condition03 = Global.FindChild<UILabel>(transform, "Label_Condition03");
+        Sprite_Tradition01_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition01_Bool");
+        Sprite_Tradition02_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition02_Bool");
+        Sprite_Tradition03_Bool = Global.FindChild<UISprite>(transform, "Sprite_Tradition03_Bool");
+        go_Tradition01 = Global.FindChild(transform, "MainTask");
+        go_Tradition02 = Global.FindChild(transform, "BranchTask01");
+        go_Tradition03 = Global.FindChild(transform, "BranchTask02");
 
 
         lab_title.text = m_mission.m_name;
