@@ -25,8 +25,8 @@ public class UIFightStar : UIScene
     {
         if (shotByPlayerEnemy != null)
         {
-            Vector3 uiWorldPos = Camera.main.WorldToScreenPoint(shotByPlayerEnemy.GetHeadPosition());
-            Vector3 pos = uiCamera.ScreenToWorldPoint(uiWorldPos);
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(shotByPlayerEnemy.GetHeadPosition());
+            Vector3 pos = uiCamera.ScreenToWorldPoint(screenPos);
             transform.position = new Vector3(pos.x, pos.y, 0);
             ChangeBossHpOrMp(true);
             ChangeBossHpOrMp(false);
