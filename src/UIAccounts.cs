@@ -40,7 +40,7 @@ public class UIAccounts : UIScene
     {
         m_Label_Score.text = MissionManager.instance.inGame.Player.LevelModel.score().ToString();
         m_Label_Coin.text = MissionManager.instance.inGame.Player.LevelModel.coinCount().ToString();
-        m_Label_CoinEx.text = ((int)(MissionManager.instance.inGame.Player.LevelModel.coinCount() * Account.instance.getAttr(2))).ToString();
+        m_Label_CoinEx.text = ((int)(MissionManager.instance.inGame.Player.LevelModel.coinCount() * Account.instance.getAttr(AttName.BounsCoin))).ToString();
     }
 
     protected void ButtonLevelUpOnClick(UISceneWidget eventObj)

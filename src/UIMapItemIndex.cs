@@ -49,7 +49,7 @@ public class UIMapItemIndex : UIScene
             Global.FindChild<UILabel>(texts[i - 1].transform, "Label").text = i.ToString("D2");
         }
 
-        pro.fillAmount = (float)mapCount / (float)texts.Length;
+        pro.fillAmount = (float)mapCount / texts.Length;
 
         mLabel_Per = Global.FindChild<UILabel>(transform, "Label_Per");
         mLabel_Per.text = ((int)(pro.fillAmount * 100)).ToString() + "%";

@@ -100,8 +100,8 @@ public class DraggableMap : UIDragDropItem
 		base.Start();
 		if (Global.FindChild(transform, "BackGround") != null)
 		{
-			minOrMax[0] = (float)(-700);
-			minOrMax[1] = (float)(540);
+			minOrMax[0] = -700f;
+			minOrMax[1] = 540f;
 		}
 	}
 	protected override void OnDragDropMove(Vector3 delta)

@@ -13,8 +13,7 @@ public class UI_Dot : MonoBehaviour {
 
     public void SetDot(int count)
 	{
-        int num = spr_dot.Length;
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < spr_dot.Length; i++)
         {
             if (i <= count)
             {
@@ -30,18 +29,17 @@ public class UI_Dot : MonoBehaviour {
 
     public void Turn(int index)
     {
-        int num = spr_dot.Length;
-        for (int j_Para = 0; j_Para < num; j_Para++)
+        for (int i = 0; i < spr_dot.Length; i++)
         {
-            if (j_Para == index)
+            if (i == index)
             {
-                spr_dot[j_Para].transform.localScale = Vector3.one * 1.1f;
-                spr_dot[j_Para].color = Color.white;
+                spr_dot[i].transform.localScale = Vector3.one * 1.1f;
+                spr_dot[i].color = Color.white;
             }
             else
             {
-                spr_dot[j_Para].color = Color.gray;
-                spr_dot[j_Para].transform.localScale = Vector3.one * 0.9f;   
+                spr_dot[i].color = Color.gray;
+                spr_dot[i].transform.localScale = Vector3.one * 0.9f;   
             }
         }
     }
