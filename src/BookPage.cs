@@ -166,25 +166,24 @@ public class BookPage : UIScene {
         ActorInfo actorInfo = ActorInfoManager.instance.getActorInfo(int.Parse(actor._name));
         ActorUpgradeInfo actorUpInfo = ActorExpDefManager.instance.getUpgradeInfo(MonoSingleton<ActorManager>.Instance.currentId, actorInfo.getLevel());
         Sprite_Name.text = actorInfo.getName();
-        GameObject instance;
+        GameObject model;
         if (MonoSingleton<ActorManager>.Instance.currentType == ACTOR_TYPE.ACTOR_PET)
         {
-            instance = Instantiate(actor.modle, petPosition, Player.transform.rotation) as GameObject;
+            model = Instantiate(actor.modle, petPosition, Player.transform.rotation);
         }
         else
         {
-            instance = Instantiate(actor.modle, playerPosition, Player.transform.rotation) as GameObject;
+            model = Instantiate(actor.modle, playerPosition, Player.transform.rotation);
         }
-        instance.transform.localScale = CheckModelScale(int.Parse(actor._name));
-        instance.transform.localEulerAngles = CheckModelAngle(int.Parse(actor._name));
-        instance.layer = 8;
-        Transform[] t = instance.GetComponentsInChildren<Transform>();
-        foreach (Transform child in t)
+        model.transform.localScale = CheckModelScale(int.Parse(actor._name));
+        model.transform.localEulerAngles = CheckModelAngle(int.Parse(actor._name));
+        model.layer = 8;
+        foreach (Transform child in model.GetComponentsInChildren<Transform>())
         {
             child.gameObject.layer = 8;
         }
         Destroy(Player);
-        Player = instance;
+        Player = model;
         Sprite_Skill0.spriteName = actor.skillicon1;
         Sprite_Skill1.spriteName = actor.skillicon2;
         Sprite_Skill2.spriteName = actor.skillicon3;
@@ -537,22 +536,22 @@ public class BookPage : UIScene {
 
     private Vector3 CheckModelScale(int id)
     {
-        float number = 1f;
+        float scale = 1f;
         switch (id)
         {
             case 301:
-                number = 0.35f;
+                scale = 0.35f;
                 break;
             case 302: 
-                number = 0.3f;
+                scale = 0.3f;
                 break;
             case 303: 
-                number = 0.6f;
+                scale = 0.6f;
                 break;
             default:
                 break;
         }
-        return Vector3.one * number;
+        return Vector3.one * scale;
     }
 
     private Vector3 CheckModelAngle(int id)

@@ -101,14 +101,14 @@ public class UIXiaoshuoIndex : UIScene
         count = 0;
         for (int i = 1; i <= texts.Length; i++)
         {
-            int num = int.Parse(texts[i-1].gameObject.name.Substring(texts[i - 1].gameObject.name.Length - 2, 2));
+            int section = int.Parse(texts[i-1].gameObject.name.Substring(texts[i - 1].gameObject.name.Length - 2, 2));
             if (Account.instance.getCurrentSectionOpenCount()>NovelDefManager.instance.getCurrentChapter())
             {
                 texts[i - 1].OnMouseClick = OnTextClick;		//chapter is open
             }
             else if (Account.instance.getCurrentSectionOpenCount() == NovelDefManager.instance.getCurrentChapter())
             {
-                if (num < 1)
+                if (section < 1)
                 {
                     texts[i - 1].OnMouseClick = OnTextClick;		//chapter is open
                     count++;
@@ -117,10 +117,10 @@ public class UIXiaoshuoIndex : UIScene
                     {
                         if (Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextNew(Clone)") == null)
                         {
-                            GameObject a = (GameObject)Instantiate(newGO);
-                            a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
-                            a.transform.localPosition = Vector3.zero;
-                            a.transform.localScale = Vector3.one;
+                            GameObject mark = Instantiate(newGO);
+                            mark.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
+                            mark.transform.localPosition = Vector3.zero;
+                            mark.transform.localScale = Vector3.one;
                         }
                     }
                     else
@@ -138,10 +138,10 @@ public class UIXiaoshuoIndex : UIScene
                     {
                         if (Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextNew(Clone)") == null)
                         {
-                            GameObject a = (GameObject)Instantiate(newGO);
-                            a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
-                            a.transform.localPosition = Vector3.zero;
-                            a.transform.localScale = Vector3.one;
+                            GameObject mark = Instantiate(newGO);
+                            mark.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
+                            mark.transform.localPosition = Vector3.zero;
+                            mark.transform.localScale = Vector3.one;
                         }
                     }
                     else
@@ -154,10 +154,10 @@ public class UIXiaoshuoIndex : UIScene
                     Global.FindChild<UISprite>(texts[i - 1].gameObject.transform, "Background").color = Color.gray;
                     if (Global.FindChild(texts[i - 1].gameObject.transform, "SpriteTextOld(Clone)") == null)
                     {
-                        GameObject a = (GameObject)Instantiate(oldGo);
-                        a.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
-                        a.transform.localPosition = Vector3.zero;
-                        a.transform.localScale = Vector3.one;
+                        GameObject mark = Instantiate(oldGo);
+                        mark.transform.parent = Global.FindChild(texts[i - 1].gameObject.transform, "Background").transform;
+                        mark.transform.localPosition = Vector3.zero;
+                        mark.transform.localScale = Vector3.one;
                     }
                     if (i - 1 < 4)
                     {
@@ -271,8 +271,7 @@ public class UIXiaoshuoIndex : UIScene
 
     void CheckChips()
     {
-        int iNum = texts.Length;
-        for (int i = 1; i < iNum; i++)
+        for (int i = 1; i < texts.Length; i++)
         {
             if (!Account.instance.GetStory(i))
             {
@@ -319,22 +318,22 @@ public class UIXiaoshuoIndex : UIScene
 
 		AudioManager.instance.OnButtonClick(BUTTON_CLICK_SOUND.NORMAL);
 
-        int num = int.Parse(eventObj.gameObject.name.Substring(eventObj.gameObject.name.Length - 2, 2));
+        int section = int.Parse(eventObj.gameObject.name.Substring(eventObj.gameObject.name.Length - 2, 2));
         if (xiaoshuoText != null)
         {
             MonoSingleton<UIManager>.Instance.SetVisible("UI_XiaoshuoText", true);
-            string str = NovelDefManager.instance.getNovel(num);
+            string str = NovelDefManager.instance.getNovel(section);
             if (str != null && str != string.Empty)
             {
-                xiaoshuoText.setSelectionNum(num);
+                xiaoshuoText.setSelectionNum(section);
                 xiaoshuoText.SetText(str);
                 xiaoshuoText.SetText(str);
             }
         }
         
-        if (!Account.instance.getStoryRead(num-1))
+        if (!Account.instance.getStoryRead(section-1))
         {
-            Account.instance.setStoryRead(num - 1, true);
+            Account.instance.setStoryRead(section - 1, true);
         }
         if (eventObj.transform.Find("Background/SpriteTextNew(Clone)") != null)
         {

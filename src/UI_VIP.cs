@@ -142,7 +142,7 @@ public class UI_VIP : UIScene {
 				break;
 		}
 
-		GameObject temp;
+		GameObject model;
         GameObject prefabObject = null;
 
 		if (LoadAssetsBundle.instance.GetLoadAssetsFlag())
@@ -155,17 +155,17 @@ public class UI_VIP : UIScene {
         }
         if (!HasModel(prefabObject))
         {
-            temp = Instantiate(prefabObject) as GameObject;
-            temp.transform.parent = modelParent.transform;
-            temp.transform.localPosition = Vector3.zero;
-            temp.transform.localScale = Vector3.one * 100;
-            temp.transform.localEulerAngles = Vector3.up * 180;
-			Transform[] all = temp.GetComponentsInChildren<Transform>();
+            model = Instantiate(prefabObject);
+            model.transform.parent = modelParent.transform;
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localScale = Vector3.one * 100;
+            model.transform.localEulerAngles = Vector3.up * 180;
+			Transform[] all = model.GetComponentsInChildren<Transform>();
 			for(int i=0;i<all.Length;i++)
 			{
 				all[i].gameObject.layer = gameObject.layer;
 			}
-            models.Add(temp);
+            models.Add(model);
         }
 
 		if(list != null) {
