@@ -471,8 +471,8 @@ public class UIAttribute : UIScene
     {
         if (actor != null)
         {
-            int r = actor.upgrade(_lv, false);
-            switch (r)
+            int result = actor.upgrade(_lv, false);
+            switch (result)
             {
                 case -1:
                     MonoSingleton<UIManager>.Instance.SetVisible("UI_CheckBuy", true);

@@ -34,7 +34,7 @@ public class UIEndless : UIScene
 
 	public void EndLessScore()
 	{
-		actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().GetComponent<ArrPlayer>().ArrId);
+		actor = ActorInfoManager.instance.getActorInfo(FindObjectOfType<ArrPlayer>().ArrId);
 		label_socre.text =  MissionManager.instance.inGame.Player.LevelModel.score().ToString();
 		label_coin.text =  MissionManager.instance.inGame.Player.LevelModel.coinCount().ToString();
 		label_coinAdd.text = ((int)(MissionManager.instance.inGame.Player.LevelModel.coinCount() * Account.instance.getAttr(AttName.BounsCoin))).ToString();
@@ -90,11 +90,11 @@ public class UIEndless : UIScene
 
 	protected void Upgrade(int _id, int _lv = -1, bool _cost = true)
 	{
-		ActorInfo a = ActorInfoManager.instance.getActorInfo(_id);
-		if(a != null)
+		ActorInfo info = ActorInfoManager.instance.getActorInfo(_id);
+		if(info != null)
 		{
-			int r = a.upgrade(_lv, _cost);
-			switch(r)
+			int result = info.upgrade(_lv, _cost);
+			switch(result)
 			{
 			case -1:
 				print ("没有钻石");

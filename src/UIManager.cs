@@ -45,10 +45,10 @@ public class UIManager : MonoSingleton<UIManager>
     public void InitializeUIs()
     {
         mUIAnchor.Clear();
-        var ands = GameObject.FindObjectsOfType(typeof(UIAnchor));
-        if (ands != null && ands.Length > 0)
+        var anchors = GameObject.FindObjectsOfType(typeof(UIAnchor));
+        if (anchors != null && anchors.Length > 0)
         {
-            foreach (UIAnchor a in ands)
+            foreach (UIAnchor a in anchors)
             {
                 if (!mUIAnchor.ContainsKey(a.side))
                 {
@@ -58,10 +58,10 @@ public class UIManager : MonoSingleton<UIManager>
         }
 
         mUIScene.Clear();
-        var uscens = GameObject.FindObjectsOfType(typeof(UIScene));
-        if (uscens != null && uscens.Length > 0)
+        var scenes = GameObject.FindObjectsOfType(typeof(UIScene));
+        if (scenes != null && scenes.Length > 0)
         {
-            foreach (UIScene s in uscens)
+            foreach (UIScene s in scenes)
             {
                 s.SetVisible(false);
                 mUIScene.Add(s.gameObject.name, s);
@@ -239,7 +239,7 @@ public class UIManager : MonoSingleton<UIManager>
 
      public static string IdToName(int id)
      {
-         var item = ItemDefManager.instance.getDef(Convert.ToInt32(id));
+         var item = ItemDefManager.instance.getDef(id);
          if ( item!= null)
          {
              return item.m_name;
