@@ -31,7 +31,7 @@ public class UIStore : MonoBehaviour {
 
         Global.HideOrAppear(transform, false);
         itemCountInTipsInt = new int[5];
-        Some();
+        SetItems();
     }
 
     void OnCloseClick(UISceneWidget en)
@@ -195,22 +195,22 @@ public class UIStore : MonoBehaviour {
         }
     }
 
-    private void Some()
+    private void SetItems()
     {
-        var text = MonoSingleton<UmengAnalytics>.Instance.GetOnlineStoreCount();
+        var onlineCounts = MonoSingleton<UmengAnalytics>.Instance.GetOnlineStoreCount();
 
-        if (text != null)
+        if (onlineCounts != null)
         {
-            var array = text.Split('|');
-            items[0].SetItem(6,  int.Parse(array[0].Split(',')[0]), int.Parse(array[0].Split(',')[1]),1);
-            items[1].SetItem(10,  int.Parse(array[1].Split(',')[0]), int.Parse(array[1].Split(',')[1]), 1);
-            items[2].SetItem(29,  int.Parse(array[2].Split(',')[0]), int.Parse(array[2].Split(',')[1]), 1);
-            items[3].SetItem(80, int.Parse(array[3].Split(',')[0]), int.Parse(array[3].Split(',')[1]), 0);
-            items[4].SetItem(120, int.Parse(array[4].Split(',')[0]), int.Parse(array[4].Split(',')[1]), 0);
+            var counts = onlineCounts.Split('|');
+            items[0].SetItem(6,  int.Parse(counts[0].Split(',')[0]), int.Parse(counts[0].Split(',')[1]),1);
+            items[1].SetItem(10,  int.Parse(counts[1].Split(',')[0]), int.Parse(counts[1].Split(',')[1]), 1);
+            items[2].SetItem(29,  int.Parse(counts[2].Split(',')[0]), int.Parse(counts[2].Split(',')[1]), 1);
+            items[3].SetItem(80, int.Parse(counts[3].Split(',')[0]), int.Parse(counts[3].Split(',')[1]), 0);
+            items[4].SetItem(120, int.Parse(counts[4].Split(',')[0]), int.Parse(counts[4].Split(',')[1]), 0);
 
             for (int i = 0; i < 5; i++)
             {
-                itemCountInTipsInt[i] = int.Parse(array[i].Split(',')[0]) + int.Parse(array[i].Split(',')[1]);
+                itemCountInTipsInt[i] = int.Parse(counts[i].Split(',')[0]) + int.Parse(counts[i].Split(',')[1]);
             }
         }
         else
