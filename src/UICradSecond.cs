@@ -111,13 +111,13 @@ public class UICradSecond : UIScene  {
             return;
         }
         
-        string[] longBuf = jackpotUILabel.text.Split(',');
-        string temp = string.Empty;
-        for (int i = 0; i < longBuf.Length; ++i) {
-            temp += longBuf[i];
+        string[] groups = jackpotUILabel.text.Split(',');
+        string digits = string.Empty;
+        for (int i = 0; i < groups.Length; ++i) {
+            digits += groups[i];
         }
 
-        int multipleMoney = int.Parse(temp);
+        int multipleMoney = int.Parse(digits);
 
         multipleMoney -= 100;
 

@@ -41,20 +41,20 @@ public class UILoadingInfo : UIScene
 	}
 	string LoadInfo()
 	{
-		string sting = "错误";
+		string info = "错误";
 		if (m_LoadingInfo.Count == 0)
 		{
-			string temp = Resources.Load("MissionInfo").ToString();
-			string[] item = temp.Split('#');
-			foreach (string t in item)
+			string text = Resources.Load("MissionInfo").ToString();
+			string[] entries = text.Split('#');
+			foreach (string entry in entries)
 			{
-				m_LoadingInfo.Add(int.Parse(t.Split('"')[0]), t.Split('"')[1]);
+				m_LoadingInfo.Add(int.Parse(entry.Split('"')[0]), entry.Split('"')[1]);
 			}
 		}
-		if (!m_LoadingInfo.TryGetValue(MissionManager.instance.getCurrentMissionId(), out sting))
+		if (!m_LoadingInfo.TryGetValue(MissionManager.instance.getCurrentMissionId(), out info))
 		{
-			sting = "错误";
+			info = "错误";
 		}
-		return sting;
+		return info;
 	}
 }

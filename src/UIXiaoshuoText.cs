@@ -123,25 +123,23 @@ public class UIXiaoshuoText : UIScene {
         index = 0;
 
 		List_textTemp.Clear();
-        string temp = string.Empty;
 		while (text.Length > 0)
 		{
-            string temp2 = string.Empty;
-            mLabel_Text.Wrap(text, out temp2, mLabel_Text.height);
+            string page = string.Empty;
+            mLabel_Text.Wrap(text, out page, mLabel_Text.height);
 
             int count = 0;
-            for (int i = 0; i < temp2.Length; i++)
+            for (int i = 0; i < page.Length; i++)
             {
-                if (temp2[i] == '\n' && i != 0 && temp2[i-1]!='\r')
+                if (page[i] == '\n' && i != 0 && page[i-1]!='\r')
                 {
                     continue;
                 }
                 count++;
             }
 
-            temp = temp2;
             text = text.Substring(count);
-			List_textTemp.Add(temp);
+			List_textTemp.Add(page);
 		}
 		selctionCount = List_textTemp.Count;
 		SetLabel(List_textTemp[0],List_textTemp[0],0,0);
@@ -239,8 +237,7 @@ public class UIXiaoshuoText : UIScene {
 
 		moveDelta -= delta.x;
 		delta.y = 0f;
-		Vector3 m = (Vector3)delta;
-		effect.localPosition += m;
+		effect.localPosition += (Vector3)delta;
 
 		if (eventObj.transform.parent.name == "Novice" && truning == true)
 		{
@@ -274,10 +271,10 @@ public class UIXiaoshuoText : UIScene {
 		if (PlayerPrefs.GetInt("kanxiaoshuo",0) == 0)
 		{
 			obj_novice2.SetActive(true);
-			var ret = Global.FindChild<UISceneWidget>(obj_novice2.transform, "Sprite_button");
-			if (ret != null)
+			var button = Global.FindChild<UISceneWidget>(obj_novice2.transform, "Sprite_button");
+			if (button != null)
 			{
-				ret.OnMouseClick = ButtonClose;
+				button.OnMouseClick = ButtonClose;
 			}
 		}
 		truning = false;

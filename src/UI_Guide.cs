@@ -67,12 +67,12 @@ public class UI_Guide : UIScene
 		guide_button.SetActive(false);
 		skillButton02.SetActive (false);
 		skillButton01.SetActive (false);
-		UITweener[] arry=guide_go.GetComponentsInChildren<UITweener>();
-		UITweener[] arry02=guide_go02.GetComponentsInChildren<UITweener>();
-		for(int i=0;i<arry.Length;i++){
-			arry[i].ResetToBeginning();
-			if(arry02[i]!=null){
-				arry02[i].ResetToBeginning();
+		UITweener[] tweeners=guide_go.GetComponentsInChildren<UITweener>();
+		UITweener[] tweeners02=guide_go02.GetComponentsInChildren<UITweener>();
+		for(int i=0;i<tweeners.Length;i++){
+			tweeners[i].ResetToBeginning();
+			if(tweeners02[i]!=null){
+				tweeners02[i].ResetToBeginning();
 			}
 		}
         guide_go.transform.localEulerAngles = angle * 1;
