@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIAdevanture : UIScene
 {
-    private int temp;
+    private int roll;
     private int normalId;//保存一般抽奖ID
     private int NormalCount;//保存一般抽奖数目
 
@@ -187,15 +187,15 @@ public class UIAdevanture : UIScene
  
     private int RandomID(ref int count)//传参代表购买数量发生改变
     {
-        temp = Random.Range(0, 10000);
+        roll = Random.Range(0, 10000);
         for (int i = 0; i < dic_awardsData.Count; i++)
         {
-            if (temp < dic_awardsData[i].proba)
+            if (roll < dic_awardsData[i].proba)
             {
                 count = RandomCount(i);
                 return dic_awardsData[i].id;
             }
-            temp -= dic_awardsData[i].proba;
+            roll -= dic_awardsData[i].proba;
         }
         return 1;
     }

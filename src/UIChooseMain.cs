@@ -43,19 +43,19 @@ public class UIChooseMain : UIScene
         m_bt_left = GetWidget("Button_Left");
         if (m_bt_left != null)
         {
-            m_bt_left.OnMouseClick = new UISceneWidget.onMouseClick(ButtonLeftOnClick);
+            m_bt_left.OnMouseClick = ButtonLeftOnClick;
         }
 
         m_bt_right = GetWidget("Button_Right");
         if (m_bt_right != null)
         {
-            m_bt_right.OnMouseClick = new UISceneWidget.onMouseClick(ButtonRightOnClick);
+            m_bt_right.OnMouseClick = ButtonRightOnClick;
         }
 
         m_bt_start = GetWidget("Button_Start");
         if (m_bt_start != null)
         {
-            m_bt_start.OnMouseClick = new UISceneWidget.onMouseClick(ButtonStartOnClick);
+            m_bt_start.OnMouseClick = ButtonStartOnClick;
         }
         btn_roateModle = GetWidget("Button_RoateModel");
         if (btn_roateModle != null)

@@ -303,12 +303,12 @@ public class UILucky : UIScene {
 				
 				UISprite spriteFront = Global.FindChild<UISprite>(m_ButtonList[i].gameObject.transform, "Sprite_Item");
 				spriteFront.alpha = 1.0f;
-				int id1 = System.Convert.ToInt32(m_ElseItem_Ids[i]);
+				int id = System.Convert.ToInt32(m_ElseItem_Ids[i]);
 					
 				UISprite spriteItem = Global.FindChild<UISprite>(m_ButtonList[i].gameObject.transform, "Sprite_Item");
 				if( null != spriteItem )
 				{
-					spriteItem.spriteName = UIManager.ItemIdToSpriteName(id1);
+					spriteItem.spriteName = UIManager.ItemIdToSpriteName(id);
 				}
 
 				UILabel labelItem = Global.FindChild<UILabel>(m_ButtonList[i].gameObject.transform, "Label_Item");

@@ -484,14 +484,14 @@ public class UIMode : UIScene
 	//音效开关
 	private void OnVoiceClick(UISceneWidget ue){
 		AudioManager.instance.OnButtonClick (BUTTON_CLICK_SOUND.NORMAL);
-		var flag = AudioManager.instance.GetMusic ();
-		AudioManager.instance.CloseMusic (!flag);
+		var musicWasOn = AudioManager.instance.GetMusic ();
+		AudioManager.instance.CloseMusic (!musicWasOn);
 		
-		if(!flag){
+		if(!musicWasOn){
 			AudioManager.instance.PlayBGMLogin();
 		}
 
 		AudioManager.instance.CloseSound (!AudioManager.instance.GetSound ());
-		spr_voice.spriteName = flag ? "Ui_Btn_Sound_Close" : "Ui_Btn_Sound_Open";
+		spr_voice.spriteName = musicWasOn ? "Ui_Btn_Sound_Close" : "Ui_Btn_Sound_Open";
 	}
 }

@@ -114,8 +114,8 @@ public class UI_MissionGift : MonoBehaviour {
     void OnEnable()
     {
         missionGift.SetActive(false);
-        ObscuredInt num = Account.instance.getStarCount();
-        lab_curStars.text = num.ToString();
+        ObscuredInt stars = Account.instance.getStarCount();
+        lab_curStars.text = stars.ToString();
         refreshUI();
     }
 

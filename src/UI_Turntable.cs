@@ -31,7 +31,6 @@ public class UI_Turntable : UIScene
 	/// </summary>
 	public Vector2[] cardInfo = new Vector2[12];
 	public Vector2 cardTemp;
-	Vector3 temp;
 
 	protected override void Awake()
 	{
@@ -208,14 +207,14 @@ public class UI_Turntable : UIScene
 
 	Vector2 RandomCard()
 	{
-		int flag = UnityEngine.Random.Range(0, 12);
-		if (cardCount + cardInfo[flag].x > 95 || cardCount + cardInfo[flag].x < 0)
+		int slot = UnityEngine.Random.Range(0, 12);
+		if (cardCount + cardInfo[slot].x > 95 || cardCount + cardInfo[slot].x < 0)
 		{
 			if (count == 5)
 			{
 				while (RandomCard().x == 0)
 				{
-					flag = UnityEngine.Random.Range(0, 12);
+					slot = UnityEngine.Random.Range(0, 12);
 				}
 			}
 			return RandomCard();
@@ -224,12 +223,12 @@ public class UI_Turntable : UIScene
 		{
 			if (count == 5)
 			{
-				if (cardInfo[flag].x == 0)
+				if (cardInfo[slot].x == 0)
 				{
 					return RandomCard();
 				}
 			}
-			return cardInfo[flag];
+			return cardInfo[slot];
 		}
 	}
 
