@@ -124,16 +124,16 @@ public class BookEventManager : MonoSingleton<BookEventManager>
             if (Account.instance.getOwnerPlayers().Contains(id) == true)
                 owner.Add(id);
         }
-        List<int> OwnerAndNoMax = new List<int>();
+        List<int> ownedNotMax = new List<int>();
         foreach (int actor in owner)
         {
             ActorInfo info = ActorInfoManager.instance.getActorInfo(actor);
             if (!info.isMaxLevel())
-                OwnerAndNoMax.Add(actor);
+                ownedNotMax.Add(actor);
         }
-        if (OwnerAndNoMax.Count > 0) {
-            int index = Random.Range(0, OwnerAndNoMax.Count);
-            MonoSingleton<ActorManager>.Instance.playerId = OwnerAndNoMax[index];
+        if (ownedNotMax.Count > 0) {
+            int index = Random.Range(0, ownedNotMax.Count);
+            MonoSingleton<ActorManager>.Instance.playerId = ownedNotMax[index];
         } else {
             int index = Random.Range(0, owner.Count);
             MonoSingleton<ActorManager>.Instance.playerId = owner[index];

@@ -36,10 +36,10 @@ public class EndGanemAnim : MonoBehaviour {
 			goToLucky2.gameObject.SetActive(false);
 		}
 
-		Animation aa = GetComponent<Animation>();
-		if(aa != null)
+		Animation anim = GetComponent<Animation>();
+		if(anim != null)
 		{
-			aa[aa.clip.name].normalizedTime = 1;
+			anim[anim.clip.name].normalizedTime = 1;
 		}
 		this.gameObject.SetActive(false);
 	}

@@ -209,15 +209,15 @@ public class UIAdevanture : UIScene
     {
         AwardData advantureData = new AwardData();             // 奖励情報
 
-        string vxmlXml = Resources.Load("lotteryluck").ToString();
+        string xml = Resources.Load("lotteryluck").ToString();
         XMLParser parser = new XMLParser();
-        XMLNode xNode = parser.Parse(vxmlXml);
+        XMLNode root = parser.Parse(xml);
 
-        XMLNodeList nextList = xNode.GetNodeList("lotteryroot>0>lottery");
+        XMLNodeList lotteries = root.GetNodeList("lotteryroot>0>lottery");
 
-        for (int idx = 0; idx < nextList.Count; idx++)
+        for (int idx = 0; idx < lotteries.Count; idx++)
         {
-            XMLNode node = (XMLNode)nextList[idx];
+            XMLNode node = (XMLNode)lotteries[idx];
             if (node != null)
             {
                 advantureData.id = int.Parse(node.GetValue("@id"));        // 奖励ID

@@ -51,9 +51,9 @@ public class UI_NewGift : UIScene
 			btn_sure.OnMouseClick = this.OnSureClick;
 		}
 		
-		Transform tmpTrans = Global.FindChild<Transform>(transform, "allitem");
+		Transform allItems = Global.FindChild<Transform>(transform, "allitem");
 		for(int i = 0; i < 4; ++i){
-			Transform childTrans = Global.FindChild<Transform> (tmpTrans, "item0" + (i+1).ToString());
+			Transform childTrans = Global.FindChild<Transform> (allItems, "item0" + (i+1).ToString());
 			m_spr_items[i] = Global.FindChild<UISprite>(childTrans, "itemSprite");
 			m_lab_items[i] = Global.FindChild<UILabel>(childTrans, "itemLabel");
 		}

@@ -68,10 +68,10 @@ public class UI_TimeGift : UIScene
 		lab_iconTime = Global.FindChild<UILabel>(btn_timeGift.transform, "Label");
 		lab_boxTime  = Global.FindChild<UILabel>(TimeGift.transform, "Time");
 		
-		Transform tmpTrans = Global.FindChild<Transform>(TimeGift.transform, "AllItem");
+		Transform allItems = Global.FindChild<Transform>(TimeGift.transform, "AllItem");
 		for(int i = 0; i < 3; ++i)
 		{
-			Transform childTrans = Global.FindChild<Transform>(tmpTrans, "Item0" + (i+1).ToString());
+			Transform childTrans = Global.FindChild<Transform>(allItems, "Item0" + (i+1).ToString());
 			
 			m_spr_item[i] = Global.FindChild<UISprite>(childTrans, "Sprite");
 			m_lab_item[i] = Global.FindChild<UILabel>(childTrans, "Label");
